@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using UnityEngine;
+using SimpleJson;
+using UniRx;
+using System;
+
+/// <summary>
+/// A list of other players' rewards used for display. Names and avatars come from the server, and
+/// the amounts are made up on the client.
+/// </summary>
+public class BraleTecWufuUserData : MonoBehaviour
+{
+    /// <summary>
+    /// 玩家数据路径
+    /// </summary>
+    private static string dataUrl = "braleTec_PPCQ_WUFUUSER_Data";
+
+
+    //wufu领取用户列表
+    public static List<wufuUser> wufuUserList = new List<wufuUser>();
+
+    static float[] CashLists = new float[] { 0.5f, 1f, 2f, 5f, 10f };
+
+    private static void NetPost()
+    {
+        JsonObject jsonVar = new JsonObject();
+        jsonVar.Add("game", "mhbp");
+        jsonVar.Add("os", 0);
+        NetMgr.post("redData", jsonVar.ToString(), (string res) =>
+        {
+            var data = res;
+            if (data != null && data != "")
+            {
+                JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(data);
+                if (jsonObject.GetInt("code") == 0)
+                {
+                    JsonObject jsonObject1 = jsonObject.GetJsonObject("data");
+                    if (jsonObject1.ContainsKey("blessing_list"))
+                    {
+                        foreach (JsonObject item in (JsonArray)jsonObject1.GetJsonArray("blessing_list"))
+                        {
+                            JsonObject jsonObject11 = item as JsonObject;
+                            wufuUser wufuUserData = new wufuUser();
+                            wufuUserData.Url = jsonObject11.GetString("headurl");
+                            wufuUserData.name = jsonObject11.GetString("nickname");
+                            // Each amount is 10 plus one random pick from CashLists, so it is one
+                            // of 10.5, 11, 12, 15 or 20.
+                            wufuUserData.num = 10f + CashLists[UnityEngine.Random.Range(0, CashLists.Length)];
+                            // Entries are appended and the list is not cleared here. DataUpdate
+                            // clears it before posting, but the first-launch load does not.
+                            wufuUserList.Add(wufuUserData);
+                        }
+                    }
+                    // The list is only saved when the reply has code 0. If the reply is empty or a
+                    // failure, nothing is stored and the next launch posts again.
+                    writeData();
+                }
+            }
+        }
+            , null);
+    }
+
+    /// <summary>
+    /// 读取数据
+    /// </summary>
+    public static void loading_UserData()
+    {
+        if (PlayerPrefs.HasKey(dataUrl) && PlayerPrefs.GetString(dataUrl) != "")
+        {
+            readData();
+        }
+        else 
+        {
+            NetPost();
+        }
+    }
+
+    /// <summary>
+    /// 存数据
+    /// </summary>
+    public static void DataUpdate() 
+    {
+        // The list is cleared right away, so it stays empty until the reply arrives. If the
+        // request fails, the list remains empty in memory.
+        wufuUserList.Clear();
+        NetPost();
+    }
+
+    /// <summary>
+    /// 存储数据
+    /// </summary>
+    public static void writeData()
+    {
+        JsonObject jsonObject = new JsonObject();
+
+        JsonArray wufuUserJson = new JsonArray();
+        for (int i = 0; i < wufuUserList.Count; i++)
+        {
+            JsonObject wufuUserClass = new JsonObject();
+            wufuUserClass.Add("Url", wufuUserList[i].Url);
+            wufuUserClass.Add("name", wufuUserList[i].name);
+            wufuUserClass.Add("num", wufuUserList[i].num);
+            wufuUserJson.Add(wufuUserClass);
+        }
+        jsonObject.Add("wufuUserList", wufuUserJson);
+
+        string gameVariableListInfo = jsonObject.ToString();
+
+        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// 读取数据
+    /// </summary>
+    static void readData()
+    {
+        JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
+        if (jsonObject.ContainsKey("wufuUserList"))
+        {
+            JsonArray wufuUserJson = jsonObject.GetJsonArray("wufuUserList");
+            List<wufuUser> wufuUserData = new List<wufuUser>();
+            foreach (JsonObject item in (JsonArray)wufuUserJson)
+            {
+                JsonObject jsonObject1 = item as JsonObject;
+                wufuUser wufuUserClass = new wufuUser();
+                wufuUserClass.Url = jsonObject1.GetString("Url");
+                wufuUserClass.name = jsonObject1.GetString("name");
+                wufuUserClass.num = jsonObject1.GetFloat("num");
+                wufuUserData.Add(wufuUserClass);
+            }
+            wufuUserList = wufuUserData;
+        }
+
+    }
+}
+
+
+public class wufuUser
+{
+    public string Url;
+    public string name;
+    public float num;
+}

@@ -1,0 +1,157 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
+using LitJson;
+using DG.Tweening;
+using UnityEngine.Networking;
+/// <summary>
+/// Top banner: every MaxTime seconds it slides in, stays 3 seconds, slides out, then advances to
+/// the next promotion.
+/// </summary>
+public class MaxSpreadMgr : MonoBehaviour
+{
+
+    private int NowID;
+    //顶部
+    public Image MoveImg;
+    private float waitTime;
+    private float MaxTime = 3;
+    private Vector3 StartPos = new Vector3(-680, 0, 0);
+    private Vector3 endPos = new Vector3(-420, 0, 0);
+    // Start is called before the first frame update
+    void Start()
+    {
+       
+    }
+    /// <summary>
+    /// Call after the list is loaded. With an empty list the banner hides itself and the timer
+    /// never starts.
+    /// </summary>
+    public void Init()
+    {
+        MoveImg.transform.localPosition = StartPos;
+        if (MaxSpreadData.MyMaxSpread == null || MaxSpreadData.MyMaxSpread.Count < 1)
+        {
+            this.gameObject.SetActive(false);
+            waitTime = 0;
+            return;
+        }
+        waitTime = MaxTime;
+        // The first banner appears already in place, without sliding in.
+        MoveImg.transform.localPosition = endPos;
+        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowID].id));
+        isInit = true;
+    }
+    private bool isInit;
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (isInit && waitTime > 0)
+        {
+            waitTime -= Time.deltaTime;
+            if (waitTime < 0)
+            {
+                // 99 keeps the timer from firing again before HideMoveImg, 3 seconds later, resets
+                // it to MaxTime.
+                waitTime = 99;
+                MoveImgOnTime();
+            }
+        }
+
+    }
+    void MoveImgOnTime()
+    {
+        Debug.Log("MoveImgOnTime_" + NowID);
+        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowID].id));
+        // Slides in over 0.5 s after a 0.1 s delay; HideMoveImg starts 3 s after this call.
+        iTween.MoveTo(MoveImg.gameObject, iTween.Hash("position", endPos, "delay", 0.1f, "time", 0.5f, "easetype", iTween.EaseType.linear, "islocal", true));
+
+        Invoke("HideMoveImg", 3);
+    }
+    void HideMoveImg()
+    {
+
+        iTween.MoveTo(MoveImg.gameObject, iTween.Hash("position", StartPos, "time", 0.5f, "easetype", iTween.EaseType.linear, "islocal", true));
+        waitTime = MaxTime;
+
+
+        // Wraps to 0 after the last entry, so the rotation loops.
+        NowID++;
+        if (NowID >= MaxSpreadData.MyMaxSpread.Count)
+        {
+            NowID = 0;
+        }
+
+    }
+
+    public void OpenContent_url()
+    {
+        // Opens the current entry; NowID advances as the banner slides out, so a click after that
+        // opens the next entry.
+        MaxSpreadData.OpenURL(MaxSpreadData.MyMaxSpread[NowID].id);
+    }
+    public void OpenMaxSpreadWindow()
+    {
+        UIMgr.ins.ShowUI(GameUIType.MaxSpread);
+    }
+
+    //这个是平常 UI 的 Image
+    public void GetImage(Image ImageSprite, string url)
+    {
+        if (url == "")
+        {
+            return;
+        }
+        string md5url = NetMgr.GetMD5(url);
+        string fileurl = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5url + ".png";
+        Debug.Log("@@@____" + ImageSprite + "url:" + url);
+        if (File.Exists(fileurl))
+        {
+            //原图路径。（不需要加Assets、Resources，也不需要扩展名）。
+            Sprite SpriteImage = Resources.Load("png/DownloadPng/" + md5url, typeof(Sprite)) as Sprite;
+            ImageSprite.sprite = SpriteImage;
+        }
+        else
+        {
+            StartCoroutine(DownloadImage(ImageSprite, url));
+        }
+    }
+
+    private IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    {
+        UnityWebRequest www = UnityWebRequest.Get(url);
+        DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
+        www.downloadHandler = downloadTexture;
+        yield return www.SendWebRequest();
+        Texture2D tex = null;
+        if (!(www.isNetworkError || www.isHttpError))
+        {
+            tex = downloadTexture.texture;
+
+            Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            ImgHeadurl.sprite = SpriteImg;
+            string mdurl = NetMgr.GetMD5(url) + ".png";
+            SaveTextureToFile(tex, mdurl);
+        }
+    }
+    private void SaveTextureToFile(Texture2D texture, string url)
+    {
+        byte[] bytes = texture.EncodeToPNG();
+        string dir = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        if (!Directory.Exists(dir))
+        {
+            Directory.CreateDirectory(dir);
+        }
+        string path = dir + url;//图片的存储路径  
+
+        FileStream fs = File.Open(path, FileMode.Create);
+        BinaryWriter bw = new BinaryWriter(fs);
+        bw.Write(bytes);
+        fs.Close();
+    }
+
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SimpleJson;
+using LitJson;
+using DG.Tweening;
+
+
+public class MaxSpreadWindow : BaseUI
+{
+    public Transform Contect;
+    void Update()
+    {
+    }
+
+    protected override void OnShow(object[] param)
+    {
+        UpdateData();
+    }
+
+    protected override void OnHide()
+    {
+
+    }
+
+    protected override void OnInit()
+    {
+
+    }
+    protected override void OnAwake()
+    {
+    }
+
+    protected override void OnDestroy()
+    {
+
+    }
+    /// <summary>
+    /// Reuses existing children for the first entries, creates prefabs for the rest and hides
+    /// leftover children, so rows follow list order.
+    /// </summary>
+    public void UpdateData()
+    {
+
+        int ChildCou = Contect.childCount;
+        var MaxSpL = MaxSpreadData.MyMaxSpread;
+       
+        var count = MaxSpL.Count;
+        for (int i = 0; i < count; i++)
+        {
+            if (i < ChildCou) //列表可以添加
+            {
+                Contect.GetChild(i).GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
+                Contect.GetChild(i).gameObject.SetActive(true);
+            }
+            else //创建添加
+            {
+                GameObject go = Instantiate(Resources.Load("Prefab/ItemPrefab/MaxSpreadItem"), Vector3.zero, Quaternion.identity) as GameObject;
+                // SetParent keeps the world position, so local position and scale are reset
+                // afterwards.
+                go.transform.SetParent(Contect);
+                go.transform.localPosition = Vector3.zero;
+                go.transform.localScale = Vector3.one;
+
+                go.GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
+
+            }
+        }
+        for (int i = count; i < ChildCou; i++)
+        {
+            Contect.GetChild(i).gameObject.SetActive(false);
+        }
+    }
+
+    
+
+
+}
