@@ -76,8 +76,8 @@ public enum ShootState
 /// </summary>
 public enum GameUIType{
     /// <summary>
-    /// Values start at 1 and are passed to UIMgr.ShowUI; keep existing numbers stable and append
-    /// new windows at the end.
+    /// Values start at 1 and are passed to UIMgr.ShowUI, which finds the prefab by UIType.UIName;
+    /// nothing stores the numbers.
     /// </summary>
     levelUp = 1,            //合成
     cashWindow = 2,         //钱包

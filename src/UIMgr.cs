@@ -1,45 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Every value needs a case in UIType.UIName and a prefab of that name under Prefab/UIPrefab.
-/// </summary>
-public enum GameUIType
-{
-    levelUp,
-    cashWindow,
-    turnTable,
-    levelCashOut,
-    Dividents,
-    RewardBox,
-    AddLife,
-    Misson,
-    GetCost,
-    CashOut,
-    walletData,
-    walletExplain,
-    Setting,
-    Illustrated,
-    OffLine,
-    commonReward,
-    signin,
-    LogOff,
-    passLevelTips,
-    lostLevelTips,
-    CashOutSuccess,
-    LevelStartTips,
-    IllustratedTips,
-    ShowWufuReward,
-    GetWufuReward,
-    WufuTixian,
-    commonTips,
-    passCost,
-    MaxSpread,
-    MaxSpreadImg,
-    FLHDImg, 
-}
-
-
 public class UIMgr : MonoBehaviour
 {
     public static UIMgr ins;
@@ -72,7 +33,7 @@ public class UIMgr : MonoBehaviour
     /// Loads, instantiates and inits a window on first use; later calls reuse it. UIInit runs once
     /// per instance, before its first Show.
     /// </summary>
-    public void ShowUI(GameUIType type, object[] param = null)
+    public void ShowUI(GameUIType type, params object[] param)
     {
         BaseUI ui = null;
         string uiName = UIType.UIName(type);
