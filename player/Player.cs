@@ -85,12 +85,12 @@ public static class Player
                 case "hit": Hit(arg); EngineHost.Step(Step); break;
                 case "screen": Screen(); break;
                 case "quit": return false;
-                default: Console.WriteLine("commands: wait S | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | screen | quit"); break;
+                default: EngineHost.Print("commands: wait S | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | screen | quit"); break;
             }
         }
         catch (Exception ex) when (!(ex is OutOfMemoryException))
         {
-            Console.WriteLine("! " + ex.Message);
+            EngineHost.Print("! " + ex.Message);
         }
         return true;
     }
@@ -133,7 +133,7 @@ public static class Player
         else
         {
             var found = Active<MonoBehaviour>().Where(type.IsInstanceOfType).ToArray();
-            if (found.Length > 1) Console.WriteLine($"  ({found.Length} objects carry {typeName}; the first is used: {PathOf(found[0].transform)})");
+            if (found.Length > 1) EngineHost.Print($"  ({found.Length} objects carry {typeName}; the first is used: {PathOf(found[0].transform)})");
             mb = found.FirstOrDefault();
         }
         if (mb == null) throw new ArgumentException("no active " + typeName);
@@ -176,7 +176,7 @@ public static class Player
         var images = t.gameObject.GetComponents<Image>().Where(x => x.sprite != null).Select(x => "[" + x.sprite.name + "]");
         var extra = string.Join(" ", texts.Concat(images));
         bool window = t.GetComponent<BaseUI>() != null;
-        if (extra != "" || window || depth == 0) Console.WriteLine(new string(' ', depth * 2) + (window ? "window " : "") + t.name + (extra == "" ? "" : " " + extra));
+        if (extra != "" || window || depth == 0) EngineHost.Print(new string(' ', depth * 2) + (window ? "window " : "") + t.name + (extra == "" ? "" : " " + extra));
         foreach (Transform c in t) if (c.gameObject.activeSelf) Print(c, depth + 1);
     }
 }

@@ -87,7 +87,7 @@ namespace UnityEngine
     /// <summary>
     /// The plain prefab format: a JSON object {"name", "tag", "active", "components": [{"type",
     /// "fields": {...}} ...], "children": [...]}. Field values: numbers, strings, booleans, [x,y,z]
-    /// for vectors, "@path/in/tree" (or "@path:Type") for an object of the same prefab, "res:Path"
+    /// for vectors, "@path/in/tree" (or "@path:Type") for an object of the same prefab ("@/Root/path" for one of the scene), "res:Path"
     /// for an asset under Resources, and arrays of those. An Animator component carries "states".
     /// </summary>
     public static class Prefab
@@ -162,7 +162,9 @@ namespace UnityEngine
                 }
         }
 
-        static bool IsBindable(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly;
+        /// <summary>Engine and plug-in types are bound; the game's own scripts are set by data only.</summary>
+        static bool IsBindable(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)
+            && (t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Plugins");
 
         static Object Child(GameObject g, string name, Type type)
         {
@@ -183,6 +185,14 @@ namespace UnityEngine
             return g.GetComponent<Component>(type) ?? g.AddInternal((Component)Activator.CreateInstance(type, true));
         }
 
+        /// <summary>"@/Root/child" names an object of the scene being built, from its root.</summary>
+        static Transform SceneObject(string path)
+        {
+            var names = path.Split('/', 2);
+            var r = EngineHost.roots.FirstOrDefault(g => g.name == names[0])?.transform;
+            return r == null || names.Length == 1 ? r : r.Find(names[1]);
+        }
+
         static object Value(JsonNode v, Type type, GameObject root, GameObject self)
         {
             if (v == null) return null;
@@ -200,7 +210,7 @@ namespace UnityEngine
                 if (s.StartsWith("@"))
                 {
                     var parts = s.Substring(1).Split(':');
-                    var t = parts[0] == "" ? root.transform : parts[0].StartsWith(".") ? self.transform.Find(parts[0].Substring(2)) : root.transform.Find(parts[0]);
+                    var t = parts[0] == "" ? root.transform : parts[0].StartsWith("/") ? SceneObject(parts[0].Substring(1)) : root.transform.Find(parts[0]);
                     if (t == null) throw new ArgumentException($"prefab {root.name}: no object {parts[0]}");
                     return Of(t.gameObject, parts.Length > 1 ? FindType(parts[1]) : type);
                 }

@@ -41,6 +41,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var go = original as GameObject ?? ((Component)original).gameObject;
             var copy = Cloner.Clone(go, position, rotation, true);
             return original is Component c ? copy.GetComponentAt(go.components.IndexOf(c)) : copy;
@@ -48,6 +49,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var go = original as GameObject ?? (original as Component).gameObject;
             var copy = Cloner.Clone(go, go.transform.position, go.transform.rotation, false);
             return original is Component c ? (T)(Object)copy.GetComponentAt(go.components.IndexOf(c)) : (T)(Object)copy;
@@ -90,6 +92,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
+            if (typeof(Transform).IsAssignableFrom(t)) return transform;
             var c = AddInternal((Component)Activator.CreateInstance(t, true));
             if (activeInHierarchy && !EngineHost.building) Lifecycle.Activate(c);
             return c;
@@ -379,7 +382,7 @@ namespace UnityEngine
         }
 
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null);
+            !f.IsStatic && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null);
 
         internal static IEnumerable<FieldInfo> ScriptFields(Type t)
         {
