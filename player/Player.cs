@@ -26,12 +26,15 @@ public static class Player
         foreach (var scene in new[] { "Loading", "Game" })
             EngineHost.SceneBuilders[scene] = () => BuildScene(scene);
         Text.Changed = (t, v) => { if (v != "" && IsToast(t.transform)) EngineHost.Print("[toast] " + v); };
+        // The servers the game calls, on loopback, with the hosts it names mapped to them (STAND_INS=off|empty).
+        StandIns.Start(Environment.GetEnvironmentVariable("STAND_INS"));
     }
 
-    static string FindRoot()
+    static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
     {
-        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            if (Directory.Exists(Path.Combine(d.FullName, "Resources", "Json")) && Directory.Exists(Path.Combine(d.FullName, "player"))) return d.FullName;
+        foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, Path.GetDirectoryName(source) })
+            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "Resources", "Json")) && Directory.Exists(Path.Combine(d.FullName, "player"))) return d.FullName;
         throw new DirectoryNotFoundException("the game's Resources folder");
     }
 
@@ -84,8 +87,9 @@ public static class Player
                 case "drag": var ab = arg.Split(' '); Drag(int.Parse(ab[0]), int.Parse(ab[1])); EngineHost.Step(Step); break;
                 case "hit": Hit(arg); EngineHost.Step(Step); break;
                 case "screen": Screen(); break;
+                case "pause": case "resume": Pause(parts[0] == "pause"); EngineHost.Step(Step); break;
                 case "quit": return false;
-                default: EngineHost.Print("commands: wait S | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | screen | quit"); break;
+                default: EngineHost.Print("commands: wait S | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | pause | resume | screen | quit"); break;
             }
         }
         catch (Exception ex) when (!(ex is OutOfMemoryException))
@@ -93,6 +97,12 @@ public static class Player
             EngineHost.Print("! " + ex.Message);
         }
         return true;
+    }
+
+    /// <summary>The app goes to the background or comes back: OnApplicationPause, as Unity sends it.</summary>
+    static void Pause(bool paused)
+    {
+        foreach (var go in Active<MonoBehaviour>().Select(m => m.gameObject).Distinct().ToArray()) EngineHost.Send(go, "OnApplicationPause", paused);
     }
 
     public static void Quit()
@@ -106,7 +116,13 @@ public static class Player
     {
         var names = path.Split('/', 2);
         var root = EngineHost.Roots.FirstOrDefault(r => r.name == names[0] && r.activeInHierarchy)?.transform ?? GameObject.Find(names[0])?.transform;
-        var t = root == null || names.Length == 1 ? root : root.Find(names[1]);
+        var t = root;
+        // A name may end in #N: the N-th child of that name (from 1), where several share it.
+        foreach (var part in names.Length == 1 ? new string[0] : names[1].Split('/'))
+        {
+            var p = part.Split('#');
+            t = t?.Cast<Transform>().Where(c => c.name == p[0]).Skip(p.Length > 1 ? int.Parse(p[1]) - 1 : 0).FirstOrDefault();
+        }
         return t?.gameObject ?? throw new ArgumentException("no object " + path);
     }
 
@@ -137,7 +153,7 @@ public static class Player
             mb = found.FirstOrDefault();
         }
         if (mb == null) throw new ArgumentException("no active " + typeName);
-        object a = value == null ? null : int.TryParse(value, out int n) ? n : (object)value;
+        object a = value == null ? null : value == "\"\"" ? "" : int.TryParse(value, out int n) ? n : (object)value;
         if (!EngineHost.Call(mb, method, a)) throw new ArgumentException($"{typeName} has no method {method}");
     }
 
@@ -146,9 +162,10 @@ public static class Player
         var boxes = SynthesisMgr.ins.AllBoxList;
         var item = PieceIn(boxes[from]) ?? throw new ArgumentException("box " + from + " holds no piece");
         Vector2 a = boxes[from].position, b = boxes[to].position;
+        // A finger's drag spans frames: it begins on the piece, moves over a few frames, and ends on the target.
         item.OnBeginDrag(new PointerEventData { position = a });
-        item.OnDrag(new PointerEventData { position = b });
-        item.OnEndDrag(new PointerEventData { position = b });
+        for (int i = 1; i <= 3; i++) { EngineHost.Step(Step); if (item != null) item.OnDrag(new PointerEventData { position = Vector3.Lerp(a, b, i / 3f) }); }
+        if (item != null) item.OnEndDrag(new PointerEventData { position = b });
     }
 
     static ItemBall PieceIn(Transform box) =>
@@ -158,7 +175,9 @@ public static class Player
     static void Hit(string path)
     {
         var target = Find(path);
-        var ball = Active<Ball>().FirstOrDefault() ?? throw new ArgumentException("no ball is flying");
+        var flying = Active<Ball>().Where(b => b.state == BallState.Battle).ToArray();
+        var ball = flying.FirstOrDefault() ?? throw new ArgumentException("no ball is flying");
+        EngineHost.Print($"  ({flying.Length} flying; a ball of damage {ball.num} touches {target.name})");
         EngineHost.Contact(ball.gameObject, target);
     }
 
@@ -170,13 +189,18 @@ public static class Player
         foreach (var root in EngineHost.Roots.Where(r => r.activeInHierarchy)) Print(root.transform, 0);
     }
 
-    static void Print(Transform t, int depth)
+    /// <summary>Objects with nothing to show are not printed; their names lead the next line down (path).</summary>
+    static void Print(Transform t, int depth, string path = "")
     {
         var texts = t.gameObject.GetComponents<Text>().Where(x => x.text != "").Select(x => "\"" + x.text + "\"");
-        var images = t.gameObject.GetComponents<Image>().Where(x => x.sprite != null).Select(x => "[" + x.sprite.name + "]");
-        var extra = string.Join(" ", texts.Concat(images));
-        bool window = t.GetComponent<BaseUI>() != null;
-        if (extra != "" || window || depth == 0) EngineHost.Print(new string(' ', depth * 2) + (window ? "window " : "") + t.name + (extra == "" ? "" : " " + extra));
-        foreach (Transform c in t) if (c.gameObject.activeSelf) Print(c, depth + 1);
+        var images = t.gameObject.GetComponents<Image>().Where(x => x.sprite != null || x.fillAmount < 1)
+            .Select(x => "[" + (x.sprite != null ? x.sprite.name : "fill") + (x.fillAmount < 1 ? " " + x.fillAmount.ToString("0.###") : "") + "]");
+        float z = t.localEulerAngles.z > 180 ? t.localEulerAngles.z - 360 : t.localEulerAngles.z;
+        var marks = new[] { t.gameObject.tag == "Untagged" ? "" : "#" + t.gameObject.tag, Math.Abs(z) < 0.5f ? "" : "rot " + z.ToString("0"),
+            t.GetComponent<iTween>() != null ? "moving" : "", t.GetComponent<IPointerClickHandler>() != null ? "tap" : "" }.Where(m => m != "");
+        var extra = string.Join(" ", marks.Concat(texts).Concat(images));
+        bool window = t.GetComponent<BaseUI>() != null, shown = extra != "" || window || depth == 0;
+        if (shown) EngineHost.Print(new string(' ', depth * 2) + (window ? "window " : "") + path + t.name + (extra == "" ? "" : " " + extra));
+        foreach (Transform c in t) if (c.gameObject.activeSelf) Print(c, shown ? depth + 1 : depth, shown ? "" : path + t.name + "/");
     }
 }

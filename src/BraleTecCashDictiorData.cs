@@ -116,6 +116,9 @@ public class BraleTecCashDictiorData : MonoBehaviour {
     }
     private static void initData()
     {
+        // No save (a new player, or after log-off): no video coins and no cash-out yet.
+        videoCount = 0;
+        CashOut_HistoryNum = 0;
         JsonArray ja = JsonMgr.DataManagerDeserializeArray(localData_Url);
         Dictionary<int, List<VideoCashOutData>> PlayerData = new Dictionary<int, List<VideoCashOutData>>();
         foreach (object data in ja)

@@ -15,8 +15,8 @@ public class BraleTecHttpSettingData : MonoBehaviour
     public static string story_url = "";
 
     /// <summary>
-    /// Only whole-number values are stored, and the one string "story_url" is kept. Dictionary.Add
-    /// throws on a key that is already present, so this must run once per process.
+    /// Only whole-number values are stored, and the one string "story_url" is kept. A later reply
+    /// overwrites the values of an earlier one.
     /// </summary>
     public static void Build_HttpData(JsonObject data)
     {
@@ -29,7 +29,7 @@ public class BraleTecHttpSettingData : MonoBehaviour
                 )
             {
                 int airr = data.GetInt(i);
-                BraleTecHttpSettingData.httpGetSettingData.Add(i, airr);
+                BraleTecHttpSettingData.httpGetSettingData[i] = airr;
             }
             else if (i == "story_url")
             {

@@ -37,6 +37,7 @@ public class BraleTecOfflineData : MonoBehaviour
         else
         {
             myData = new OfflineData();
+            waitHongbaoTime = 0;
         }
     }
 

@@ -39,6 +39,12 @@ public class BraleTecSigninData : MonoBehaviour
         {
             readData();
         }
+        else
+        {
+            // No save (a new player, or after log-off): the first day, not signed yet.
+            siginDay = 1;
+            signinPass = 0;
+        }
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ public class EnemyBox : MonoBehaviour
         }
     }
 
-    public void CreateObstacle(int index)
+    public void CreateObstacle(int index, bool isSaved = false)
     {
         // Obstacles are recorded with a negative number (-index) so they can be told apart from
         // enemy HP. The prefab array is 0-based, hence index - 1.
@@ -73,7 +73,11 @@ public class EnemyBox : MonoBehaviour
             //设置新对象的父类
             item.SetParent(transform);
             item.localScale = Vector3.one;
-            BraleTecMapData.AddEnemy(ID, new NumberClass(-index));
+            // A restored obstacle keeps its saved record, as a restored enemy does.
+            if (!isSaved)
+            {
+                BraleTecMapData.AddEnemy(ID, new NumberClass(-index));
+            }
             item.GetComponent<Obstacle>().index = -index;
             isShow = true;
         }

@@ -49,7 +49,7 @@ public class IllustratedWindow : BaseUI
             CanvasNewsMgr.ins.showNews("余额不足，观看广告增加余额");
         else if (BraleTecIllustratedData.CashNum < 10f)
             CanvasNewsMgr.ins.showNews("需达10元可提现");
-        else if (BraleTecIllustratedData.unLockAllBoss())
+        else if (!BraleTecIllustratedData.unLockAllBoss())
             CanvasNewsMgr.ins.showNews("解锁所有首领后可提现");
         else
             CanvasNewsMgr.ins.showNews("提示申请已提交，请留意微信到账信息");

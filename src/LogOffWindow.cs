@@ -31,6 +31,10 @@ public class LogOffWindow : BaseUI
             yield return null;
         }
         yield return new WaitForSeconds(0.1f);
+        // The Game scene's objects go with it, so their event handlers must go too: the next
+        // Game scene adds its own.
+        foreach (GMEventType type in System.Enum.GetValues(typeof(GMEventType)))
+            GameEventConter.Instance.RemoveEventAll(type);
         asyncOperation.allowSceneActivation = true;
     }
 

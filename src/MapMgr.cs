@@ -127,7 +127,7 @@ public class MapMgr : MonoBehaviour {
                     if (MapList[i].HP.numBase < 0)
                     {
                         int _index = (int)(-MapList[i].HP.numBase);
-                        EnemyMap[rank][line].CreateObstacle(_index);
+                        EnemyMap[rank][line].CreateObstacle(_index, true);
                     }
                     else
                     {
@@ -616,7 +616,7 @@ public class MapMgr : MonoBehaviour {
     void OnApplicationPause(bool pauseStatus)
     {
         // On pause, offline data, upload state and the board are saved. On resume, user data is
-        // reloaded and the offline window opens 0.5 seconds later.
+        // reloaded and TopBoxMgr opens the offline window 0.5 seconds later.
         if (pauseStatus == true)
         {
             BraleTecOfflineData.writeData();
@@ -626,7 +626,7 @@ public class MapMgr : MonoBehaviour {
         else
         {
             BraleTecOfflineData.loading_UserData();
-            Invoke("gotoOffLineWindow", 0.5f);
+            GameObject.Find("TopBoxMgr").GetComponent<TopBoxMgr>().Invoke("gotoOffLineWindow", 0.5f);
         }
     }
     /// <summary>

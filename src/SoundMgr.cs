@@ -160,6 +160,7 @@ public class SoundMgr : MonoBehaviour {
     public void PlayBGM()
     {
         isBossBGM = false;
+        if(!MySoundData.isOpenMusic){ return; }
         AudioClip clip = (AudioClip)Resources.Load("GameSound/bgm");
         BGM.clip = clip;
         BGM.Play();
@@ -176,6 +177,7 @@ public class SoundMgr : MonoBehaviour {
     public void PlayBossBGM()
     {
         isBossBGM = true;
+        if(!MySoundData.isOpenMusic){ return; }
         AudioClip clip = (AudioClip)Resources.Load("GameSound/boss_bgm");
         BGM.clip = clip;
         BGM.Play();

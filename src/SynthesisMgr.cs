@@ -493,6 +493,7 @@ public class SynthesisMgr : MonoBehaviour
 
         BraleTecMissonData.AddMissonNum("合成猫猫");
         AllBoxList[boxID].GetChild(0).GetComponent<ItemBall>().InitForSynthesis(boxID, levelup);
+        Invoke("SaveSynthesisBoxID", 0.05f);
     }
 
     /// <summary>

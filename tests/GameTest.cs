@@ -28,10 +28,19 @@ namespace Tests
         {
             Player.Setup(dir);
             EngineHost.Print = s => Printed.Add(s);
+            // The game's static data starts as a new process has it: defaults, then each class's static initializers.
+            foreach (var t in typeof(BaseUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            {
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                t.TypeInitializer?.Invoke(null, null);
+            }
             // The game's event hubs are static: a fresh game starts with none of the last one's handlers.
             foreach (var t in new[] { typeof(GameEventConter), typeof(UrlEventConter) })
                 t.GetField("eventDispatcher", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t));
             BraleTecDataMgr.isShowUI = false;
+            // Only a saved user is read back: a fresh game has none in memory.
+            BraleTecUseInfo.myData = new UserInfo();
         }
 
         /// <summary>Starts at Loading as the player does; with signIn, taps the sign-in button and waits for Game.</summary>
@@ -42,10 +51,12 @@ namespace Tests
             if (signIn && EngineHost.ActiveScene == "Loading") Run("tap loading.onAuthorization", "wait 2");
         }
 
-        /// <summary>Quits as the player does and starts again on the same saved data.</summary>
-        protected void Restart()
+        /// <summary>Quits as the player does and starts again on the same saved data; whileAway may
+        /// change that data (and save it) while the game is closed.</summary>
+        protected void Restart(Action whileAway = null)
         {
             Player.Quit();
+            whileAway?.Invoke();
             Fresh();
             Player.Start();
             Run("wait 1");

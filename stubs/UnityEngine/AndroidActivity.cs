@@ -1,9 +1,9 @@
 // Stand-in for the game's Java activity with its ad, WeChat sign-in and analytics SDKs and the
-// game server behind it. Prints each call; the calls that have a callback are answered on the next
-// frame by a message to the AsMgr object, as UnityPlayer.UnitySendMessage does. Ads always play to
-// the end, sign-in returns one test account, settings come from AndroidSettings.json beside this
-// file, video coins are counted per day (capped by "video_coin_day_max" there) and cash-out
-// requests are accepted.
+// game server behind it. Prints each call and each answer; the calls that have a callback are
+// answered on the next frame by a message to the AsMgr object, as UnityPlayer.UnitySendMessage
+// does. Ads always play to the end, sign-in returns one test account, settings come from
+// AndroidSettings.json beside this file, video coins are counted per day (capped by
+// "video_coin_day_max" there) and cash-out requests are accepted.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +16,9 @@ namespace UnityEngine
     {
         /// <summary>The device and server clock (a test may move it).</summary>
         public static Func<DateTimeOffset> Clock = () => DateTimeOffset.Now;
-        static readonly Dictionary<string, int> videoCoins = new Dictionary<string, int>();
+        /// <summary>The server's answer to a cash-out request (a test may change it).</summary>
+        public static string CashReply = "{\"code\":0,\"msg\":\"ok\"}";
+        internal static readonly Dictionary<string, int> videoCoins = new Dictionary<string, int>();
         static JsonObject settings;
 
         static JsonObject Settings => settings ??= JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "AndroidSettings.json"))).AsObject();
@@ -51,7 +53,7 @@ namespace UnityEngine
                     videoCoins[day] = ++coins;
                     Answer("uploadVideoCoinCallBack", "{\"code\":0,\"data\":{\"total_coin\":" + coins + "}}");
                     break;
-                case "uploadCash": Answer("uploadCash_CallBack", "{\"code\":0,\"msg\":\"ok\"}"); break;
+                case "uploadCash": Answer("uploadCash_CallBack", CashReply); break;
             }
         }
 
@@ -60,6 +62,7 @@ namespace UnityEngine
         static void Answer(string callback, string content) => EngineHost.nextFrame.Add(() =>
         {
             var target = GameObject.Find("AsMgr");
+            EngineHost.Print($"[android] -> {callback}({content})");
             if (target != null) target.SendMessage(callback, content);
         });
     }

@@ -45,10 +45,17 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
-            var dir = Path.Combine(EngineHost.ResourcesPath, Path.GetDirectoryName(path) ?? "");
-            if (!Directory.Exists(dir)) return null;
-            var file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault();
-            return file == null ? null : Asset(file, path, type);
+            // The game's Resources folder first, then those under Application.dataPath (the project's
+            // Assets, where the game saves downloaded pictures), as in the editor.
+            var roots = new[] { EngineHost.ResourcesPath }.Concat(Directory.Exists(Application.dataPath)
+                ? Directory.GetDirectories(Application.dataPath, "Resources", SearchOption.AllDirectories) : Array.Empty<string>());
+            foreach (var root in roots)
+            {
+                var dir = Path.Combine(root, Path.GetDirectoryName(path) ?? "");
+                var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
+                if (file != null) return Asset(file, path, type);
+            }
+            return null;
         }
 
         public static Object[] LoadAll(string path)

@@ -86,7 +86,9 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1;
+        float vol = 1;
+        /// <summary>A playing source going silent or audible again (a music fade) is printed.</summary>
+        public float volume { get => vol; set { if (isPlaying && (value <= 0) != (vol <= 0)) EngineHost.Print($"[sound] {(value <= 0 ? "mute" : "unmute")} {clip?.name}"); vol = value; } }
         public float pitch { get; set; } = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; EngineHost.Print($"[sound] {(loop ? "music" : "play")} {clip?.name}"); }

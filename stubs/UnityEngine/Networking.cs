@@ -35,7 +35,9 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal Task task;
-        public override bool isDone => task.IsCompleted;
+        // Frames here take no real time: the frame waits for the answer (the loopback stand-ins answer
+        // at once, a refused or unknown host fails), so a run always sees it on the same frame.
+        public override bool isDone => task.Wait(TimeSpan.FromSeconds(15));
     }
 
     public class UnityWebRequest

@@ -42,12 +42,16 @@ namespace UnityEngine
 
         public static void SetSeed(int seed) => Random.rng = new System.Random(seed);
 
-        /// <summary>Forgets every object, invoke and loaded asset: a fresh engine (used by tests).</summary>
+        /// <summary>Destroys every object, as quitting the app does, and forgets invokes, loaded assets
+        /// and the Android stand-in's video coins: a fresh engine, as a new start of the player (used
+        /// by tests).</summary>
         public static void Reset()
         {
+            foreach (var r in roots.ToArray()) Lifecycle.DestroyNow(r);
             roots.Clear(); destroyQueue.Clear(); invokes.Clear(); nextFrame.Clear();
             Resources.cache.Clear();
             Exceptions.Clear();
+            AndroidActivity.videoCoins.Clear();
             SceneManagement.SceneManager.pending = null;
             Time.time = 0; FrameCount = 0; ActiveScene = null;
             PlayerPrefs.Reload();
