@@ -61,6 +61,8 @@ public static class Player
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         Setup(Environment.GetEnvironmentVariable("PLAYER_DATA") ?? Path.Combine(FindRoot(), ".playerdata"));
+        // A local-mode build (BraleTecDataMgr.isLocal, the developers' switch): PLAYER_LOCAL=1.
+        BraleTecDataMgr.isLocal = Environment.GetEnvironmentVariable("PLAYER_LOCAL") == "1";
         Start();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -153,7 +155,7 @@ public static class Player
             mb = found.FirstOrDefault();
         }
         if (mb == null) throw new ArgumentException("no active " + typeName);
-        object a = value == null ? null : value == "\"\"" ? "" : int.TryParse(value, out int n) ? n : (object)value;
+        object a = value == null ? null : value.Length > 1 && value[0] == '"' && value[^1] == '"' ? value[1..^1] : int.TryParse(value, out int n) ? n : (object)value;
         if (!EngineHost.Call(mb, method, a)) throw new ArgumentException($"{typeName} has no method {method}");
     }
 

@@ -13,6 +13,13 @@ namespace Tests
         static string TextOf(string path) => Find(path).GetComponent<Text>().text;
         static bool Shown(string path) => Find(path).activeInHierarchy;
 
+        /// <summary>Every command must reach its target: the player prints "! ..." when one does not.</summary>
+        new void Run(params string[] commands)
+        {
+            base.Run(commands);
+            Assert.DoesNotContain(Printed, l => l.StartsWith("! "));
+        }
+
         [Fact]
         public void J13_BookFillsByVideoAndPaysAFullEntry()
         {
@@ -123,11 +130,12 @@ namespace Tests
             {
                 Run("wait 31", "tap FukaItem.OpenShowWufu", "tap ShowWufuRewardWindow.OpenGetWufu");
                 Assert.Equal(sprite, Find("UIMgr/GetWufuRewardWindow/Basic/wufuicon").GetComponent<Image>().sprite.name);
-                Run("wait 1.5");
+                Run("wait 2.3");
                 Assert.True(Shown("UIMgr/GetWufuRewardWindow/GetAni/Line"));
                 Assert.Equal("1/10", TextOf("UIMgr/GetWufuRewardWindow/GetAni/lbBarNum"));
-                Run("wait 2");
+                Run("wait 1");
                 Assert.False(Find("UIMgr/GetWufuRewardWindow").activeSelf);
+                Assert.True(Vector3.Distance(Find("CanvasBottomBox/BtnWufu").transform.position, Find("UIMgr/GetWufuRewardWindow/GetAni").transform.position) < 1);
                 Assert.Equal(1, BraleTecWufuData.GetWufuNowNum(card));
             }
             Assert.True(Find("TopBoxMgr/ShouJiWufu").activeSelf);

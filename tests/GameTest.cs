@@ -28,19 +28,36 @@ namespace Tests
         {
             Player.Setup(dir);
             EngineHost.Print = s => Printed.Add(s);
-            // The game's static data starts as a new process has it: defaults, then each class's static initializers.
-            foreach (var t in typeof(BaseUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            {
-                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                t.TypeInitializer?.Invoke(null, null);
-            }
+            // The game's static data starts as a new process has it (the values taken before any game code ran).
+            initialStatics ??= typeof(BaseUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+            foreach (var kv in initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
             // The game's event hubs are static: a fresh game starts with none of the last one's handlers.
             foreach (var t in new[] { typeof(GameEventConter), typeof(UrlEventConter) })
                 t.GetField("eventDispatcher", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(t));
             BraleTecDataMgr.isShowUI = false;
-            // Only a saved user is read back: a fresh game has none in memory.
-            BraleTecUseInfo.myData = new UserInfo();
+        }
+
+        static Dictionary<FieldInfo, object> initialStatics;
+
+        /// <summary>A deep copy of plain data: arrays, lists, dictionaries and objects of fields.</summary>
+        static object Copy(object o)
+        {
+            var t = o?.GetType();
+            if (o == null || t.IsValueType || o is string || o is Delegate || o is UnityEngine.Object) return o;
+            if (o is Array a) { var c = (Array)a.Clone(); for (int i = 0; i < c.Length; i++) c.SetValue(Copy(a.GetValue(i)), i); return c; }
+            if (o is System.Collections.IList l) { var c = (System.Collections.IList)Activator.CreateInstance(t); foreach (var x in l) c.Add(Copy(x)); return c; }
+            if (o is System.Collections.IDictionary d)
+            {
+                var c = (System.Collections.IDictionary)Activator.CreateInstance(t);
+                foreach (System.Collections.DictionaryEntry e in d) c.Add(e.Key, Copy(e.Value));
+                return c;
+            }
+            var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
+            for (var k = t; k != null; k = k.BaseType)
+                foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) f.SetValue(copy, Copy(f.GetValue(copy)));
+            return copy;
         }
 
         /// <summary>Starts at Loading as the player does; with signIn, taps the sign-in button and waits for Game.</summary>

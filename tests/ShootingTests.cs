@@ -33,6 +33,7 @@ namespace Tests
         public void J5_LevelIsShotClearedPassedAndTheNextOneBuilt()
         {
             StartAtLevel(1);
+            Assert.Equal(6 * 4 + 1, Player.Active<EnemyBox>().Length);
             int gems = Alive().Length;
             Assert.InRange(gems, 8, 15);
             var obstacles = Player.Active<Obstacle>();
@@ -71,6 +72,7 @@ namespace Tests
             var hp = enemy.EnemyHP;
             Hit(enemy);
             Assert.Equal((hp - ball.num).ToString(), enemy.EnemyHP.ToString());
+            Assert.True(enemy.myAni.GetCurrentAnimatorStateInfo(0).IsName("Hit"));
             Assert.True(Saw("[sound] hit") && Find("CanvasUnderNewsMgr/RedBox_Parent/RedBoxNews/ObjectAni/lbNews").GetComponent<Text>().text == "-4");
 
             var gold = BraleTecBasicData.PlayerGold;
@@ -89,6 +91,14 @@ namespace Tests
         public void FinishReturnsTheBall_ZonesPayGold_TanghuangSounds()
         {
             StartAtLevel(1);
+            // Straight through the physics stand-in: the command's frame may shoot the returned ball again.
+            var ball = Flying().Single();
+            EngineHost.Contact(ball.gameObject, Find("Zones/Finish"));
+            Assert.Equal(BallState.Ready, ball.state);
+            Assert.Equal(BallMgr.ins.startPoint.position, ball.transform.position);
+            Assert.Equal(Vector2.zero, ball.GetComponent<Rigidbody2D>().velocity);
+
+            Run("wait 0.3");
             var gold = BraleTecBasicData.PlayerGold;
             Run("hit Zones/MiniGold");
             Assert.Equal((gold + BraleTecBasicData.GetAddCold(CostType.miniGoldZone)).ToString(), BraleTecBasicData.PlayerGold.ToString());
@@ -98,13 +108,6 @@ namespace Tests
             Assert.True(BraleTecBasicData.PlayerGold >= gold + new NumberClass(300));
             Run("hit Zones/Tanghuang");
             Assert.True(Saw("[sound] hit_tanghuang"));
-
-            // Straight through the physics stand-in: the command's frame may shoot the returned ball again.
-            var ball = Flying().Single();
-            EngineHost.Contact(ball.gameObject, Find("Zones/Finish"));
-            Assert.Equal(BallState.Ready, ball.state);
-            Assert.Equal(BallMgr.ins.startPoint.position, ball.transform.position);
-            Assert.Equal(Vector2.zero, ball.GetComponent<Rigidbody2D>().velocity);
         }
 
         [Fact]

@@ -47,8 +47,8 @@ namespace UnityEngine
         {
             // The game's Resources folder first, then those under Application.dataPath (the project's
             // Assets, where the game saves downloaded pictures), as in the editor.
-            var roots = new[] { EngineHost.ResourcesPath }.Concat(Directory.Exists(Application.dataPath)
-                ? Directory.GetDirectories(Application.dataPath, "Resources", SearchOption.AllDirectories) : Array.Empty<string>());
+            var roots = new[] { EngineHost.ResourcesPath }.Concat(new[] { Application.dataPath }.Where(Directory.Exists)
+                .SelectMany(d => Directory.GetDirectories(d, "Resources", SearchOption.AllDirectories)));
             foreach (var root in roots)
             {
                 var dir = Path.Combine(root, Path.GetDirectoryName(path) ?? "");
