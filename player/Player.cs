@@ -199,7 +199,9 @@ public static class Player
             .Select(x => "[" + (x.sprite != null ? x.sprite.name : "fill") + (x.fillAmount < 1 ? " " + x.fillAmount.ToString("0.###") : "") + "]");
         float z = t.localEulerAngles.z > 180 ? t.localEulerAngles.z - 360 : t.localEulerAngles.z;
         var marks = new[] { t.gameObject.tag == "Untagged" ? "" : "#" + t.gameObject.tag, Math.Abs(z) < 0.5f ? "" : "rot " + z.ToString("0"),
-            t.GetComponent<iTween>() != null ? "moving" : "", t.GetComponent<IPointerClickHandler>() != null ? "tap" : "" }.Where(m => m != "");
+            t.GetComponent<iTween>() != null ? "moving" : "", t.GetComponent<IPointerClickHandler>() != null ? "tap" : "",
+            t.GetComponent<Button>() != null ? "button" : "", t.GetComponent<InputField>() != null ? "input" : "",
+            t.GetComponent<DragonBones.UnityArmatureComponent>() is { } arm && arm.animation.lastAnimationName != null ? "anim " + arm.animation.lastAnimationName : "" }.Where(m => m != "");
         var extra = string.Join(" ", marks.Concat(texts).Concat(images));
         bool window = t.GetComponent<BaseUI>() != null, shown = extra != "" || window || depth == 0;
         if (shown) EngineHost.Print(new string(' ', depth * 2) + (window ? "window " : "") + path + t.name + (extra == "" ? "" : " " + extra));

@@ -127,7 +127,7 @@ public class MapMgr : MonoBehaviour {
                     if (MapList[i].HP.numBase < 0)
                     {
                         int _index = (int)(-MapList[i].HP.numBase);
-                        EnemyMap[rank][line].CreateObstacle(_index);
+                        EnemyMap[rank][line].CreateObstacle(_index, true);
                     }
                     else
                     {

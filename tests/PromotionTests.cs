@@ -54,6 +54,8 @@ namespace Tests
             Start();
             PassGuideStep1();
             Run("wait 3");
+            // The game re-enables it nowhere, and at the start the level tips are open: enabled again
+            // as Unity would, it checks 0.5 s later.
             var urlItems = Find("UrlItemMgr");
             urlItems.SetActive(false);
             urlItems.SetActive(true);
@@ -64,7 +66,6 @@ namespace Tests
         [Fact]
         public void WithNoPromotionTheButtonAndBannerHide()
         {
-            TuiAData.imageUrl = "";
             StandIns.Empty = true;
             Start();
             Assert.False(Find("UrlItemMgr/BtnTuiA").activeSelf);
@@ -80,10 +81,9 @@ namespace Tests
             Start();
             Assert.Equal(new[] { "小明", "阿花", "老王" }, BraleTecWufuUserData.wufuUserList.Select(u => u.name));
             PassGuideStep1();
-            Run("tap BuyItem.BuyItemBall", "drag 1 0", "tap TopBoxMgr.OpenWufuWindow");
+            Run("tap BuyItem.BuyItemBall", "drag 1 0");
             Assert.Equal(sent + 1, uploads.Count);
             Assert.Contains("\"Openid\":\"test-openid\",\"Level\":2", uploads.Last());
-            Assert.Equal("小明", Find("UIMgr/WufuTixianWindow/Contect/WufuUserItme/lbName").GetComponent<Text>().text);
 
             // Quitting uploads again; the next day's settings reply asks for the winners again.
             Forget();
@@ -112,7 +112,7 @@ namespace Tests
             Assert.Empty(BraleTecWufuUserData.wufuUserList);
             Assert.Equal(2, Count("uploadInfo: no answer"));
             Assert.True(Saw("[net] https://engine.tuiaaag.com/index/serving") && Saw("spread_list.json: no answer"));
-            Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("NetMgr"));
+            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }

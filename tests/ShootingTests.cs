@@ -180,7 +180,7 @@ namespace Tests
         [Fact]
         public void QuitMidLevel_TheSameEnemiesComeBack_AndObstaclesAreNotRecordedAgain()
         {
-            StartAtLevel(1);
+            StartAtLevel(2);
             Hit(Alive()[0]);
             Run("wait 1.1");
             var before = Board();

@@ -157,8 +157,8 @@ namespace Tests
 
             int closed = 0;
             AsMgr.ins.showWindowAD("test", () => closed++);
-            Run("wait 0.2", "tap AsMgr.windowVideoClose 0");
-            Assert.Equal(1, closed);
+            Run("wait 0.2", "tap AsMgr.windowVideoClose \"0\"");
+            Assert.Equal((1, 2), (closed, Count("video_quanpin_success")));
 
             BraleTecDataMgr.isJumpAD = true;
             try

@@ -1,7 +1,8 @@
 // Stand-in for the internet the game reaches itself (GAPS.md §7): starts the stand-in servers of this
 // folder on free loopback ports and points every host the code names at them. The game's own
 // WebRequest posts (NetMgr, UrlNetMgr) are redirected by WebRequest.RegisterPrefix, the
-// UnityWebRequest stand-in by EngineHost.MapUrl; the game's code is untouched.
+// UnityWebRequest stand-in by EngineHost.MapUrl; the game's code is untouched. Any other host gets
+// no answer, so nothing but loopback is reached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,9 +43,8 @@ public static class StandIns
         EngineHost.MapUrl = u => Map(new Uri(u)).ToString();
         if (registered) return;
         registered = true;
-        foreach (var host in Hosts.Keys)
-            foreach (var scheme in new[] { "http://", "https://" })
-                WebRequest.RegisterPrefix(scheme + host + "/", new Creator());
+        foreach (var scheme in new[] { "http://", "https://" })
+            WebRequest.RegisterPrefix(scheme, new Creator());
     }
 
     public static void Stop()
@@ -52,10 +52,16 @@ public static class StandIns
         foreach (var s in Hosts.Values) s.Stop();
     }
 
-    /// <summary>A URL of a mapped host goes to its stand-in, path and query kept.</summary>
+    /// <summary>A URL of a mapped host goes to its stand-in, path and query kept; any other host but
+    /// loopback is not looked up and gets no answer, as an unknown host.</summary>
     public static Uri Map(Uri uri)
     {
-        if (!Hosts.TryGetValue(uri.Authority, out var s)) return uri;
+        if (!Hosts.TryGetValue(uri.Authority, out var s))
+        {
+            if (uri.IsLoopback) return uri;
+            EngineHost.Print("[net] " + uri + ": no answer (no stand-in for this host)");
+            throw new WebException("no stand-in for " + uri.Host, WebExceptionStatus.NameResolutionFailure);
+        }
         if (!s.Running) EngineHost.Print("[net] " + uri + ": no answer (its stand-in is stopped)");
         return new Uri(s.Base, uri.PathAndQuery);
     }

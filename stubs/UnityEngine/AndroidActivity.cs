@@ -29,7 +29,7 @@ namespace UnityEngine
             EngineHost.Print($"[android] {method}({arg})");
             switch (method)
             {
-                case "initPlatformSDK": Answer("PlatformSDK_CallBack", "{\"game\":\"cat\",\"channel\":\"test\",\"os\":\"android\"}"); break;
+                case "initPlatformSDK": Answer("PlatformSDK_CallBack", "{\"game\":\"cat\",\"channel\":\"test\",\"os\":1}"); break;
                 case "wxLogin":
                     Answer("LoginCallBack", "{\"code\":0,\"data\":{\"user_info\":{\"openid\":\"test-openid\",\"invite_code\":\"TEST01\",\"headurl\":\"http://img.test/head.png\",\"nickname\":\"tester\"}}}");
                     break;
