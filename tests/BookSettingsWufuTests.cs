@@ -13,13 +13,6 @@ namespace Tests
         static string TextOf(string path) => Find(path).GetComponent<Text>().text;
         static bool Shown(string path) => Find(path).activeInHierarchy;
 
-        /// <summary>Every command must reach its target: the player prints "! ..." when one does not.</summary>
-        new void Run(params string[] commands)
-        {
-            base.Run(commands);
-            Assert.DoesNotContain(Printed, l => l.StartsWith("! "));
-        }
-
         [Fact]
         public void J13_BookFillsByVideoAndPaysAFullEntry()
         {

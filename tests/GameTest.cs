@@ -79,9 +79,15 @@ namespace Tests
             Run("wait 1");
         }
 
+        /// <summary>Runs the player's commands; each must reach its target (the player prints "! ..." when one does not).</summary>
         protected void Run(params string[] commands)
         {
-            foreach (var c in commands) Player.Execute(c);
+            foreach (var c in commands)
+            {
+                int before = Printed.Count;
+                Player.Execute(c);
+                Xunit.Assert.DoesNotContain(Printed.Skip(before), l => l.StartsWith("! "));
+            }
         }
 
         protected bool Saw(string text) => Printed.Any(l => l.Contains(text));

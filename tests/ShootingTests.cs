@@ -118,7 +118,8 @@ namespace Tests
             BraleTecBasicData.SynthesisBox = new List<int> { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
             Restart();
             Assert.True(Shown("LevelStartTipsWindow"));
-            Run("wait 0.5", "hit Zones/Finish");
+            Run("wait 0.5");
+            Player.Execute("hit Zones/Finish");
             Assert.True(Saw("! no ball is flying"));
             while (Shown("LevelStartTipsWindow")) Run("wait 0.05");
             Run("wait 0.4");
