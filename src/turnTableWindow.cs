@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The wheel. Free spins are spent first and pay gold; once they are gone, a spin plays a video
@@ -9,12 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class turnTableWindow : BaseUI
 {
-    public Text lbFreeCoin;
-    public Text lbADCoin;
-
     protected override void OnShow(object[] param)
     {
-        UpdateData();
     }
 
     /// <summary>
@@ -46,7 +41,6 @@ public class turnTableWindow : BaseUI
     void ShowReward(CostType type)
     {
         turnTableData data = RandomData();
-        UpdateData();
         GameEventConter.Instance.ExecuteEvent(GMEventType.UpdateBottomBox);
         UIMgr.ins.ShowUI(GameUIType.GetCost, data.num, type);
     }
@@ -72,12 +66,6 @@ public class turnTableWindow : BaseUI
             num -= item.weight;
         }
         return list[list.Count - 1];
-    }
-
-    void UpdateData()
-    {
-        lbFreeCoin.text = BraleTecTurnTableData.TurnTable_FreeCoin + "";
-        lbADCoin.text = BraleTecTurnTableData.TurnTable_ADCoin + "";
     }
 
     protected override void OnHide()

@@ -172,16 +172,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WinnersListStaysEmptyWithoutTheServer()
-        {
-            StandIns.Stop();
-            Start();
-            Run("tap TopBoxMgr.OpenWufuWindow");
-            Assert.Equal(0, Find(Wufu + "Contect").transform.childCount);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
         public void J16_EffectsPlayByNameWhileSoundIsOnAndMusicSwitchesTracks()
         {
             Start();

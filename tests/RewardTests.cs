@@ -122,7 +122,6 @@ namespace Tests
             Run("tap turnTableWindow.btnTurnTable", "wait 0.2", "tap GetCostWindow.ShowCost");
             Assert.True(Saw("[android] showVideoAd") && Saw("setTrackingEvent(event_8)"));
             Assert.Equal((score + 300, 6), (BraleTecBasicData.NowScore, BraleTecTurnTableData.TurnTable_ADCoin));
-            Assert.Equal("6", Label("UIMgr/turnTableWindow/lbADCoin"));
 
             BraleTecTurnTableData.TurnTable_ADCoin = 1;
             Run("tap RewardBoxWindow.GetReward", "wait 5", "tap turnTableWindow.btnTurnTable", "wait 0.2", "tap GetCostWindow.ShowCost");
