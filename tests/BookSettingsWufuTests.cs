@@ -10,7 +10,6 @@ namespace Tests
     {
         const string Book = "UIMgr/IllustratedWindow/", Setting = "UIMgr/SettingWindow/", Wufu = "UIMgr/WufuTixianWindow/";
 
-        static string TextOf(string path) => Find(path).GetComponent<Text>().text;
         static bool Shown(string path) => Find(path).activeInHierarchy;
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Tests
 {
@@ -94,6 +95,7 @@ namespace Tests
         protected int Count(string text) => Printed.Count(l => l.Contains(text));
         protected void Forget() => Printed.Clear();
         protected static GameObject Find(string path) => Player.Find(path);
+        protected static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
         public void Dispose()
         {

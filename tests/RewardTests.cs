@@ -8,7 +8,6 @@ namespace Tests
     /// <summary>Reward windows (J7), sign-in (J8), missions (J9), the wheel (J10), offline pay (J12).</summary>
     public class RewardTests : GameTest
     {
-        static string Label(string path) => Find(path).GetComponent<Text>().text;
         static bool Shown(GameUIType type) => UIMgr.ins.ActiveSelfUI(type);
 
         [Theory]
@@ -43,10 +42,10 @@ namespace Tests
 
             Assert.Equal(video, Saw("[android] showVideoAd"));
             Assert.True(Shown(GameUIType.RewardBox) && !Shown(GameUIType.GetCost));
-            bool isGold = Label("UIMgr/RewardBoxWindow/lbTips").EndsWith("金币");
+            bool isGold = TextOf("UIMgr/RewardBoxWindow/lbTips").EndsWith("金币");
             Assert.Equal((isGold ? gold + new NumberClass(100) : gold).ToString(), BraleTecBasicData.PlayerGold.ToString());
             Assert.Equal(isGold ? score : score + 100, BraleTecBasicData.NowScore);
-            if (!isGold) Assert.Contains("领取后余额≈<color=#00FF05>" + BraleTecBasicData.RateCash.ToString("0.00") + "元", Label("UIMgr/RewardBoxWindow/lbTips2"));
+            if (!isGold) Assert.Contains("领取后余额≈<color=#00FF05>" + BraleTecBasicData.RateCash.ToString("0.00") + "元", TextOf("UIMgr/RewardBoxWindow/lbTips2"));
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -116,7 +115,7 @@ namespace Tests
             for (int i = 0; i < 3; i++) Run("tap turnTableWindow.btnTurnTable", "tap GetCostWindow.ShowCost", "tap RewardBoxWindow.GetReward");
             Assert.Equal((gold + new NumberClass(900)).ToString(), BraleTecBasicData.PlayerGold.ToString());
             Assert.False(Saw("showVideoAd"));
-            Assert.Equal("7", Label("CanvasBottomBox/RedPoint_TurnTable/RedPointNum_TurnTable"));
+            Assert.Equal("7", TextOf("CanvasBottomBox/RedPoint_TurnTable/RedPointNum_TurnTable"));
 
             int score = BraleTecBasicData.NowScore;
             Run("tap turnTableWindow.btnTurnTable", "wait 0.2", "tap GetCostWindow.ShowCost");
@@ -151,8 +150,8 @@ namespace Tests
             BraleTecBasicData.PlayerGuide = 4;
             Restart(() => Away(10));
             Run("wait 0.5");
-            Assert.Equal("+1.5K", Label("UIMgr/offLineWindow/lbBasicReward"));
-            Assert.Equal("6K", Label("UIMgr/offLineWindow/lbDoubleReward"));
+            Assert.Equal("+1.5K", TextOf("UIMgr/offLineWindow/lbBasicReward"));
+            Assert.Equal("6K", TextOf("UIMgr/offLineWindow/lbDoubleReward"));
             var gold = BraleTecBasicData.PlayerGold;
             Run("tap offLineWindow.GetDouble", "wait 0.2");
             Assert.True(Saw("[android] showVideoAd") && Saw("setTrackingEvent(event_9)"));
@@ -166,7 +165,7 @@ namespace Tests
             Away(6);
             Run("resume", "wait 1");
             Assert.True(Shown(GameUIType.OffLine));
-            Assert.Equal("+900", Label("UIMgr/offLineWindow/lbBasicReward"));
+            Assert.Equal("+900", TextOf("UIMgr/offLineWindow/lbBasicReward"));
         }
     }
 }

@@ -25,7 +25,6 @@ namespace Tests
         static Ball[] Flying() => Player.Active<Ball>().Where(b => b.state == BallState.Battle).ToArray();
         void Hit(Component target) => Run("hit " + Player.PathOf(target.transform));
         static bool Shown(string window) => UIMgr.ins.transform.Find(window)?.gameObject.activeSelf == true;
-        static string Text(string path) => Find(path).GetComponent<Text>().text;
         static List<string> Board() => Player.Active<EnemyBox>().Where(b => b.transform.childCount > 0)
             .Select(b => b.name + " " + (b.transform.GetChild(0).GetComponent<Enemy>()?.EnemyHP.ToString() ?? "obstacle")).ToList();
 
@@ -54,10 +53,10 @@ namespace Tests
             Assert.True(Saw("[android] showVideoAd") && Shown("RewardBoxWindow"));
             Run("tap RewardBoxWindow.GetReward", "wait 0.5");
             Assert.True(Shown("LevelStartTipsWindow"));
-            Assert.Equal("2", Text("UIMgr/LevelStartTipsWindow/LevelTips"));
+            Assert.Equal("2", TextOf("UIMgr/LevelStartTipsWindow/LevelTips"));
             Run("wait 2");
             Assert.InRange(Alive().Length, 8, 15);
-            Assert.Equal("Lv.2", Text("TopBoxMgr/BasicLevelTips/lbNowLevel"));
+            Assert.Equal("Lv.2", TextOf("TopBoxMgr/BasicLevelTips/lbNowLevel"));
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -102,7 +101,7 @@ namespace Tests
             var gold = BraleTecBasicData.PlayerGold;
             Run("hit Zones/MiniGold");
             Assert.Equal((gold + BraleTecBasicData.GetAddCold(CostType.miniGoldZone)).ToString(), BraleTecBasicData.PlayerGold.ToString());
-            Assert.Equal("+" + BraleTecBasicData.GetAddCold(CostType.miniGoldZone), Text("Zones/MiniGold/RedBoxNews/ObjectAni/lbNews"));
+            Assert.Equal("+" + BraleTecBasicData.GetAddCold(CostType.miniGoldZone), TextOf("Zones/MiniGold/RedBoxNews/ObjectAni/lbNews"));
             gold = BraleTecBasicData.PlayerGold;
             Run("hit Zones/RewardScore");
             Assert.True(BraleTecBasicData.PlayerGold >= gold + new NumberClass(300));
@@ -150,13 +149,13 @@ namespace Tests
             var boss = Alive().Single();
             Assert.Equal("Boss1", boss.name);
             Assert.Empty(Player.Active<Obstacle>());
-            Assert.StartsWith("倒计时 02:5", Text("TopBoxMgr/BossLevelTips/LevelBossCountDownTips"));
+            Assert.StartsWith("倒计时 02:5", TextOf("TopBoxMgr/BossLevelTips/LevelBossCountDownTips"));
 
             Run("wait 180");
             Assert.True(Shown("lostLevelTipsWindow") && Saw("[sound] boss_lose"));
             Assert.Equal(1, BraleTecLevelData.NowLevel);
             Run("wait 2.1");
-            Assert.Equal("1", Text("UIMgr/LevelStartTipsWindow/LevelTips"));
+            Assert.Equal("1", TextOf("UIMgr/LevelStartTipsWindow/LevelTips"));
             Run("wait 2");
             Assert.InRange(Alive().Length, 8, 15);
             Assert.Equal(-1, BraleTecLevelData.CountDownTime);
@@ -175,7 +174,7 @@ namespace Tests
             Run("tap GetCostWindow.ShowCost", "wait 0.5", "tap RewardBoxWindow.GetReward");
             Assert.True(Shown("IllustratedTipsWindow"));
             Run("tap IllustratedTipsWindow.btnHide");
-            Assert.Equal("6", Text("UIMgr/LevelStartTipsWindow/LevelTips"));
+            Assert.Equal("6", TextOf("UIMgr/LevelStartTipsWindow/LevelTips"));
         }
 
         [Fact]

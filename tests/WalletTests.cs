@@ -8,7 +8,6 @@ namespace Tests
     /// <summary>The cash-out wallet (J11): tiers, video coins, the server's answers, history, rules, log-off.</summary>
     public class WalletTests : GameTest
     {
-        static string Label(string path) => Find(path).GetComponent<Text>().text;
         static void Reply(string callback, string content) => EngineHost.Send(Find("AsMgr"), callback, content);
         static int Left(int tier) => (int)BraleTecCashDictiorData.GetCashOutLevel(tier)[0];
         const string Tier = "tap UIMgr/CashOutWindow/CashOutButton{0}:WalletWindow_VideoCashOutButton.OnChangeValue";
@@ -21,8 +20,8 @@ namespace Tests
             BraleTecBasicData.NowScore = 5000;
             Reply("uploadVideoCoinCallBack", "{\"code\":0,\"data\":{\"total_coin\":5}}");
             Run("tap TopBoxMgr.OpenCastOutWindow");
-            Assert.Equal(("5000", "≈0.50元"), (Label("UIMgr/CashOutWindow/lbCash"), Label("UIMgr/CashOutWindow/lbCash2")));
-            Assert.Equal(new[] { "0.3元", "1元", "5元" }, new[] { 1, 2, 3 }.Select(i => Label($"UIMgr/CashOutWindow/CashOutButton{i}/LbCash")));
+            Assert.Equal(("5000", "≈0.50元"), (TextOf("UIMgr/CashOutWindow/lbCash"), TextOf("UIMgr/CashOutWindow/lbCash2")));
+            Assert.Equal(new[] { "0.3元", "1元", "5元" }, new[] { 1, 2, 3 }.Select(i => TextOf($"UIMgr/CashOutWindow/CashOutButton{i}/LbCash")));
             Run(string.Format(Tier, 2));
             Assert.True(Saw("[toast] 先提现上一个档位"));
 
@@ -32,7 +31,7 @@ namespace Tests
             Assert.True(UIMgr.ins.ActiveSelfUI(GameUIType.CashOutSuccess));
 
             Run("tap CashOutWindow.OpenWalletDataWindow");
-            Assert.Equal(("新人红包", "+2000"), (Label("UIMgr/walletDataWindow/Contect/walletDataItem/lbType"), Label("UIMgr/walletDataWindow/Contect/walletDataItem/lbCash")));
+            Assert.Equal(("新人红包", "+2000"), (TextOf("UIMgr/walletDataWindow/Contect/walletDataItem/lbType"), TextOf("UIMgr/walletDataWindow/Contect/walletDataItem/lbCash")));
             Run("tap walletDataWindow.Hide", "tap CashOutWindow.OpenwalletExplainWindow", "tap walletExplainWindow.OpenLogOff", "tap LogOffWindow.logOff", "wait 1");
             Assert.Equal(("Loading", ""), (EngineHost.ActiveScene, BraleTecUseInfo.myData.openid));
 
