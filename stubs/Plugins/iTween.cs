@@ -161,25 +161,24 @@ public class iTween : MonoBehaviour
         }
         float value = Apply(Ease(ease, p));
 
-        object onUpdate = args["onupdate"];
-        if (onUpdate != null)
-        {
-            GameObject receiver = args["onupdatetarget"] as GameObject ?? gameObject;
-            if (kind == Kind.Value) receiver.SendMessage(onUpdate.ToString(), value);
-            else if (args.ContainsKey("onupdateparams")) receiver.SendMessage(onUpdate.ToString(), args["onupdateparams"]);
-            else receiver.SendMessage(onUpdate.ToString());
-        }
+        Notify("onupdate", kind == Kind.Value ? (object)value : null);
         if (done)
         {
             Kill();
-            object onComplete = args["oncomplete"];
-            if (onComplete != null)
-            {
-                GameObject receiver = args["oncompletetarget"] as GameObject ?? gameObject;
-                if (args.ContainsKey("oncompleteparams")) receiver.SendMessage(onComplete.ToString(), args["oncompleteparams"]);
-                else receiver.SendMessage(onComplete.ToString());
-            }
+            Notify("oncomplete", null);
         }
+    }
+
+    /// <summary>Sends the message named by key ("onupdate", "oncomplete") to key + "target" (or this
+    /// object), with value, else key + "params" when given.</summary>
+    void Notify(string key, object value)
+    {
+        object method = args[key];
+        if (method == null) return;
+        GameObject receiver = args[key + "target"] as GameObject ?? gameObject;
+        if (value != null) receiver.SendMessage(method.ToString(), value);
+        else if (args.ContainsKey(key + "params")) receiver.SendMessage(method.ToString(), args[key + "params"]);
+        else receiver.SendMessage(method.ToString());
     }
 
     /// <summary>Reads the start values when the tween starts running (after its delay).</summary>

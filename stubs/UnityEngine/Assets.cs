@@ -40,11 +40,14 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        /// <summary>The file found for each path asked for, so a path is searched for once.</summary>
+        internal static readonly Dictionary<string, string> files = new Dictionary<string, string>();
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
+            if (files.TryGetValue(path, out var found)) return Asset(found, path, type);
             // The game's Resources folder first, then those under Application.dataPath (the project's
             // Assets, where the game saves downloaded pictures), as in the editor.
             var roots = new[] { EngineHost.ResourcesPath }.Concat(new[] { Application.dataPath }.Where(Directory.Exists)
@@ -53,7 +56,7 @@ namespace UnityEngine
             {
                 var dir = Path.Combine(root, Path.GetDirectoryName(path) ?? "");
                 var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
-                if (file != null) return Asset(file, path, type);
+                if (file != null) return Asset(files[path] = file, path, type);
             }
             return null;
         }
@@ -125,7 +128,7 @@ namespace UnityEngine
             foreach (var cn in node["components"]?.AsArray() ?? new JsonArray())
             {
                 var type = FindType((string)cn["type"]);
-                var c = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.GetComponent<Component>(type) ?? go.AddInternal((Component)Activator.CreateInstance(type, true));
+                var c = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : ComponentOf(go, type) ?? go.AddInternal((Component)Activator.CreateInstance(type, true));
                 if (c is Behaviour b && cn["enabled"] != null) b.enabledField = (bool)cn["enabled"];
                 if (c is Animator an && cn["states"] is JsonArray st) an.Configure(st, cn["default"] != null ? (string)cn["default"] : null);
                 if (cn["fields"] is JsonObject fo) pendingFields[go].Add((c, fo));
@@ -136,7 +139,7 @@ namespace UnityEngine
 
         static readonly Dictionary<GameObject, List<(Component, JsonObject)>> pendingFields = new Dictionary<GameObject, List<(Component, JsonObject)>>();
 
-        static Component GetComponent<T>(this GameObject go, Type t) => go.components.FirstOrDefault(c => t.IsInstanceOfType(c));
+        static Component ComponentOf(GameObject go, Type t) => go.components.FirstOrDefault(c => t.IsInstanceOfType(c));
 
         internal static Vector3 Vec(JsonArray a) => new Vector3((float)a[0], (float)a[1], a.Count > 2 ? (float)a[2] : 0);
 
@@ -189,7 +192,7 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject) || type == typeof(Object)) return g;
             if (type == typeof(Transform) || type == typeof(RectTransform)) return g.transform;
-            return g.GetComponent<Component>(type) ?? g.AddInternal((Component)Activator.CreateInstance(type, true));
+            return ComponentOf(g, type) ?? g.AddInternal((Component)Activator.CreateInstance(type, true));
         }
 
         /// <summary>"@/Root/child" names an object of the scene being built, from its root.</summary>
@@ -245,14 +248,16 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, Options));
         }
+
+        static readonly JsonSerializerOptions Options = new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
     }
 
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(),
-            new JsonSerializerOptions { IncludeFields = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+        static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), Options);
     }
 }
 

@@ -49,7 +49,7 @@ namespace UnityEngine
         {
             foreach (var r in roots.ToArray()) Lifecycle.DestroyNow(r);
             roots.Clear(); destroyQueue.Clear(); invokes.Clear(); nextFrame.Clear();
-            Resources.cache.Clear();
+            Resources.cache.Clear(); Resources.files.Clear();
             Exceptions.Clear();
             AndroidActivity.videoCoins.Clear();
             SceneManagement.SceneManager.pending = null;
