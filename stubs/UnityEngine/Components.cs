@@ -26,6 +26,8 @@ namespace UnityEngine
         internal string defaultState;
         State current;
         float time;
+        /// <summary>Triggers and bool conditions ("name=true") set by scripts, applied at the animator's own update, as in Unity.</summary>
+        readonly List<string> pending = new List<string>();
         public float speed = 1;
 
         internal void Configure(JsonArray data, string def)
@@ -42,8 +44,8 @@ namespace UnityEngine
             defaultState = def ?? states.FirstOrDefault()?.name;
         }
 
-        internal override void OnCloned() { states = states.ToList(); current = null; time = 0; }
-        internal void Restart() => Enter(defaultState);
+        internal override void OnCloned() { states = states.ToList(); current = null; time = 0; pending.Clear(); }
+        internal void Restart() { pending.Clear(); Enter(defaultState); }
 
         void Enter(string name)
         {
@@ -61,19 +63,25 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (current == null) Restart();
+            if (current == null) Enter(defaultState);
             return new AnimatorStateInfo { state = current?.name };
         }
         public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); time = normalizedTime * (current?.length ?? 0); }
-        public void SetTrigger(string name) { var s = states.FirstOrDefault(x => x.trigger == name); if (s != null) Enter(s.name); }
-        public void SetBool(string name, bool value) { var s = states.FirstOrDefault(x => x.boolCond == name + "=" + (value ? "true" : "false")); if (s != null && s != current) Enter(s.name); }
+        public void SetTrigger(string name) => pending.Add(name);
+        public void SetBool(string name, bool value) => pending.Add(name + "=" + (value ? "true" : "false"));
         public void StopPlayback() { }
         public void Update(float deltaTime) => EngineUpdate(deltaTime);
 
         internal override void EngineUpdate(float dt)
         {
             if (!enabledField) return;
-            if (current == null) { Restart(); if (current == null) return; }
+            if (current == null) { Enter(defaultState); if (current == null) return; }
+            var set = pending.ToList(); pending.Clear();
+            foreach (var p in set)
+            {
+                var t = states.FirstOrDefault(x => x.trigger == p); var b = states.FirstOrDefault(x => x.boolCond == p);
+                if (t != null) Enter(t.name); else if (b != null && b != current) Enter(b.name);
+            }
             float from = time;
             time += dt * speed;
             var s = current;
