@@ -1,6 +1,6 @@
 // The start: plays Unity's part for the game as a console program. It sets the Resources and data
 // folders, registers the two scene builders, loads "Loading", runs frames, and reads commands
-// (wait, tap, drag, hit, screen, quit) from standard input, printing what a player would see.
+// (wait, pointer, tap, drag, hit, screen, quit) from standard input, printing what a player would see.
 using System;
 using System.IO;
 using System.Linq;
@@ -85,13 +85,14 @@ public static class Player
             switch (parts[0])
             {
                 case "wait": EngineHost.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), Step); break;
+                case "pointer": var xy = arg.Split(' '); Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0); break;
                 case "tap": Tap(arg); EngineHost.Step(Step); break;
                 case "drag": var ab = arg.Split(' '); Drag(int.Parse(ab[0]), int.Parse(ab[1])); EngineHost.Step(Step); break;
                 case "hit": Hit(arg); EngineHost.Step(Step); break;
                 case "screen": Screen(); break;
                 case "pause": case "resume": Pause(parts[0] == "pause"); EngineHost.Step(Step); break;
                 case "quit": return false;
-                default: EngineHost.Print("commands: wait S | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | pause | resume | screen | quit"); break;
+                default: EngineHost.Print("commands: wait S | pointer X Y | tap [PATH:]Type.Method [arg] | tap PATH | drag FROM TO | hit PATH | pause | resume | screen | quit"); break;
             }
         }
         catch (Exception ex) when (!(ex is OutOfMemoryException))

@@ -129,16 +129,20 @@ namespace Tests
 
             var arrow = Find("NewShootMgr/Arrow").transform;
             var angle = arrow.localEulerAngles.z;
-            Run("wait 0.2");
+            // A tap low on the right, more than 60° from up, is ignored: the arrow swings on.
+            Run("pointer 1000 300", "tap NewShootMgr.SwitchHoldArrow", "wait 0.2");
+            Assert.True(Find("NewShootMgr/unLockTips").activeSelf && !Find("NewShootMgr/lockTips").activeSelf);
             Assert.NotEqual(angle, arrow.localEulerAngles.z);
-            Run("tap NewShootMgr.SwitchHoldArrow");
+            Assert.DoesNotContain(Flying(), b => Mathf.Abs(b.transform.localEulerAngles.z - 30) < 0.5f);
+            // A tap up and to the left locks the arrow at 30°, and the balls shot next fly that way.
+            Run("pointer 194 848", "tap NewShootMgr.SwitchHoldArrow");
             Assert.True(Find("NewShootMgr/lockTips").activeSelf && !Find("NewShootMgr/unLockTips").activeSelf);
-            angle = arrow.localEulerAngles.z;
-            Run("wait 0.5");
-            Assert.Equal(angle, arrow.localEulerAngles.z);
+            Run("hit Zones/Finish", "hit Zones/Finish", "wait 0.5");
+            Assert.Equal(30, arrow.localEulerAngles.z, 0.5f);
+            Assert.Contains(Flying(), b => Mathf.Abs(b.transform.localEulerAngles.z - 30) < 0.5f);
             Run("tap NewShootMgr.SwitchHoldArrow", "wait 0.2");
             Assert.True(Find("NewShootMgr/unLockTips").activeSelf);
-            Assert.NotEqual(angle, arrow.localEulerAngles.z);
+            Assert.NotEqual(30, arrow.localEulerAngles.z, 0.5f);
         }
 
         [Fact]

@@ -42,8 +42,8 @@ namespace UnityEngine
 
         public static void SetSeed(int seed) => Random.rng = new System.Random(seed);
 
-        /// <summary>Destroys every object, as quitting the app does, and forgets invokes, loaded assets
-        /// and the Android stand-in's video coins: a fresh engine, as a new start of the player (used
+        /// <summary>Destroys every object, as quitting the app does, and forgets invokes, loaded assets,
+        /// the pointer and the Android stand-in's video coins: a fresh engine, as a new start of the player (used
         /// by tests).</summary>
         public static void Reset()
         {
@@ -54,6 +54,7 @@ namespace UnityEngine
             AndroidActivity.videoCoins.Clear();
             SceneManagement.SceneManager.pending = null;
             Time.time = 0; FrameCount = 0; ActiveScene = null;
+            Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
             PlayerPrefs.Reload();
         }
 
@@ -241,7 +242,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>The pointer, set by the host.</summary>
+        /// <summary>The pointer, set by the host (the player's `pointer X Y`).</summary>
         public static Vector3 mousePosition { get; set; } = new Vector3(540, 960, 0);
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool GetKeyDown(KeyCode key) => false;
