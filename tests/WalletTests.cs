@@ -78,5 +78,33 @@ namespace Tests
             Assert.True(Saw("[toast] 今日视频币已达上限") && BraleTecCashDictiorData.isMax);
             BraleTecCashDictiorData.isMax = false;
         }
+
+        [Fact]
+        public void J11_VideoCoinsAreTheServersRunningTotal_AcrossRestartsAndDays_LessWhatACashOutTook()
+        {
+            void Videos(int n) { for (int i = 0; i < n; i++) { Reply("videoCallBack", "0"); Run("wait 0.1"); } }
+            Start();
+            Videos(6);
+            Restart();
+            Videos(1);
+            Assert.Equal(7, BraleTecCashDictiorData.nowVideoCount);
+
+            BraleTecBasicData.NowScore = 5000;
+            Run("tap TopBoxMgr.OpenCastOutWindow", "tap CashOutWindow.btnTixianEvent", "wait 0.1");
+            Assert.True(UIMgr.ins.ActiveSelfUI(GameUIType.CashOutSuccess));
+            Videos(13);
+            Assert.Equal(15, BraleTecCashDictiorData.nowVideoCount);
+            Assert.False(Saw("今日视频币已达上限"));
+            Videos(1);
+            Assert.True(Saw("今日视频币已达上限") && BraleTecCashDictiorData.isMax);
+            try
+            {
+                AndroidActivity.Clock = () => System.DateTimeOffset.Now.AddDays(1);
+                Restart();
+                Videos(1);
+                Assert.Equal(16, BraleTecCashDictiorData.nowVideoCount);
+            }
+            finally { AndroidActivity.Clock = () => System.DateTimeOffset.Now; }
+        }
     }
 }

@@ -42,16 +42,14 @@ namespace UnityEngine
 
         public static void SetSeed(int seed) => Random.rng = new System.Random(seed);
 
-        /// <summary>Destroys every object, as quitting the app does, and forgets invokes, loaded assets,
-        /// the pointer and the Android stand-in's video coins: a fresh engine, as a new start of the player (used
-        /// by tests).</summary>
+        /// <summary>Destroys every object, as quitting the app does, and forgets invokes, loaded assets
+        /// and the pointer: a fresh engine, as a new start of the player (used by tests).</summary>
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) Lifecycle.DestroyNow(r);
             roots.Clear(); destroyQueue.Clear(); invokes.Clear(); nextFrame.Clear();
             Resources.cache.Clear(); Resources.files.Clear();
             Exceptions.Clear();
-            AndroidActivity.videoCoins.Clear();
             SceneManagement.SceneManager.pending = null;
             Time.time = 0; FrameCount = 0; ActiveScene = null;
             Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
