@@ -74,12 +74,6 @@ public class BallMgr : MonoBehaviour
     {
         //移除为null的
         waitBall.RemoveAll((Ball n) => { return n == null; });
-        // This overwrites every waiting ball's level with 33; their damage (num) is left
-        // unchanged.
-        for (int i = 0; i < waitBall.Count; i++)
-        {
-            waitBall[i].level = 33;
-        }
         //根据时间进行排序，只射击最前面一个
         waitBall.Sort((Ball x, Ball y) => x.idleTime.CompareTo(y.idleTime));
     }
@@ -129,9 +123,7 @@ public class BallMgr : MonoBehaviour
     public Ball GetBall()
     {
         Ball ball = null;
-        // The loop keeps going after a match and moves each Ready ball to the end, so it returns
-        // the last Ready ball found. A Ready ball can be moved and then met again, because the
-        // list shifts as it goes. It returns null when none are Ready.
+        // The first Ready ball is taken and moved to the end. It returns null when none are Ready.
         for (int i = 0; i < waitBall.Count; i++)
         {
             if (waitBall[i].state == BallState.Ready)
@@ -139,6 +131,7 @@ public class BallMgr : MonoBehaviour
                 ball = waitBall[i];
                 waitBall.RemoveAt(i);
                 waitBall.Add(ball);
+                break;
             }
         }
         return ball;

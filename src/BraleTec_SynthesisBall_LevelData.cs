@@ -180,7 +180,7 @@ public class BraleTecLevelData : MonoBehaviour
         levelData.nowLevelHP.numBase = mapjson.GetFloat("nowLevelHP_numBase");
         levelData.nowLevelHP.cifang = mapjson.GetInt("nowLevelHP_cifang");
 
-        levelData.countDownTime = mapjson.GetInt("countDownTime");
+        levelData.countDownTime = mapjson.GetFloat("countDownTime");
 
         JsonArray jsonarray = mapjson.GetJsonArray("PassLevelList");
         List<int> array = new List<int>();

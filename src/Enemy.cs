@@ -71,6 +71,8 @@ public class Enemy : MonoBehaviour
     //扣除数值
     public void delNum(NumberClass num)
     {
+        // A hit on an enemy already killed (two balls in one frame) counts for nothing.
+        if (EnemyHP.numBase <= 0 && EnemyHP.cifang == 0) return;
         myAni.SetTrigger("hit");
         // A hit that does not kill counts its full damage toward the level total. A killing hit
         // counts only the HP that was left, so overkill is not counted.

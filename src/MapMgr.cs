@@ -316,7 +316,7 @@ public class MapMgr : MonoBehaviour {
         {
             FindBoxTime = 0;
             int indxe = MapBoxIDs.IndexOf(id);//宝石自身的ID
-            int indxe2 = MapBoxIDs.Count - EnemyNum;//宝石区块替换的ID
+            int indxe2 = MapBoxIDs.Count - EnemyNum - obstacleNum;//宝石区块替换的ID
             if (indxe2 < MapBoxIDs.Count)
             {
                 int tmp = MapBoxIDs[indxe2];

@@ -50,6 +50,7 @@ public class NewShootMgr : MonoBehaviour
             idleTime-=Time.deltaTime;
             if(idleTime<=0 && Cat_DragonBones!=null)
             {
+                Cat_DragonBones.animation.timeScale = 1.0f;
                 Cat_DragonBones.animation.Play("daiji");
             }
         }
@@ -119,7 +120,7 @@ public class NewShootMgr : MonoBehaviour
             Cat_DragonBones.animation.timeScale = 2.0f;
             Cat_DragonBones.animation.Play("fashe",1);
         }
-        // "daiji" replays 1 s after the last shot; timeScale stays at 2 from here on.
+        // "daiji" replays at normal speed 1 s after the last shot.
         idleTime = idleMaxTime;
         curBall.Shoot();
     }

@@ -249,7 +249,8 @@ public class SynthesisMgr : MonoBehaviour
             {
                 int thisID = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
 
-                if (thisID > 0)
+                // Pieces at MaxLevel never merge, as in a drag.
+                if (thisID > 0 && thisID < BraleTecBasicData.MaxLevel)
                 {
                     for (int j = i + 1; j < AllBoxList.Count; j++)
                     {
@@ -302,6 +303,8 @@ public class SynthesisMgr : MonoBehaviour
                                 mySynthesisAni.gameObject.SetActive(false);
                                 mySynthesisAni.gameObject.SetActive(true);
                                 mySynthesisAni.PlayAni(endBoxID, otherID);
+                                // Saved once the destroyed piece is gone, as after a drag merge.
+                                Invoke("SaveSynthesisBoxID", 0.05f);
 
                                 return;
                             }
@@ -636,7 +639,8 @@ public class SynthesisMgr : MonoBehaviour
         for (int i = 0; i < BraleTecBasicData.SynthesisBox.Count; i++)
         {
             int level = BraleTecBasicData.SynthesisBox[i];
-            if (level < 0)
+            // A card piece (-999) is not a cash piece.
+            if (level < 0 && level > -999)
             {
                 //负数表示金币凹，现在的已有数量
                 CurCashNum++;
@@ -743,6 +747,8 @@ public class SynthesisMgr : MonoBehaviour
             int minlevel_id = 0;
             for (int i = 0; i < AllBoxList.Count; i++)
             {
+                // The box of a piece being dragged is empty.
+                if (AllBoxList[i].childCount == 0) continue;
                 int level = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
                 if (minlevel > level)
                 {

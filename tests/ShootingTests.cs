@@ -65,7 +65,7 @@ namespace Tests
         {
             StartAtLevel(4, 3);
             var ball = Flying().Single();
-            Assert.Equal("4", ball.num.ToString());
+            Assert.Equal(("4", 3), (ball.num.ToString(), ball.level));
             var enemy = Alive()[0];
             var box = enemy.transform.parent.GetComponent<EnemyBox>();
             var hp = enemy.EnemyHP;
@@ -74,13 +74,21 @@ namespace Tests
             Assert.True(enemy.myAni.GetCurrentAnimatorStateInfo(0).IsName("Hit"));
             Assert.True(Saw("[sound] hit") && Find("CanvasUnderNewsMgr/RedBox_Parent/RedBoxNews/ObjectAni/lbNews").GetComponent<Text>().text == "-4");
 
-            var gold = BraleTecBasicData.PlayerGold;
+            var gold = BraleTecBasicData.PlayerGold = new NumberClass(0);
             int kills = BraleTecMissonData.MissonList.First(m => m.name == "消除方块").nowTime, saved = BraleTecMapData.MapEnemyList.Count;
-            while (enemy.EnemyHP.numBase > 0) Hit(enemy);
+            while (enemy.EnemyHP > ball.num) Hit(enemy);
+            // The killing hit and another in the same frame: the kill pays and counts once.
+            EngineHost.Contact(ball.gameObject, enemy.gameObject);
+            EngineHost.Contact(ball.gameObject, enemy.gameObject);
             Assert.Equal((gold + BraleTecLevelData.EnemyHP).ToString(), BraleTecBasicData.PlayerGold.ToString());
             Assert.False(box.isShow);
             Assert.Equal(saved - 1, BraleTecMapData.MapEnemyList.Count);
             Assert.DoesNotContain(BraleTecMapData.MapEnemyList, d => d.boxID == box.ID);
+            // The freed box joins the empty front of MapBoxIDs, from which new spawns are picked.
+            var map = MapMgr.ins;
+            int empty = map.MapBoxIDs.Count - map.EnemyNum - map.obstacleNum;
+            Assert.Equal(Enumerable.Range(0, map.MapBoxIDs.Count).Select(i => i >= empty),
+                map.MapBoxIDs.Select(id => Player.Active<EnemyBox>().Single(b => b.ID == id).isShow));
             Run("wait 1.1");
             Assert.True(enemy == null && Saw("[sound] die"));
             Assert.Equal(kills + 1, BraleTecMissonData.MissonList.First(m => m.name == "消除方块").nowTime);
@@ -117,6 +125,10 @@ namespace Tests
             BraleTecBasicData.SynthesisBox = new List<int> { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
             Restart();
             Assert.True(Shown("LevelStartTipsWindow"));
+            // The front Ready ball is taken and goes to the back.
+            var balls = BallMgr.ins.waitBall.ToList();
+            Assert.Same(balls[0], BallMgr.ins.GetBall());
+            Assert.Equal(balls.Skip(1).Append(balls[0]), BallMgr.ins.waitBall);
             Run("wait 0.5");
             Player.Execute("hit Zones/Finish");
             Assert.True(Saw("! no ball is flying"));
