@@ -25,12 +25,14 @@ public class AsMgr : MonoBehaviour
 
     private void Awake()
     {
-        // The first instance wins; a later duplicate destroys its own GameObject, but the calls
-        // below still run for it in this same Awake.
+        // The first instance wins; a later duplicate destroys its own GameObject and stops here.
         if (ins == null)
             ins = this;
         else
+        {
             Destroy(this.gameObject);
+            return;
+        }
 
         DontDestroyOnLoad(this.gameObject);
 
@@ -305,7 +307,7 @@ public class AsMgr : MonoBehaviour
             _windowbideoCB_close.Invoke();
             _windowbideoCB_close = null;
         }
-        statisticalYMEvents("quanpin_click", windowName);
+        statisticalYMEvents("quanpin_finish", windowName);
         ins.statisticalYMEvents("video_quanpin_success", "1");
         BraleTecMissonData.AddMissonNum("累计视频");
 
@@ -684,9 +686,13 @@ public class AsMgr : MonoBehaviour
     {
         // Downloads are cached under the MD5 of the URL, so one URL always maps to one file name.
         string newUrl = NetMgr.GetMD5(url);
-        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + newUrl + ",png"))
+        string fileurl = Application.persistentDataPath + "/DownloadPng/" + newUrl + ".png";
+        if (File.Exists(fileurl))
         {
-            Sprite p = Resources.Load("png/DownloadPng/" + newUrl, typeof(Sprite)) as Sprite;
+            // A file saved at run time is not among the packed Resources, so it is read from disk.
+            Texture2D tex = new Texture2D(2, 2);
+            tex.LoadImage(File.ReadAllBytes(fileurl));
+            Sprite p = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
             ImageSprite.sprite = p;
 
         }
@@ -716,16 +722,16 @@ public class AsMgr : MonoBehaviour
             string s = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tempTexture, s);
         }
+        www.Dispose();
     }
 
     /// <summary>
-    /// Writes the PNG into the project's Resources folder under the game data path, creating the
-    /// folder when it is missing.
+    /// Writes the PNG into the app's writable data folder, creating the folder when it is missing.
     /// </summary>
     private void SaveTextureToFile(Texture2D texture, string url)
     {
         byte[] content = texture.EncodeToPNG();
-        string path = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        string path = Application.persistentDataPath + "/DownloadPng/";
         if (!Directory.Exists(path))
         {
             Directory.CreateDirectory(path);          //不存在文件夹则创建

@@ -40,12 +40,14 @@ public class MaxSpreadItem : MonoBehaviour
             return;
         }
         string md5url = NetMgr.GetMD5(url);
-        string fileurl = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5url + ".png";
+        string fileurl = Application.persistentDataPath + "/DownloadPng/" + md5url + ".png";
         Debug.Log("@@@____" + ImageSprite + "url:" + url);
         if (File.Exists(fileurl))
         {
-            //原图路径。（不需要加Assets、Resources，也不需要扩展名）。
-            Sprite SpriteImage = Resources.Load("png/DownloadPng/" + md5url, typeof(Sprite)) as Sprite;
+            // A file saved at run time is not among the packed Resources, so it is read from disk.
+            Texture2D tex = new Texture2D(2, 2);
+            tex.LoadImage(File.ReadAllBytes(fileurl));
+            Sprite SpriteImage = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
             ImageSprite.sprite = SpriteImage;
         }
         else
@@ -71,11 +73,12 @@ public class MaxSpreadItem : MonoBehaviour
             string mdurl = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tex, mdurl);
         }
+        www.Dispose();
     }
     private void SaveTextureToFile(Texture2D texture, string url)
     {
         byte[] bytes = texture.EncodeToPNG();
-        string dir = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        string dir = Application.persistentDataPath + "/DownloadPng/";
         if (!Directory.Exists(dir))
         {
             Directory.CreateDirectory(dir);

@@ -49,8 +49,9 @@ public class MaxSpreadWindow : BaseUI
         {
             if (i < ChildCou) //列表可以添加
             {
-                Contect.GetChild(i).GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
+                // Shown first: a hidden row could not start its image download.
                 Contect.GetChild(i).gameObject.SetActive(true);
+                Contect.GetChild(i).GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
             }
             else //创建添加
             {

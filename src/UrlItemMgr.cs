@@ -13,11 +13,11 @@ public class UrlItemMgr : MonoBehaviour
     private void Awake() {
         MaxSpreadData.requst_MaxSpreadData(new CallBack(InitMaxSpread));
         TuiAData.requst_TuiAServing(new CallBack(InitTuiA));
-        // Both branches show the button, so an empty story_url still leaves it visible.
+        // The story button shows only when the settings give a story_url.
         if (BraleTecHttpSettingData.story_url != "") {
             BtnFiction.SetActive(true);
         } else {
-            BtnFiction.SetActive(true);
+            BtnFiction.SetActive(false);
         }
     }
     public void InitMaxSpread() {

@@ -16,12 +16,12 @@ public class WebViewMgr : MonoBehaviour
 
     void Awake(){
 
-        // A duplicate is destroyed, but the rest of Awake still runs and registers its own
-        // CloseWeb listener.
+        // A duplicate is destroyed and stops here, so it registers no CloseWeb listener.
         if(ins == null){
             ins = this;
         } else {
             Destroy(this.gameObject);
+            return;
         }
         DontDestroyOnLoad(this.gameObject);
         

@@ -46,6 +46,18 @@ namespace Tests
             Run("tap UrlItemMgr.OpenFictionWindow", "tap WebViewMgr.btn_HidewebView", "tap UrlItemMgr.OpenFLHD");
             Assert.True(Saw("[WebView] show http://story.test/index.html"));
             Assert.True(Find("UIMgr/FLHDImgWindow").activeSelf);
+
+            // The next start shows the pictures saved the first time: the banner, the list's row and the image window.
+            Restart();
+            StandIns.Hosts["img.test"].Stop();
+            Forget();
+            for (int i = 0; i < 200 && !Saw("MoveImgOnTime_0"); i++) Run("wait 0.05");
+            Run("tap MaxSpreadMgr.OpenMaxSpreadWindow", "tap MaxSpreadItem.OpenUrl");
+            Assert.NotNull(Picture("UrlItemMgr/BtnMaxSpreadMgr/MoveImg"));
+            Assert.NotNull(Find("UIMgr/MaxSpreadWindow/Contect").transform.GetChild(0).GetComponent<MaxSpreadItem>().ItemBG.sprite);
+            Assert.NotNull(Picture("UIMgr/MaxSpreadImgWindow/ShowImg"));
+            Assert.False(Saw("no answer"));
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]

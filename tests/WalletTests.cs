@@ -40,6 +40,10 @@ namespace Tests
             Assert.Equal("Game", EngineHost.ActiveScene);
             Assert.Equal((2000, 0, 0, 1), (BraleTecBasicData.NowScore, BraleTecCashDictiorData.nowVideoCount, BraleTecSigninData.GetSigninType(), Left(1)));
             Assert.True(Find("CanvasBottomBox/RedPoint_Sign").activeSelf);
+            // Leaving the app closes the web view through the one web view manager kept from the first start.
+            Forget();
+            Run("pause", "resume");
+            Assert.Equal(1, Count("@___HideWebView_"));
             Assert.False(Saw("[error]"));
             Assert.Empty(EngineHost.Exceptions);
         }

@@ -26,7 +26,21 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         internal byte[] bytes = Array.Empty<byte>();
+        internal Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public byte[] EncodeToPNG() => bytes;
+
+        /// <summary>Takes the bytes of a picture file; a PNG keeps its size in its header (IHDR).</summary>
+        public bool LoadImage(byte[] data)
+        {
+            bytes = data;
+            if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+            {
+                width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+                height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+            }
+            return data.Length > 0;
+        }
     }
 
     public class Sprite : Object
@@ -48,17 +62,10 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             if (files.TryGetValue(path, out var found)) return Asset(found, path, type);
-            // The game's Resources folder first, then those under Application.dataPath (the project's
-            // Assets, where the game saves downloaded pictures), as in the editor.
-            var roots = new[] { EngineHost.ResourcesPath }.Concat(new[] { Application.dataPath }.Where(Directory.Exists)
-                .SelectMany(d => Directory.GetDirectories(d, "Resources", SearchOption.AllDirectories)));
-            foreach (var root in roots)
-            {
-                var dir = Path.Combine(root, Path.GetDirectoryName(path) ?? "");
-                var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
-                if (file != null) return Asset(files[path] = file, path, type);
-            }
-            return null;
+            // Only what was packed with the game, as in the Android player: files written at run time are not seen.
+            var dir = Path.Combine(EngineHost.ResourcesPath, Path.GetDirectoryName(path) ?? "");
+            var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
+            return file != null ? Asset(files[path] = file, path, type) : null;
         }
 
         public static Object[] LoadAll(string path)

@@ -21,14 +21,8 @@ namespace UnityEngine.Networking
         internal override void Received(byte[] bytes)
         {
             base.Received(bytes);
-            var t = new Texture2D { name = "download", bytes = bytes };
-            // PNG keeps its size in the header (IHDR).
-            if (bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G')
-            {
-                t.width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
-                t.height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-            }
-            texture = t;
+            texture = new Texture2D { name = "download" };
+            texture.LoadImage(bytes);
         }
     }
 
@@ -40,7 +34,7 @@ namespace UnityEngine.Networking
         public override bool isDone => task.Wait(TimeSpan.FromSeconds(15));
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string url { get; set; }
@@ -51,6 +45,8 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri };
+        /// <summary>Releases the handler, as Unity does; a texture already taken from it stays.</summary>
+        public void Dispose() => downloadHandler = null;
 
         public UnityWebRequestAsyncOperation SendWebRequest() => new UnityWebRequestAsyncOperation { task = Fetch() };
 

@@ -226,7 +226,8 @@ namespace UnityEngine
             get => data ??= Path.Combine(Path.GetTempPath(), "unity-player-data");
             set { data = value; PlayerPrefs.Reload(); }
         }
-        public static string dataPath => Path.Combine(persistentDataPath, "Assets");
+        /// <summary>The app's package, read-only as on Android (there the .apk file): here this assembly's file, so nothing can be made under it.</summary>
+        public static string dataPath => typeof(Application).Assembly.Location;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
