@@ -40,16 +40,16 @@ public class CanvasNewsMgr : MonoBehaviour
             News_Parent.name = "News_Parent";
             News_Parent.transform.localScale = Vector3.one;
         }
-        // Inactive direct children of this object are reused as toasts first; a new prefab is only
-        // made when none is inactive.
-        int n = transform.childCount;
+        // Inactive toasts under News_Parent are reused first; a new prefab is only made when none
+        // is inactive.
+        int n = News_Parent.transform.childCount;
         bool flag = false;
         for (int i = 0; i < n; i++)
         {
-            if (!transform.GetChild(i).gameObject.activeSelf)
+            if (!News_Parent.transform.GetChild(i).gameObject.activeSelf)
             {
-                transform.GetChild(i).gameObject.SetActive(true);
-                transform.GetChild(i).GetComponent<commonTips>().showNews(news);
+                News_Parent.transform.GetChild(i).gameObject.SetActive(true);
+                News_Parent.transform.GetChild(i).GetComponent<commonTips>().showNews(news);
                 flag = true;
                 break;
             }
@@ -58,8 +58,6 @@ public class CanvasNewsMgr : MonoBehaviour
             return;
 
 
-        // New toasts go under News_Parent, not directly under this object, so the reuse loop above
-        // never sees them.
         GameObject go = Instantiate(Resources.Load("Prefab/ItemPrefab/NewsTipsItem"), Vector3.zero, Quaternion.identity) as GameObject;
 
         go.transform.SetParent(News_Parent.transform);

@@ -39,16 +39,15 @@ public class CanvasUnderNewsMgr : MonoBehaviour
             News_Parent.name = "News_Parent";
             News_Parent.transform.localScale = Vector3.one;
         }
-        // Reuse looks only at direct children; toasts created below sit under News_Parent and are
-        // always made new.
-        int n = transform.childCount;
+        // A hidden toast under News_Parent is reused before a new one is made.
+        int n = News_Parent.transform.childCount;
         bool flag = false;
         for (int i = 0; i < n; i++)
         {
-            if (!transform.GetChild(i).gameObject.activeSelf)
+            if (!News_Parent.transform.GetChild(i).gameObject.activeSelf)
             {
-                transform.GetChild(i).gameObject.SetActive(true);
-                transform.GetChild(i).GetComponent<commonTips>().showNews(news);
+                News_Parent.transform.GetChild(i).gameObject.SetActive(true);
+                News_Parent.transform.GetChild(i).GetComponent<commonTips>().showNews(news);
                 flag = true;
                 break;
             }

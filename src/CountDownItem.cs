@@ -43,6 +43,7 @@ public class CountDownItem : MonoBehaviour {
             if(isShow)
             {
                 iTween.Stop(gameObject);
+                transform.localScale = Vector3.one;
             }
             isShow = false;
         }

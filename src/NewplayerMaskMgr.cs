@@ -62,10 +62,14 @@ public class NewplayerMaskMgr : MonoBehaviour
             return;
         }
         BraleTecDataMgr.isShowUI = true;
-        // An empty tip keeps the tips box hidden, though the label is still set.
+        // An empty tip hides the tips box, though the label is still set.
         if (TipsList[id] != "")
         {
             TipsParent.SetActive(true);
+        }
+        else
+        {
+            TipsParent.SetActive(false);
         }
         b_Mask.gameObject.SetActive(true);
         b_Mask.SetTarget(targetList[id], isShowHand,isPauseGame,timer);

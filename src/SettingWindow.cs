@@ -44,6 +44,8 @@ public class SettingWindow : BaseUI
     protected override void OnShow(object[] param)
     {
         showLevel = BraleTecBasicData.HighestLevel;
+        // Removed first, so the listener is added once however often the window shows.
+        ChooseInput.onEndEdit.RemoveListener(EndEdit);
         ChooseInput.onEndEdit.AddListener(EndEdit);
         // The level input and the map reset are visible only when BraleTecDataMgr.isLocal is set.
         ChooseInput.gameObject.SetActive(BraleTecDataMgr.isLocal);

@@ -46,7 +46,7 @@ public class SoundMgr : MonoBehaviour {
 
 	void Awake() 
     {
-        // The first instance becomes ins. Any later copy destroys its own object.
+        // The first instance becomes ins. Any later copy destroys its own object and stops here.
         if (ins == null)
         {
             ins = this; 
@@ -54,6 +54,7 @@ public class SoundMgr : MonoBehaviour {
         else
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(gameObject);
         

@@ -108,8 +108,7 @@ public class UIMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides and forgets the window. Its GameObject stays under this object, so a later ShowUI
-    /// creates a second copy.
+    /// Hides, forgets and destroys the window, so a later ShowUI creates it anew.
     /// </summary>
     public void RemoveUI(GameUIType type)
     {
@@ -119,6 +118,7 @@ public class UIMgr : MonoBehaviour
         {
             ui.Hide();
             BaseUIs.Remove(uiName);
+            Destroy(ui.gameObject);
         }
     }
 
