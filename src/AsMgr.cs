@@ -553,6 +553,11 @@ public class AsMgr : MonoBehaviour
         if (content == "null")
         {
             CanvasNewsMgr.ins.showNews("提现失败");
+            if (TixianFCB != null)
+            {
+                TixianFCB.Invoke();
+                TixianFCB = null;
+            }
             return;
         }
         if (content != null && content != "")
@@ -601,6 +606,11 @@ public class AsMgr : MonoBehaviour
         else
         {
             CanvasNewsMgr.ins.showNews("提现失败！");
+            if (TixianFCB != null)
+            {
+                TixianFCB.Invoke();
+                TixianFCB = null;
+            }
         }
     }
 

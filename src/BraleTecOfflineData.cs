@@ -64,9 +64,7 @@ public class BraleTecOfflineData : MonoBehaviour
 
         if (jsonObject.ContainsKey("waitHongbaoTime"))
         {
-            // This is stored as a float but read back with GetLong, so any fractional seconds are
-            // lost when it is loaded.
-            waitHongbaoTime = jsonObject.GetLong("waitHongbaoTime");
+            waitHongbaoTime = jsonObject.GetFloat("waitHongbaoTime");
         }
     }
 

@@ -278,8 +278,8 @@ public class BraleTecWufuData : MonoBehaviour
     /// <returns></returns>
     public static bool CanGetWufu()
     {
-        // The check uses <=, so 21 draws per day are allowed in total, not 20.
-        if (ShowWufuNum <= maxShowWufuNum)
+        // ShowWufuNum draws are done today; another is allowed below maxShowWufuNum (20 a day).
+        if (ShowWufuNum < maxShowWufuNum)
         {
             return true;
         }

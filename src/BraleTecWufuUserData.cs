@@ -34,6 +34,7 @@ public class BraleTecWufuUserData : MonoBehaviour
                 JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(data);
                 if (jsonObject.GetInt("code") == 0)
                 {
+                    wufuUserList.Clear();
                     JsonObject jsonObject1 = jsonObject.GetJsonObject("data");
                     if (jsonObject1.ContainsKey("blessing_list"))
                     {
@@ -46,8 +47,7 @@ public class BraleTecWufuUserData : MonoBehaviour
                             // Each amount is 10 plus one random pick from CashLists, so it is one
                             // of 10.5, 11, 12, 15 or 20.
                             wufuUserData.num = 10f + CashLists[UnityEngine.Random.Range(0, CashLists.Length)];
-                            // Entries are appended and the list is not cleared here. DataUpdate
-                            // clears it before posting, but the first-launch load does not.
+                            // Entries go into the list cleared above for this reply.
                             wufuUserList.Add(wufuUserData);
                         }
                     }
@@ -80,9 +80,8 @@ public class BraleTecWufuUserData : MonoBehaviour
     /// </summary>
     public static void DataUpdate() 
     {
-        // The list is cleared right away, so it stays empty until the reply arrives. If the
-        // request fails, the list remains empty in memory.
-        wufuUserList.Clear();
+        // The list is replaced only by a reply with code 0; if the request fails, the saved list
+        // stays in memory.
         NetPost();
     }
 

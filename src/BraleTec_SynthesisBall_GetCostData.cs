@@ -552,6 +552,10 @@ public class BraleTecGetCostData : MonoBehaviour
         {
             BraleTecGetCostData.max_close_red_fullscreen = mapjson.GetInt("max_close_red_fullscreen");
         }
+        if (mapjson.ContainsKey("interNum"))
+        {
+            BraleTecGetCostData.interNum = mapjson.GetInt("interNum");
+        }
     }
     /// <summary>
     /// Rewrites the whole record each time, so every field listed here must be read back in
@@ -575,6 +579,7 @@ public class BraleTecGetCostData : MonoBehaviour
         mapjson.Add("addHP_Video", BraleTecGetCostData.addHP_Video);
         mapjson.Add("max_Hecheng_fullvideo", BraleTecGetCostData.max_Hecheng_fullvideo);
         mapjson.Add("max_close_red_fullscreen", BraleTecGetCostData.max_close_red_fullscreen);
+        mapjson.Add("interNum", BraleTecGetCostData.interNum);
 
         string json = mapjson.ToString();
         PlayerPrefs.SetString(BraleTecGetCostData.dataUrl, json);

@@ -169,8 +169,8 @@ public class CashOutWindow : BaseUI
         }
     }
     /// <summary>
-    /// Selects the first tier whose id is above 0. If no tier qualifies, obj stays null and the
-    /// parse below fails.
+    /// Selects the first tier whose id is above 0. If no tier qualifies, none is selected and the
+    /// amounts stay as they were.
     /// </summary>
     protected override void OnInit()
     {
@@ -195,16 +195,19 @@ public class CashOutWindow : BaseUI
         }
 
 
-        VideoCashOutData args = new VideoCashOutData();
+        if (obj != null)
+        {
+            VideoCashOutData args = new VideoCashOutData();
 
-        // Local data is ordered as id, goods id, money, video.
-        args.goods_id = int.Parse(obj[1].ToString());
-        args.money = int.Parse(obj[2].ToString());
-        args.video = int.Parse(obj[3].ToString());
+            // Local data is ordered as id, goods id, money, video.
+            args.goods_id = int.Parse(obj[1].ToString());
+            args.money = int.Parse(obj[2].ToString());
+            args.video = int.Parse(obj[3].ToString());
 
-        this.cashMoney = args.money;
-        this.goodsid = args.goods_id;
-        this.needVideo = args.video;
+            this.cashMoney = args.money;
+            this.goodsid = args.goods_id;
+            this.needVideo = args.video;
+        }
 
         this.updateData();
 

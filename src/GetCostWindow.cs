@@ -261,6 +261,13 @@ public class GetCostWindow : BaseUI
                         GetRewardBox();
                     });
                     break;
+                case CostType.OffLine:
+                    AsMgr.ins.showVideoAd("离线奖励", () =>
+                    {
+                        AsMgr.ins.setTrackingEvent(rewardType);
+                        GetRewardBox();
+                    });
+                    break;
                 case CostType.rewardZone_Min:
                     braleTecWalletData.addWalletData("红包奖励", float.Parse(cashNum.ToString()));
                     AsMgr.ins.setTrackingEvent(rewardType);
@@ -351,6 +358,7 @@ public class GetCostWindow : BaseUI
                               BraleTecGetCostData.HongbaoNum--;
                               GameEventConter.Instance.ExecuteEvent(GMEventType.UpdateBottomBox);
                               AsMgr.ins.setTrackingEvent(rewardType);
+                              BraleTecOfflineData.waitHongbaoTime = BraleTecOfflineData.waitMaxHongbaoTime;
                               BraleTecGetCostData.Max_close_red_fullscreen--;
                               GetRewardBox();
                           });

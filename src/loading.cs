@@ -260,9 +260,8 @@ public class loading : MonoBehaviour
                         if (datasObj.ContainsKey("timestemp"))
                         {
                             // The timestamp is in milliseconds; 1700000000000 / 1000 gives
-                            // 1700000000 seconds. Converting through float drops precision at this
-                            // size, so the seconds can be off by about a minute.
-                            long m_curtimer = Mathf.FloorToInt((float)(datasObj.GetLong("timestemp") / 1000));
+                            // 1700000000 seconds.
+                            long m_curtimer = datasObj.GetLong("timestemp") / 1000;
                             DateTime m_1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                             string newTimeShow = m_1970.AddSeconds(m_curtimer).ToShortDateString();
                             if (BraleTecDataMgr.getNewPlayerGuide() == 0)

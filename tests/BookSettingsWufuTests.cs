@@ -140,7 +140,7 @@ namespace Tests
         public void DrawsStopAtTheDailyCap()
         {
             Start();
-            for (int i = 0; i < 21; i++) BraleTecWufuData.AddWufuka("友善");
+            for (int i = 0; i < 20; i++) BraleTecWufuData.AddWufuka("友善");
             UIMgr.ins.ShowUI(GameUIType.ShowWufuReward, 0);
             Forget();
             Run("tap ShowWufuRewardWindow.OpenGetWufu");

@@ -30,6 +30,7 @@ namespace Tests
         [InlineData(CostType.rewardZone_Big, 0, true)]
         [InlineData(CostType.MiniLevel, 0, true)]
         [InlineData(CostType.BigLevel, 0, true)]
+        [InlineData(CostType.OffLine, 0, true)]
         public void J7_EveryGetCostRoutePaysThroughRewardBox(CostType type, int qiPanType, bool video)
         {
             Start();

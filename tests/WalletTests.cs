@@ -63,6 +63,12 @@ namespace Tests
 
             try
             {
+                // A failed answer with no body still runs the window's failure handling, which shows the coins now held.
+                AndroidActivity.CashReply = "null";
+                Run("tap CashOutWindow.btnTixianEvent");
+                Assert.True(Saw("[toast] 提现失败"));
+                Assert.Equal("5", TextOf("UIMgr/CashOutWindow/MyVideoCoin"));
+                Run("wait 3");
                 AndroidActivity.CashReply = "{\"code\":-15,\"msg\":\"提现失败-15\"}";
                 Run("tap CashOutWindow.btnTixianEvent");
                 Assert.True(Saw("[toast] 提现失败-15"));
@@ -81,6 +87,19 @@ namespace Tests
             Reply("uploadVideoCoinCallBack", "{\"code\":-25,\"msg\":\"limit\"}");
             Assert.True(Saw("[toast] 今日视频币已达上限") && BraleTecCashDictiorData.isMax);
             BraleTecCashDictiorData.isMax = false;
+        }
+
+        [Fact]
+        public void J11_WithEveryTierWithdrawnTheWalletOpensWithNoneSelected()
+        {
+            Start();
+            for (int tier = 1; tier <= 3; tier++)
+                for (var t = BraleTecCashDictiorData.GetCashOutLevel(tier); (int)t[0] > 0; t = BraleTecCashDictiorData.GetCashOutLevel(tier))
+                    BraleTecCashDictiorData.SuccessTixian((int)t[2], (int)t[1]);
+            Run("tap TopBoxMgr.OpenCastOutWindow");
+            Assert.True(UIMgr.ins.ActiveSelfUI(GameUIType.CashOut));
+            Assert.DoesNotContain(new[] { 1, 2, 3 }, i => Find($"UIMgr/CashOutWindow/CashOutButton{i}/isChoose").activeSelf);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]

@@ -59,7 +59,8 @@ namespace UnityEngine
                     break;
                 case "uploadCash":
                     var tier = Settings["game_setting"]["cash_condition_3"].AsArray().FirstOrDefault(t => t["goods_id"].ToString() == (string)JsonNode.Parse(arg)["goods_id"]);
-                    if ((int)JsonNode.Parse(CashReply)["code"] == 0 && tier != null)
+                    // A reply of "null" (the server gave no answer) is no acceptance.
+                    if ((int?)JsonNode.Parse(CashReply)?["code"] == 0 && tier != null)
                     {
                         coins = VideoCoins(arg, out user);
                         user["total"] = Math.Max(0, (int)user["total"] - (int)tier["video"]);
