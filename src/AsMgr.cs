@@ -553,14 +553,8 @@ public class AsMgr : MonoBehaviour
         if (content == "null")
         {
             CanvasNewsMgr.ins.showNews("提现失败");
-            if (TixianFCB != null)
-            {
-                TixianFCB.Invoke();
-                TixianFCB = null;
-            }
-            return;
         }
-        if (content != null && content != "")
+        else if (content != null && content != "")
         {
             JsonObject json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(content);
 
@@ -596,21 +590,17 @@ public class AsMgr : MonoBehaviour
                 // 其他错误
                 CanvasNewsMgr.ins.showNews(json.GetString("msg"));
             }
-
-            if (TixianFCB != null)
-            {
-                TixianFCB.Invoke();
-                TixianFCB = null;
-            }
         }
         else
         {
             CanvasNewsMgr.ins.showNews("提现失败！");
-            if (TixianFCB != null)
-            {
-                TixianFCB.Invoke();
-                TixianFCB = null;
-            }
+        }
+
+        // Every answer but success runs the failure callback.
+        if (TixianFCB != null)
+        {
+            TixianFCB.Invoke();
+            TixianFCB = null;
         }
     }
 
