@@ -197,9 +197,9 @@ public class Ball : MonoBehaviour
 
         // Atan2(-x, y) measures the angle from the up axis, so the sprite's up side points along
         // the motion; for example, velocity (0,1) gives 0 degrees.
-        float tmpAngele = Mathf.Atan2(-velocity.x, velocity.y) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(-velocity.x, velocity.y) * Mathf.Rad2Deg;
 
-        transform.rotation = Quaternion.Euler(new Vector3(0, 0, tmpAngele));
+        transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
     }
 
     /// <summary>
@@ -216,8 +216,8 @@ public class Ball : MonoBehaviour
             if (timer > WaitTime)
             {
                 //上下左右
-                int tmpAngle = Random.Range(0, 4);
-                switch(tmpAngle)
+                int direction = Random.Range(0, 4);
+                switch(direction)
                 {
                     case 0: GetComponent<Rigidbody2D>().AddForce(transform.up * force); break;
                     case 1: GetComponent<Rigidbody2D>().AddForce(-transform.up * force); break;

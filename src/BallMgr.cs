@@ -39,10 +39,10 @@ public class BallMgr : MonoBehaviour
         GameObject item = Instantiate(Resources.Load("Prefab/BallPrefab/Ball"), Vector3.zero, Quaternion.identity) as GameObject;
         item.transform.SetParent(AllBallParent);
         //随机一个X出生
-        Vector3 poss = startPoint.transform.position;
+        Vector3 pos = startPoint.transform.position;
         // A random x offset of up to ±0.5 keeps new balls from spawning on top of each other.
-        poss.x += Random.Range(-0.5f, 0.5f);
-        item.transform.position = poss;
+        pos.x += Random.Range(-0.5f, 0.5f);
+        item.transform.position = pos;
         item.transform.localScale = Vector3.one;
         //初始化参数
         Ball ball = item.GetComponent<Ball>();

@@ -26,7 +26,7 @@ public class Enemy : MonoBehaviour
     private float WaitTime = 0.5f;
     private float MaxWaitTime = 0.2f;
     public Image progressBar;
-    bool isLift = true;
+    bool isAlive = true;
 
     int boxID = -111;
     // Start is called before the first frame update
@@ -65,7 +65,7 @@ public class Enemy : MonoBehaviour
         BG.transform.localScale = Vector3.zero;
         iTween.ScaleTo(BG.gameObject, iTween.Hash("scale", Vector3.one, "time", 0.1f, "easetype", iTween.EaseType.linear));
         progressBar.fillAmount = EnemyHP / MaxHP;
-        isLift = true;
+        isAlive = true;
     }
 
     //扣除数值
@@ -110,8 +110,8 @@ public class Enemy : MonoBehaviour
         //击碎
         if (EnemyHP.numBase <= 0 && EnemyHP.cifang == 0)
         {
-            if (!isLift) return;
-            isLift = false;
+            if (!isAlive) return;
+            isAlive = false;
             if (myDeadAni != null)
             {
                 // Turning it off and on again restarts the death animation from the beginning.

@@ -88,18 +88,18 @@ public class EnemyBox : MonoBehaviour
     /// </summary>
     public void UpdateEnemyData()
     {
-        NumberClass ss = new NumberClass();
+        NumberClass hp = new NumberClass();
         // Expects a child at index 0 and throws if the slot is empty. A child that is neither
         // Enemy nor Obstacle is saved as an empty NumberClass.
         if (transform.GetChild(0).GetComponent<Enemy>())
         {
-            ss = transform.GetChild(0).GetComponent<Enemy>().EnemyHP;
+            hp = transform.GetChild(0).GetComponent<Enemy>().EnemyHP;
         }
         else if (transform.GetChild(0).GetComponent<Obstacle>())
         {
-            ss = new NumberClass(transform.GetChild(0).GetComponent<Obstacle>().index);
+            hp = new NumberClass(transform.GetChild(0).GetComponent<Obstacle>().index);
         }
-        BraleTecMapData.UpdateMapData(ID, ss);
+        BraleTecMapData.UpdateMapData(ID, hp);
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class NewShootMgr : MonoBehaviour
     /// <summary>
     /// Degrees per frame, so swing speed follows frame rate; the sign flips at each edge.
     /// </summary>
-    float rotionSpeed = -1.0f;
+    float rotationSpeed = -1.0f;
     float shootPower = 0.4f;
     /// <summary>
     /// First shot after 2 s, then one every waitMax (0.3 s); during tips time the timer still
@@ -37,7 +37,7 @@ public class NewShootMgr : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        rateArrow();
+        rotateArrow();
 
         waitTime -= Time.deltaTime;
         if (waitTime <= 0)
@@ -56,7 +56,7 @@ public class NewShootMgr : MonoBehaviour
         }
     }
     float dot = 0;
-    void rateArrow()
+    void rotateArrow()
     {
         if(IsHoldArrow)
         {
@@ -67,10 +67,10 @@ public class NewShootMgr : MonoBehaviour
         // within about ±60°.
         if (dot < 0.5)
         {
-            rotionSpeed = -rotionSpeed;
+            rotationSpeed = -rotationSpeed;
         }
 
-        Arrow.Rotate(0.0f, 0.0f, rotionSpeed);
+        Arrow.Rotate(0.0f, 0.0f, rotationSpeed);
     }
     public void SwitchHoldArrow()
     {

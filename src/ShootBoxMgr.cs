@@ -8,8 +8,8 @@ public class ShootBoxMgr : MonoBehaviour
 
     public UnityArmatureComponent dragonBones;
 
-    float maxIdelTime = 3.0f;
-    float idelTime = 0.0f;
+    float maxIdleTime = 3.0f;
+    float idleTime = 0.0f;
 
     float OpenMaxTime = 3.0f;
     bool IsOpenTheDoor = false;
@@ -52,7 +52,7 @@ public class ShootBoxMgr : MonoBehaviour
 
     public void StartCountDownTime()
     {
-        idelTime = maxIdelTime;
+        idleTime = maxIdleTime;
     }
 
 
