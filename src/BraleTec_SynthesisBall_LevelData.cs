@@ -133,7 +133,7 @@ public class BraleTecLevelData : MonoBehaviour
         BraleTecLevelData.writeData();
     }
 
-    public static bool isPurgeeEnemy
+    public static bool isPurgeEnemy
     {
         get
         {

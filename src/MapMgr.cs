@@ -58,7 +58,7 @@ public class MapMgr : MonoBehaviour {
     {
         // Rank is the outer loop, so IDs are assigned as i * 4 + j. That is the same formula the /
         // and % decoding relies on.
-        Dictionary<int, Dictionary<int, EnemyBox>> _enmeyMap = new Dictionary<int, Dictionary<int, EnemyBox>>();
+        Dictionary<int, Dictionary<int, EnemyBox>> enemyMap = new Dictionary<int, Dictionary<int, EnemyBox>>();
         for (int i = 0; i < maxRankNum; i++)
         {
             Dictionary<int, EnemyBox> MapRank = new Dictionary<int, EnemyBox>();
@@ -78,9 +78,9 @@ public class MapMgr : MonoBehaviour {
                 MapPrefab.GetComponent<EnemyBox>().init(MapBoxIDs.Count);
                 MapBoxIDs.Add(MapBoxIDs.Count);
             }
-            _enmeyMap.Add(i, MapRank);
+            enemyMap.Add(i, MapRank);
         }
-        EnemyMap = _enmeyMap;
+        EnemyMap = enemyMap;
         //boss模块
         GameObject BossPrefab = new GameObject();
         BossPrefab.AddComponent<RectTransform>();
@@ -99,7 +99,7 @@ public class MapMgr : MonoBehaviour {
         UIMgr.ins.ShowUI(GameUIType.LevelStartTips, viewList);
     }
     //开始创建初始化宝石
-    void buildFrist()
+    void buildFirst()
     {
         List<MapEnemyData> MapList = BraleTecMapData.MapEnemyList;
         for (int i = 0; i < MapList.Count; i++)
@@ -202,7 +202,7 @@ public class MapMgr : MonoBehaviour {
     public void LevelUp()
     {
         // A pass occurs either when gems were purged or when none remain in the saved map data.
-        if (BraleTecLevelData.isPurgeeEnemy || BraleTecMapData.EnemyNum() <= 0)
+        if (BraleTecLevelData.isPurgeEnemy || BraleTecMapData.EnemyNum() <= 0)
         {
             Invoke("ShowPass", 1);
         }
@@ -269,7 +269,7 @@ public class MapMgr : MonoBehaviour {
         {
             if (BraleTecMapData.MapEnemyList.Count > 0)
             {
-                buildFrist();
+                buildFirst();
             }
             else
             {
@@ -315,13 +315,13 @@ public class MapMgr : MonoBehaviour {
         if (id > -1)
         {
             FindBoxTime = 0;
-            int indxe = MapBoxIDs.IndexOf(id);//宝石自身的ID
-            int indxe2 = MapBoxIDs.Count - EnemyNum - obstacleNum;//宝石区块替换的ID
-            if (indxe2 < MapBoxIDs.Count)
+            int index = MapBoxIDs.IndexOf(id);//宝石自身的ID
+            int swapIndex = MapBoxIDs.Count - EnemyNum - obstacleNum;//宝石区块替换的ID
+            if (swapIndex < MapBoxIDs.Count)
             {
-                int tmp = MapBoxIDs[indxe2];
-                MapBoxIDs[indxe2] = MapBoxIDs[indxe];
-                MapBoxIDs[indxe] = tmp;
+                int tmp = MapBoxIDs[swapIndex];
+                MapBoxIDs[swapIndex] = MapBoxIDs[index];
+                MapBoxIDs[index] = tmp;
             }
             // The save data is updated before EnemyNum is decremented, while the map still
             // reflects the removal.
@@ -417,7 +417,7 @@ public class MapMgr : MonoBehaviour {
         }
     }
     //寻找有用的宝石方块
-    void findEnemeyBox()
+    void findEnemyBox()
     {
         int activeBox = EnemyNum + obstacleNum;
         int boxCount = MapBoxIDs.Count - activeBox;//得到空的方块
@@ -510,10 +510,10 @@ public class MapMgr : MonoBehaviour {
         EnemyMap[rank][line].CreateEnemy(_HP);
         // The chosen ID is moved to the last empty slot, which is then treated as occupied.
         // Example: with 24 boxes, 3 gems and 2 obstacles, that slot is index 18.
-        int unActiveBox = EnemyNum + obstacleNum;
-        int lastActiveBox = MapBoxIDs.Count - unActiveBox - 1;
-        int tmp = MapBoxIDs[lastActiveBox];
-        MapBoxIDs[lastActiveBox] = MapBoxIDs[AimBoxID];
+        int activeBox = EnemyNum + obstacleNum;
+        int lastFreeBox = MapBoxIDs.Count - activeBox - 1;
+        int tmp = MapBoxIDs[lastFreeBox];
+        MapBoxIDs[lastFreeBox] = MapBoxIDs[AimBoxID];
         MapBoxIDs[AimBoxID] = tmp;
         EnemyNum++;
         FindBoxTime = 0;
@@ -529,10 +529,10 @@ public class MapMgr : MonoBehaviour {
         int randomIndex = Random.Range(0, obstacles.Length);
         // Obstacle indices passed here start at 1.
         EnemyMap[rank][line].CreateObstacle(randomIndex + 1);
-        int unActiveBox = EnemyNum + obstacleNum;
-        int lastActiveBox = MapBoxIDs.Count - unActiveBox - 1;
-        int tmp = MapBoxIDs[lastActiveBox];
-        MapBoxIDs[lastActiveBox] = MapBoxIDs[AimBoxID];
+        int activeBox = EnemyNum + obstacleNum;
+        int lastFreeBox = MapBoxIDs.Count - activeBox - 1;
+        int tmp = MapBoxIDs[lastFreeBox];
+        MapBoxIDs[lastFreeBox] = MapBoxIDs[AimBoxID];
         MapBoxIDs[AimBoxID] = tmp;
         obstacleNum ++;
         FindBoxTime = 0;
@@ -563,16 +563,16 @@ public class MapMgr : MonoBehaviour {
         // Each zone of BossZone levels selects the next boss prefab, clamped to the first one.
         // Example: level 25 with BossZone 10 gives index 1.
         int findEnemy = BraleTecLevelData.NowLevel / BraleTecLevelData.BossZone;
-        int randomIndex =  findEnemy - 1;
-        if(randomIndex < 0)
+        int bossIndex =  findEnemy - 1;
+        if(bossIndex < 0)
         {
-            randomIndex = 0;
+            bossIndex = 0;
         }
-        if(randomIndex >= bosses.Length)
+        if(bossIndex >= bosses.Length)
         {
-            randomIndex = 0;
+            bossIndex = 0;
         }
-        var go = Instantiate(bosses[randomIndex]);
+        var go = Instantiate(bosses[bossIndex]);
         go.rotation = Quaternion.Euler(0f, 0f, 0f);
         var script = go.GetComponent<Enemy>();
         script.Init(HP);
