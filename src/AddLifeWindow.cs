@@ -11,8 +11,8 @@ public class AddLifeWindow : BaseUI
     /// </summary>
     protected override void OnShow(object[] param = null)
     {
-        int adderlife = int.Parse(param[0].ToString());
-        lbTips.text = "+" + adderlife;
+        int addedLife = int.Parse(param[0].ToString());
+        lbTips.text = "+" + addedLife;
     }
 
     protected override void OnHide()

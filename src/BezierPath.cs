@@ -14,15 +14,15 @@ public class BezierPath : MonoBehaviour
     /// <returns></returns>  
     public static List<Vector3> CreateBezierPoints(List<Vector3> anchorpoints, int pointsAmount)
     {
-        List<Vector3> anchorpointsList = new List<Vector3>();
+        List<Vector3> bezierPoints = new List<Vector3>();
 
         for (int i = 0; i < pointsAmount; i++)
         {
             Vector3 point = MultiPointBezier(anchorpoints, ((float)i) / ((float)pointsAmount));
-            anchorpointsList.Add(point);
+            bezierPoints.Add(point);
         }
 
-        return anchorpointsList;
+        return bezierPoints;
     }
 
     /// <summary>  

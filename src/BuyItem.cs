@@ -38,9 +38,9 @@ public class BuyItem : MonoBehaviour
             // If addNewBall fails, an empty NumberClass is charged instead of the price, and the
             // numBase check then shows the no-space tip. ChangeBtnData is skipped, so level and
             // price stay.
-            NumberClass needGlod = SynthesisMgr.ins.addNewBall(buyLevel) ? BraleTecBasicData.NeedGold : new NumberClass();
-            BraleTecBasicData.PlayerGold -= needGlod;
-            if (needGlod.numBase == 0)
+            NumberClass needGold = SynthesisMgr.ins.addNewBall(buyLevel) ? BraleTecBasicData.NeedGold : new NumberClass();
+            BraleTecBasicData.PlayerGold -= needGold;
+            if (needGold.numBase == 0)
             {
                 object[] args_right = new object[1];
                 

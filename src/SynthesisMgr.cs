@@ -44,12 +44,12 @@ public class SynthesisMgr : MonoBehaviour
     //购买最大时间
     private float AutoBuildTime;
     /// <summary>
-    /// Start overwrites this with MaxTIpsTime, so the first hint appears after 5 s, not 30 s.
+    /// Start overwrites this with MaxTipsTime, so the first hint appears after 5 s, not 30 s.
     /// </summary>
     float tips_WaitTime = 30f;
 
 
-    float MaxTIpsTime = 5f;
+    float MaxTipsTime = 5f;
     /// <summary>
     /// At 100000 s (about 27.8 hours), auto merge effectively stays on once opened.
     /// </summary>
@@ -88,14 +88,14 @@ public class SynthesisMgr : MonoBehaviour
 
         MoveHand.SetActive(false);
 
-        GameEventConter.Instance.AddEvent(GMEventType.SynthesisAni, SynthesisAniEvenet);
+        GameEventConter.Instance.AddEvent(GMEventType.SynthesisAni, SynthesisAniEvent);
     }
     // Start is called before the first frame update
     void Start()
     {
         initMgr();
 
-        tips_WaitTime = MaxTIpsTime;
+        tips_WaitTime = MaxTipsTime;
 
         //初始化计时
         waitWufuTime = BraleTecWufuData.MaxAddHPTime;
@@ -174,16 +174,16 @@ public class SynthesisMgr : MonoBehaviour
         {
             if (AllBoxList[i].childCount > 0)
             {
-                int thisID = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
+                int thisLevel = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
 
-                if (thisID > 0)
+                if (thisLevel > 0)
                 {
                     for (int j = i + 1; j < AllBoxList.Count; j++)
                     {
                         if (AllBoxList[j].childCount > 0)
                         {
-                            int otherID = AllBoxList[j].GetChild(0).GetComponent<BasicItem>().level;
-                            if (thisID == otherID)
+                            int otherLevel = AllBoxList[j].GetChild(0).GetComponent<BasicItem>().level;
+                            if (thisLevel == otherLevel)
                             {
                                 MoveHand.transform.position = AllBoxList[i].transform.position;
                                 iTween.MoveTo(MoveHand, iTween.Hash(
@@ -210,7 +210,7 @@ public class SynthesisMgr : MonoBehaviour
     /// </summary>
     public void UpdateHand_MaxTime()
     {
-        tips_WaitTime = MaxTIpsTime;
+        tips_WaitTime = MaxTipsTime;
 
         if (MoveHand.activeSelf)
         {
@@ -247,24 +247,24 @@ public class SynthesisMgr : MonoBehaviour
         {
             if (AllBoxList[i].childCount > 0)
             {
-                int thisID = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
+                int thisLevel = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
 
                 // Pieces at MaxLevel never merge, as in a drag.
-                if (thisID > 0 && thisID < BraleTecBasicData.MaxLevel)
+                if (thisLevel > 0 && thisLevel < BraleTecBasicData.MaxLevel)
                 {
                     for (int j = i + 1; j < AllBoxList.Count; j++)
                     {
                         if (AllBoxList[j].childCount > 0)
                         {
-                            int otherID = AllBoxList[j].GetChild(0).GetComponent<BasicItem>().level;
-                            if (thisID == otherID)
+                            int otherLevel = AllBoxList[j].GetChild(0).GetComponent<BasicItem>().level;
+                            if (thisLevel == otherLevel)
                             {
                                 // The lock is set before anything is destroyed, so a drag ending
                                 // in the meantime cannot start a second merge.
                                 isLock_Hecheng = true;
                                 Destroy(AllBoxList[j].GetChild(0).gameObject);
                                 int endBoxID = i;
-                                int levelup = otherID + 1;
+                                int levelup = otherLevel + 1;
 
                                 if (levelup > BraleTecBasicData.HighestLevel)
                                 {
@@ -289,7 +289,7 @@ public class SynthesisMgr : MonoBehaviour
                                 else
                                 {
                                     //激励视频的等级不变等级
-                                    OpenSyntherisWindow(levelup, endBoxID);
+                                    OpenSynthesisWindow(levelup, endBoxID);
                                 }
 
                                 SoundMgr.ins.PlaySound("fit");
@@ -302,7 +302,7 @@ public class SynthesisMgr : MonoBehaviour
                                 // active.
                                 mySynthesisAni.gameObject.SetActive(false);
                                 mySynthesisAni.gameObject.SetActive(true);
-                                mySynthesisAni.PlayAni(endBoxID, otherID);
+                                mySynthesisAni.PlayAni(endBoxID, otherLevel);
                                 // Saved once the destroyed piece is gone, as after a drag merge.
                                 Invoke("SaveSynthesisBoxID", 0.05f);
 
@@ -412,7 +412,7 @@ public class SynthesisMgr : MonoBehaviour
                     }
                     else
                     {
-                        OpenSyntherisWindow(levelup, endBoxID);
+                        OpenSynthesisWindow(levelup, endBoxID);
                     }
 
 
@@ -451,7 +451,7 @@ public class SynthesisMgr : MonoBehaviour
     /// Both counters drop on every call. The coin popup has priority, so the video counter can stay
     /// negative until a later merge without the coin popup.
     /// </summary>
-    private void OpenSyntherisWindow(int levelUpID, int endBoxID)
+    private void OpenSynthesisWindow(int levelup, int endBoxID)
     {
         BraleTecGetCostData.HeChengNum--;
         BraleTecGetCostData.HeChengNumtoVideo--;
@@ -477,7 +477,7 @@ public class SynthesisMgr : MonoBehaviour
                 {
                     object[] args = new object[3] {
                                 commonRewardType.SyntherisLevelUp,
-                                levelUpID + 1,
+                                levelup + 1,
                                 endBoxID //借种地参数
                             };
                     UIMgr.ins.ShowUI(GameUIType.commonReward, args);
@@ -486,7 +486,7 @@ public class SynthesisMgr : MonoBehaviour
         }
     }
 
-    void SynthesisAniEvenet(object[] args)
+    void SynthesisAniEvent(object[] args)
     {
         // Arguments are parsed through ToString, so ints or numeric strings are both accepted.
         int boxID = int.Parse(args[0].ToString());
@@ -548,7 +548,7 @@ public class SynthesisMgr : MonoBehaviour
     /// </summary>
     public bool CheckUUID(string uid)
     {
-        bool iscontinue = false;
+        bool isFound = false;
         for (int i = 0; i < AllBoxList.Count; i++)
         {
             if (AllBoxList[i].childCount != 0)
@@ -556,13 +556,13 @@ public class SynthesisMgr : MonoBehaviour
                 string str = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().UUID;
                 if (uid.Equals(str))
                 {
-                    iscontinue = true;
+                    isFound = true;
                     break;
                 }
             }
 
         }
-        return iscontinue;
+        return isFound;
     }
     //增加新的level球
     public bool addNewBall(int level)
@@ -786,13 +786,13 @@ public class SynthesisMgr : MonoBehaviour
     {
         // args[0] is passed to each piece's Hide. args[1] blocks that box from spawns until
         // ShowAllBall resets it to -1.
-        int implosionBoxID = int.Parse(args[0].ToString());
+        int dragLevel = int.Parse(args[0].ToString());
         MovelockBoxID = int.Parse(args[1].ToString());
         for (int i = 0; i < AllBoxList.Count; i++)
         {
             if (AllBoxList[i].childCount > 0)
             {
-                AllBoxList[i].GetChild(0).GetComponent<BasicItem>().Hide(implosionBoxID);
+                AllBoxList[i].GetChild(0).GetComponent<BasicItem>().Hide(dragLevel);
             }
         }
     }
@@ -863,8 +863,8 @@ public class SynthesisMgr : MonoBehaviour
         {
             if (AllBoxList[i].childCount > 0)
             {
-                int levelup = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
-                if (levelup > 0 && minLevel > levelup)
+                int level = AllBoxList[i].GetChild(0).GetComponent<BasicItem>().level;
+                if (level > 0 && minLevel > level)
                 {
                     AllBoxList[i].GetChild(0).GetComponent<ItemBall>().InitForSynthesis(i, minLevel);
                 }
