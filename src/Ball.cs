@@ -143,10 +143,9 @@ public class Ball : MonoBehaviour
                     else if (collision.transform.TryGetComponent<EnemyItem>(out EnemyItem enemyItem))
                     {
                         enemyItem.delNum(num);
-                        Vector3 p = transform.position;
                         // Shows the damage number at the first contact point rather than at the
                         // ball's centre.
-                        p = collision.contacts[0].point;
+                        Vector3 p = collision.contacts[0].point;
                         CanvasUnderNewsMgr.ins.showRedBoxNew("-" + num.ToString(), p, true);
                         SoundMgr.ins.PlaySound("hit");
                     }

@@ -21,8 +21,7 @@ public class EnemyBox : MonoBehaviour
         if (item != null)
         {
             //在子节点新建对象并赋值
-            Vector3 vec3 = transform.position;
-            item.position = vec3;
+            item.position = transform.position;
             //设置新对象的父类
             item.SetParent(transform);
             item.localScale = Vector3.one;
@@ -45,8 +44,7 @@ public class EnemyBox : MonoBehaviour
         if (item != null)
         {
             //在子节点新建对象并赋值
-            Vector3 vec3 = transform.position;
-            item.position = vec3;
+            item.position = transform.position;
             //设置新对象的父类
             item.SetParent(transform);
             item.localScale = Vector3.one;
@@ -68,8 +66,7 @@ public class EnemyBox : MonoBehaviour
         if (item != null)
         {
             //在子节点新建对象并赋值
-            Vector3 vec3 = transform.position;
-            item.position = vec3;
+            item.position = transform.position;
             //设置新对象的父类
             item.SetParent(transform);
             item.localScale = Vector3.one;

@@ -506,8 +506,7 @@ public class MapMgr : MonoBehaviour {
         int AimMapBoxIDs_id = MapBoxIDs[AimBoxID];
         int rank = AimMapBoxIDs_id / maxLineNum;
         int line = AimMapBoxIDs_id % maxLineNum;
-        NumberClass _HP = new NumberClass();
-        EnemyMap[rank][line].CreateEnemy(_HP);
+        EnemyMap[rank][line].CreateEnemy(new NumberClass());
         // The chosen ID is moved to the last empty slot, which is then treated as occupied.
         // Example: with 24 boxes, 3 gems and 2 obstacles, that slot is index 18.
         int activeBox = EnemyNum + obstacleNum;
@@ -562,8 +561,7 @@ public class MapMgr : MonoBehaviour {
     {
         // Each zone of BossZone levels selects the next boss prefab, clamped to the first one.
         // Example: level 25 with BossZone 10 gives index 1.
-        int findEnemy = BraleTecLevelData.NowLevel / BraleTecLevelData.BossZone;
-        int bossIndex =  findEnemy - 1;
+        int bossIndex =  BraleTecLevelData.NowLevel / BraleTecLevelData.BossZone - 1;
         if(bossIndex < 0)
         {
             bossIndex = 0;

@@ -69,14 +69,12 @@ public class SynthesisMgr : MonoBehaviour
         // level loads into which box.
         for (int i = 0; i < leftbox.childCount; i++)
         {
-            Transform t = leftbox.GetChild(i);
-            AllLeftBoxList.Add(t);
+            AllLeftBoxList.Add(leftbox.GetChild(i));
         }
 
         for (int i = 0; i < rightbox.childCount; i++)
         {
-            Transform t = rightbox.GetChild(i);
-            AllRightBoxList.Add(t);
+            AllRightBoxList.Add(rightbox.GetChild(i));
         }
 
         AllBoxList.AddRange(AllLeftBoxList);
@@ -200,9 +198,7 @@ public class SynthesisMgr : MonoBehaviour
         }
 
         // With no pair, the hand is parked on the buy button without a tween.
-        Vector3 Pos = GameObject.Find("BtnBuy").transform.position;
-
-        MoveHand.transform.position = Pos;
+        MoveHand.transform.position = GameObject.Find("BtnBuy").transform.position;
     }
 
     /// <summary>
