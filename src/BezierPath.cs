@@ -18,7 +18,7 @@ public class BezierPath : MonoBehaviour
 
         for (int i = 0; i < pointsAmount; i++)
         {
-            Vector3 point = MultiPointBezier(anchorpoints, ((float)i) / ((float)pointsAmount));
+            Vector3 point = MultiPointBezier(anchorpoints, (float)i / pointsAmount);
             bezierPoints.Add(point);
         }
 

@@ -85,7 +85,7 @@ public class NumberClass
     {
         if (numBase == 0)
             return "0";
-        double m = Math.Abs((double)numBase);
+        double m = Math.Abs(numBase);
         int e = cifang + (int)Math.Floor(Math.Log10(m));
         m /= Math.Pow(10, e - cifang);
         int n = e < 3 ? 0 : e / 3;
