@@ -172,8 +172,8 @@ public class MapMgr : MonoBehaviour {
         //开始创建给玩家看的补给
         object[] viewList = new object[2];
         viewList[0] = BraleTecBasicData.GetAddCoin(adType.Video);
-        // Large-level cost applies on the first level of each zone. With BossZone = 10, that means
-        // levels 1, 11, 21 and so on.
+        // Large-level cost applies on the first level of each zone. With BossZone = 5, that means
+        // levels 1, 6, 11 and so on.
         if ((BraleTecLevelData.NowLevel - 1) % BraleTecLevelData.BossZone == 0)
         {
             viewList[1] = CostType.BigLevel;
@@ -560,7 +560,7 @@ public class MapMgr : MonoBehaviour {
     public Transform CreateBoss(NumberClass HP)
     {
         // Each zone of BossZone levels selects the next boss prefab, clamped to the first one.
-        // Example: level 25 with BossZone 10 gives index 1.
+        // Example: level 10 with BossZone 5 gives index 1.
         int bossIndex =  BraleTecLevelData.NowLevel / BraleTecLevelData.BossZone - 1;
         if(bossIndex < 0)
         {
