@@ -67,7 +67,7 @@ public class Ball : MonoBehaviour
     public void Shoot()
     {
         state = BallState.Battle;
-        imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = true;
+        imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
         //上一帧速度
         oldVelocity = GetComponent<Rigidbody2D>().velocity;
         // Turns the ball to face its velocity one frame later, once physics has applied the launch
@@ -111,7 +111,7 @@ public class Ball : MonoBehaviour
         if (collision.gameObject.tag == "Zone")
         {
             transform.SetParent(BallMgr.ins.BallMgr_Parent);
-            imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = true;
+            imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
         }
     }
 
@@ -120,7 +120,7 @@ public class Ball : MonoBehaviour
         if (collider.gameObject.tag == "Zone")
         {
             transform.SetParent(BallMgr.ins.BallMgr_Parent);
-            imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = true;
+            imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
         }
     }
     Vector3 oldVelocity;
