@@ -466,10 +466,10 @@ public class MapMgr : MonoBehaviour {
                 count++;
             }
         }
-        int forID = id - maxLineNum;
-        if (forID >= 0)
+        int prevID = id - maxLineNum;
+        if (prevID >= 0)
         {
-            if (deconstruction_BoxID(forID))
+            if (deconstruction_BoxID(prevID))
             {
                 count++;
             }
