@@ -18,7 +18,7 @@ public class AsMgr : MonoBehaviour
     private AndroidJavaObject _ajc;
     private CallBack _videoCB;
     private CallBack _videoCB_Fail;
-    private CallBack _windowbideoCB_close;
+    private CallBack _windowVideoCB_close;
     private float waitTime_ad = 0;
     private float waitTime_Cash = 0;
     // Use this for initialization
@@ -278,7 +278,7 @@ public class AsMgr : MonoBehaviour
     {
         // The close callback is stored before the skip check so that the skip path through
         // windowVideoClose can still invoke it.
-        _windowbideoCB_close = cb;
+        _windowVideoCB_close = cb;
         if (BraleTecDataMgr.isJumpAD)
         {
             windowVideoClose("0");
@@ -302,10 +302,10 @@ public class AsMgr : MonoBehaviour
     /// </summary>
     public void windowVideoClose(string content)
     {
-        if (_windowbideoCB_close != null)
+        if (_windowVideoCB_close != null)
         {
-            _windowbideoCB_close.Invoke();
-            _windowbideoCB_close = null;
+            _windowVideoCB_close.Invoke();
+            _windowVideoCB_close = null;
         }
         statisticalYMEvents("quanpin_finish", windowName);
         ins.statisticalYMEvents("video_quanpin_success", "1");

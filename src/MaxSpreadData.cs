@@ -30,7 +30,7 @@ public class MaxSpreadData
     /// Fetches the promotion list and replaces MyMaxSpread whole. A response of "null" or empty
     /// returns early, so the old list stays and cb is not called.
     /// </summary>
-    public static void requst_MaxSpreadData(CallBack _cb = null)
+    public static void request_MaxSpreadData(CallBack _cb = null)
     {
         string URL = "https://res.sample-cdn.example/jsons/spread_list.json";
         cb = _cb;

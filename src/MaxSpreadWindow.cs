@@ -41,13 +41,13 @@ public class MaxSpreadWindow : BaseUI
     public void UpdateData()
     {
 
-        int ChildCou = Contect.childCount;
+        int childCount = Contect.childCount;
         var MaxSpL = MaxSpreadData.MyMaxSpread;
        
         var count = MaxSpL.Count;
         for (int i = 0; i < count; i++)
         {
-            if (i < ChildCou) //列表可以添加
+            if (i < childCount) //列表可以添加
             {
                 // Shown first: a hidden row could not start its image download.
                 Contect.GetChild(i).gameObject.SetActive(true);
@@ -66,7 +66,7 @@ public class MaxSpreadWindow : BaseUI
 
             }
         }
-        for (int i = count; i < ChildCou; i++)
+        for (int i = count; i < childCount; i++)
         {
             Contect.GetChild(i).gameObject.SetActive(false);
         }

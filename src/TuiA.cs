@@ -21,7 +21,7 @@ public class TuiAData : MonoBehaviour
 
     public static CallBack cb;
     //请求可展示的数据 tuiA
-    public static void requst_TuiAServing(CallBack _cb = null)
+    public static void request_TuiAServing(CallBack _cb = null)
     {
         cb = _cb;
 
@@ -160,7 +160,7 @@ public class TuiAMgr : MonoBehaviour
     {
         waitTime = MaxWaitTime;
         Debug.Log("@??___UpdateImgUrl_");  
-        TuiAData.requst_TuiAServing(DownUrlGif);
+        TuiAData.request_TuiAServing(DownUrlGif);
     }
 
     private void DownUrlGif()

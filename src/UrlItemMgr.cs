@@ -11,8 +11,8 @@ public class UrlItemMgr : MonoBehaviour
     public TuiAMgr BtnTuiA;
     public MaxSpreadMgr BtnMaxSpreadMgr;
     private void Awake() {
-        MaxSpreadData.requst_MaxSpreadData(new CallBack(InitMaxSpread));
-        TuiAData.requst_TuiAServing(new CallBack(InitTuiA));
+        MaxSpreadData.request_MaxSpreadData(new CallBack(InitMaxSpread));
+        TuiAData.request_TuiAServing(new CallBack(InitTuiA));
         // The story button shows only when the settings give a story_url.
         if (BraleTecHttpSettingData.story_url != "") {
             BtnFiction.SetActive(true);
