@@ -685,8 +685,8 @@ public class AsMgr : MonoBehaviour
     public void GetImage(Image ImageSprite, string url)
     {
         // Downloads are cached under the MD5 of the URL, so one URL always maps to one file name.
-        string newUrl = NetMgr.GetMD5(url);
-        string fileurl = Application.persistentDataPath + "/DownloadPng/" + newUrl + ".png";
+        string md5url = NetMgr.GetMD5(url);
+        string fileurl = Application.persistentDataPath + "/DownloadPng/" + md5url + ".png";
         if (File.Exists(fileurl))
         {
             // A file saved at run time is not among the packed Resources, so it is read from disk.
@@ -704,7 +704,7 @@ public class AsMgr : MonoBehaviour
         }
 
     }
-    private IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    private IEnumerator DownloadImage(Image image, string url)
     {
 
         UnityWebRequest www = UnityWebRequest.Get(url);
@@ -717,7 +717,7 @@ public class AsMgr : MonoBehaviour
             tempTexture = downloadTexture.texture;
             // The sprite uses the whole texture with its pivot at the bottom-left corner.
             Sprite p = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = p;
+            image.sprite = p;
 
             string s = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tempTexture, s);
@@ -728,7 +728,7 @@ public class AsMgr : MonoBehaviour
     /// <summary>
     /// Writes the PNG into the app's writable data folder, creating the folder when it is missing.
     /// </summary>
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] content = texture.EncodeToPNG();
         string path = Application.persistentDataPath + "/DownloadPng/";
@@ -737,7 +737,7 @@ public class AsMgr : MonoBehaviour
             Directory.CreateDirectory(path);          //不存在文件夹则创建
         }
         //在指定的文件夹中创建一张图片
-        FileStream file = File.Open(path + url, FileMode.Create);
+        FileStream file = File.Open(path + fileName, FileMode.Create);
         BinaryWriter writer = new BinaryWriter(file);
         writer.Write(content);
         file.Close();

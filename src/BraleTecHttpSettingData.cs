@@ -20,21 +20,21 @@ public class BraleTecHttpSettingData : MonoBehaviour
     /// </summary>
     public static void Build_HttpData(JsonObject data)
     {
-        foreach (string i in data.Keys)
+        foreach (string key in data.Keys)
         {
-            if (data[i].GetType() == typeof(long) ||
-                data[i].GetType() == typeof(int) ||
-                data[i].GetType() == typeof(short) ||
-                data[i].GetType() == typeof(int)
+            if (data[key].GetType() == typeof(long) ||
+                data[key].GetType() == typeof(int) ||
+                data[key].GetType() == typeof(short) ||
+                data[key].GetType() == typeof(int)
                 )
             {
-                int airr = data.GetInt(i);
-                BraleTecHttpSettingData.httpGetSettingData[i] = airr;
+                int airr = data.GetInt(key);
+                BraleTecHttpSettingData.httpGetSettingData[key] = airr;
             }
-            else if (i == "story_url")
+            else if (key == "story_url")
             {
                 // The value arrives URL-escaped and is decoded as UTF-8 before storing.
-                BraleTecHttpSettingData.story_url = UnityWebRequest.UnEscapeURL(data.GetString(i), System.Text.Encoding.GetEncoding("utf-8"));
+                BraleTecHttpSettingData.story_url = UnityWebRequest.UnEscapeURL(data.GetString(key), System.Text.Encoding.GetEncoding("utf-8"));
             }
         }
     }

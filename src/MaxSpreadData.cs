@@ -47,12 +47,12 @@ public class MaxSpreadData
             {
                 //解析数据
 
-                JsonArray jObject = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(JsonDataName);
+                JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(JsonDataName);
 
-                Debug.Log("@???__readJson_" + jObject);
-                List<MaxSpread_BasicData> MaxSL = new List<MaxSpread_BasicData>();
+                Debug.Log("@???__readJson_" + jsonArray);
+                List<MaxSpread_BasicData> spreadList = new List<MaxSpread_BasicData>();
                 // 示例：遍历JSON中的所有对象  
-                foreach (object node in (List<object>)jObject)
+                foreach (object node in (List<object>)jsonArray)
                 {
 
                     JsonObject obj = node as JsonObject;
@@ -61,7 +61,7 @@ public class MaxSpreadData
                     data.long_img_url = obj.GetString("long_img_url");
                     data.flash_img_url = obj.GetString("flash_img_url");
                     data.content_url = obj.GetString("content_url");
-                    MaxSL.Add(data);
+                    spreadList.Add(data);
 
 
 
@@ -69,7 +69,7 @@ public class MaxSpreadData
 
                 // Assigned only after every entry is parsed, so readers never see a half-filled
                 // list.
-                MaxSpreadData.MyMaxSpread = MaxSL;
+                MaxSpreadData.MyMaxSpread = spreadList;
             }
 
             if (cb != null)

@@ -70,7 +70,7 @@ public class MaxSpreadImgWindow : BaseUI
         }
     }
 
-    private IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    private IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
@@ -84,14 +84,14 @@ public class MaxSpreadImgWindow : BaseUI
 
             // Pivot (0,0) is the bottom-left corner.
             Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = SpriteImg;
+            image.sprite = SpriteImg;
             this.ShowImgCb();
             string mdurl = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tex, mdurl);
         }
         www.Dispose();
     }
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string dir = Application.persistentDataPath + "/DownloadPng/";
@@ -99,7 +99,7 @@ public class MaxSpreadImgWindow : BaseUI
         {
             Directory.CreateDirectory(dir);
         }
-        string path = dir + url;//图片的存储路径  
+        string path = dir + fileName;//图片的存储路径  
 
         // FileMode.Create overwrites any earlier file for the same URL.
         FileStream fs = File.Open(path, FileMode.Create);

@@ -56,7 +56,7 @@ public class MaxSpreadItem : MonoBehaviour
         }
     }
 
-    private IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    private IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
@@ -69,13 +69,13 @@ public class MaxSpreadItem : MonoBehaviour
             tex = downloadTexture.texture;
 
             Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = SpriteImg;
+            image.sprite = SpriteImg;
             string mdurl = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tex, mdurl);
         }
         www.Dispose();
     }
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string dir = Application.persistentDataPath + "/DownloadPng/";
@@ -83,7 +83,7 @@ public class MaxSpreadItem : MonoBehaviour
         {
             Directory.CreateDirectory(dir);
         }
-        string path = dir + url;//图片的存储路径  
+        string path = dir + fileName;//图片的存储路径  
 
         FileStream fs = File.Open(path, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);

@@ -14,7 +14,7 @@ using UnityEngine.Networking;
 public class MaxSpreadMgr : MonoBehaviour
 {
 
-    private int NowID;
+    private int NowIndex;
     //顶部
     public Image MoveImg;
     private float waitTime;
@@ -42,7 +42,7 @@ public class MaxSpreadMgr : MonoBehaviour
         waitTime = MaxTime;
         // The first banner appears already in place, without sliding in.
         MoveImg.transform.localPosition = endPos;
-        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowID].id));
+        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowIndex].id));
         isInit = true;
     }
     private bool isInit;
@@ -65,8 +65,8 @@ public class MaxSpreadMgr : MonoBehaviour
     }
     void MoveImgOnTime()
     {
-        Debug.Log("MoveImgOnTime_" + NowID);
-        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowID].id));
+        Debug.Log("MoveImgOnTime_" + NowIndex);
+        GetImage(MoveImg, MaxSpreadData.OpenflashURL(MaxSpreadData.MyMaxSpread[NowIndex].id));
         // Slides in over 0.5 s after a 0.1 s delay; HideMoveImg starts 3 s after this call.
         iTween.MoveTo(MoveImg.gameObject, iTween.Hash("position", endPos, "delay", 0.1f, "time", 0.5f, "easetype", iTween.EaseType.linear, "islocal", true));
 
@@ -80,19 +80,19 @@ public class MaxSpreadMgr : MonoBehaviour
 
 
         // Wraps to 0 after the last entry, so the rotation loops.
-        NowID++;
-        if (NowID >= MaxSpreadData.MyMaxSpread.Count)
+        NowIndex++;
+        if (NowIndex >= MaxSpreadData.MyMaxSpread.Count)
         {
-            NowID = 0;
+            NowIndex = 0;
         }
 
     }
 
     public void OpenContent_url()
     {
-        // Opens the current entry; NowID advances as the banner slides out, so a click after that
+        // Opens the current entry; NowIndex advances as the banner slides out, so a click after that
         // opens the next entry.
-        MaxSpreadData.OpenURL(MaxSpreadData.MyMaxSpread[NowID].id);
+        MaxSpreadData.OpenURL(MaxSpreadData.MyMaxSpread[NowIndex].id);
     }
     public void OpenMaxSpreadWindow()
     {
@@ -123,7 +123,7 @@ public class MaxSpreadMgr : MonoBehaviour
         }
     }
 
-    private IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    private IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
@@ -135,13 +135,13 @@ public class MaxSpreadMgr : MonoBehaviour
             tex = downloadTexture.texture;
 
             Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = SpriteImg;
+            image.sprite = SpriteImg;
             string mdurl = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tex, mdurl);
         }
         www.Dispose();
     }
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string dir = Application.persistentDataPath + "/DownloadPng/";
@@ -149,7 +149,7 @@ public class MaxSpreadMgr : MonoBehaviour
         {
             Directory.CreateDirectory(dir);
         }
-        string path = dir + url;//图片的存储路径  
+        string path = dir + fileName;//图片的存储路径  
 
         FileStream fs = File.Open(path, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);

@@ -42,16 +42,16 @@ public class MaxSpreadWindow : BaseUI
     {
 
         int childCount = Contect.childCount;
-        var MaxSpL = MaxSpreadData.MyMaxSpread;
+        var spreadList = MaxSpreadData.MyMaxSpread;
        
-        var count = MaxSpL.Count;
+        var count = spreadList.Count;
         for (int i = 0; i < count; i++)
         {
             if (i < childCount) //列表可以添加
             {
                 // Shown first: a hidden row could not start its image download.
                 Contect.GetChild(i).gameObject.SetActive(true);
-                Contect.GetChild(i).GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
+                Contect.GetChild(i).GetComponent<MaxSpreadItem>().SwitchData(spreadList[i]);
             }
             else //创建添加
             {
@@ -62,7 +62,7 @@ public class MaxSpreadWindow : BaseUI
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;
 
-                go.GetComponent<MaxSpreadItem>().SwitchData(MaxSpL[i]);
+                go.GetComponent<MaxSpreadItem>().SwitchData(spreadList[i]);
 
             }
         }

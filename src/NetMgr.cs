@@ -140,13 +140,13 @@ public class NetMgr : MonoBehaviour
     {
         MD5CryptoServiceProvider md5CryptoServiceProvider = new MD5CryptoServiceProvider();
         byte[] data = System.Text.Encoding.UTF8.GetBytes(msg);
-        Byte[] AA = md5CryptoServiceProvider.ComputeHash(data, 0, data.Length);
+        Byte[] hash = md5CryptoServiceProvider.ComputeHash(data, 0, data.Length);
         md5CryptoServiceProvider.Clear();
         string str = "";
 
-        for (int n = 0; n <AA.Length; n++)
+        for (int n = 0; n <hash.Length; n++)
         {
-            str = str + Convert.ToString(AA[n], 16).PadLeft(2, '0');
+            str = str + Convert.ToString(hash[n], 16).PadLeft(2, '0');
         }
         // Sixteen bytes already give 32 characters, so this padding never adds anything.
         str = str.PadLeft(32, '0');

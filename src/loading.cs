@@ -167,9 +167,9 @@ public class loading : MonoBehaviour
     /// </summary>
     public void ShowCommonNews(string news)
     {
-        int a = transform.childCount;
+        int childCount = transform.childCount;
         bool isSuccess = false;
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < childCount; i++)
         {
             if (!transform.GetChild(i).gameObject.activeSelf)
             {
