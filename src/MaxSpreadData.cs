@@ -52,7 +52,7 @@ public class MaxSpreadData
                 Debug.Log("@???__readJson_" + jsonArray);
                 List<MaxSpread_BasicData> spreadList = new List<MaxSpread_BasicData>();
                 // 示例：遍历JSON中的所有对象  
-                foreach (object node in (List<object>)jsonArray)
+                foreach (object node in jsonArray)
                 {
 
                     JsonObject obj = node as JsonObject;

@@ -99,7 +99,7 @@ public class loading : MonoBehaviour
 
             // Adds 0.1 so the bar starts partly filled; at progress 0.5 it shows 0.6, and the
             // final jump to 1 happens after the loop.
-            progress.fillAmount = (float)asyncOperation.progress + 0.1f;
+            progress.fillAmount = asyncOperation.progress + 0.1f;
             yield return null;
         }
         progress.fillAmount = 1;
@@ -227,7 +227,7 @@ public class loading : MonoBehaviour
         {
             JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonString);
             // Only code 0 is treated as success; any other code falls back to System_gameSetting.
-            if ((int)objs.GetInt("code") == 0)
+            if (objs.GetInt("code") == 0)
             {
                 //下发游戏设定
                 JsonObject datasObj = objs.GetJsonObject("data");
@@ -241,7 +241,7 @@ public class loading : MonoBehaviour
                         List<VideoCashOutData> list = new List<VideoCashOutData>();
                         // Each entry of cash_condition_3 becomes one VideoCashOutData record. The
                         // list replaces the cash-out table through initForNet.
-                        foreach (var node in (List<object>)setObj.GetJsonArray("cash_condition_3"))
+                        foreach (var node in setObj.GetJsonArray("cash_condition_3"))
                         {
                             JsonObject nod = node as JsonObject;
                             VideoCashOutData data = new VideoCashOutData();
@@ -308,7 +308,7 @@ public class loading : MonoBehaviour
             if (jsonString != null && jsonString != "")
             {
                 JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonString);
-                if ((int)objs.GetInt("code") == 0)
+                if (objs.GetInt("code") == 0)
                 {
                     //下发游戏设定
                     JsonObject datasObj = objs.GetJsonObject("data");
@@ -320,7 +320,7 @@ public class loading : MonoBehaviour
                         if (setObj.ContainsKey("cash_condition_2"))
                         {
                             List<VideoCashOutData> list = new List<VideoCashOutData>();
-                            foreach (var node in (List<object>)setObj.GetJsonArray("cash_condition_2"))
+                            foreach (var node in setObj.GetJsonArray("cash_condition_2"))
                             {
                                 JsonObject nod = node as JsonObject;
                                 VideoCashOutData data = new VideoCashOutData();
