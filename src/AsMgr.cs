@@ -692,8 +692,7 @@ public class AsMgr : MonoBehaviour
             // A file saved at run time is not among the packed Resources, so it is read from disk.
             Texture2D tex = new Texture2D(2, 2);
             tex.LoadImage(File.ReadAllBytes(fileurl));
-            Sprite p = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImageSprite.sprite = p;
+            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 
         }
         else
@@ -716,11 +715,9 @@ public class AsMgr : MonoBehaviour
         {
             tempTexture = downloadTexture.texture;
             // The sprite uses the whole texture with its pivot at the bottom-left corner.
-            Sprite p = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0, 0));
-            image.sprite = p;
+            image.sprite = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0, 0));
 
-            string s = NetMgr.GetMD5(url) + ".png";
-            SaveTextureToFile(tempTexture, s);
+            SaveTextureToFile(tempTexture, NetMgr.GetMD5(url) + ".png");
         }
         www.Dispose();
     }

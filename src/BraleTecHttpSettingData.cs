@@ -28,8 +28,7 @@ public class BraleTecHttpSettingData : MonoBehaviour
                 data[key].GetType() == typeof(int)
                 )
             {
-                int airr = data.GetInt(key);
-                BraleTecHttpSettingData.httpGetSettingData[key] = airr;
+                BraleTecHttpSettingData.httpGetSettingData[key] = data.GetInt(key);
             }
             else if (key == "story_url")
             {

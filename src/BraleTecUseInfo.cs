@@ -93,9 +93,7 @@ public class BraleTecUseInfo : MonoBehaviour
         jsonObject.Add("headImgUrl", myData.headImgUrl);
         jsonObject.Add("nickName", myData.nickName);
 
-        string gameInfo = jsonObject.ToString();
-
-        PlayerPrefs.SetString(dataUrl, gameInfo);
+        PlayerPrefs.SetString(dataUrl, jsonObject.ToString());
         PlayerPrefs.Save();
     }
 

@@ -15,7 +15,6 @@ public class JsonMgr : MonoBehaviour
             Debug.LogError("DataError! Path: " + path);
             return null;
         }
-        var dic = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(textAsset.text);
-        return dic;
+        return SimpleJson.SimpleJson.DeserializeObject<JsonArray>(textAsset.text);
     }
 }

@@ -60,8 +60,7 @@ public class MaxSpreadImgWindow : BaseUI
             // A file saved at run time is not among the packed Resources, so it is read from disk.
             Texture2D tex = new Texture2D(2, 2);
             tex.LoadImage(File.ReadAllBytes(fileurl));
-            Sprite SpriteImage = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImageSprite.sprite = SpriteImage;
+            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
             ShowImgCb();
         }
         else
@@ -83,11 +82,9 @@ public class MaxSpreadImgWindow : BaseUI
             tex = downloadTexture.texture;
 
             // Pivot (0,0) is the bottom-left corner.
-            Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            image.sprite = SpriteImg;
+            image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
             this.ShowImgCb();
-            string mdurl = NetMgr.GetMD5(url) + ".png";
-            SaveTextureToFile(tex, mdurl);
+            SaveTextureToFile(tex, NetMgr.GetMD5(url) + ".png");
         }
         www.Dispose();
     }

@@ -114,8 +114,7 @@ public class MaxSpreadMgr : MonoBehaviour
             // A file saved at run time is not among the packed Resources, so it is read from disk.
             Texture2D tex = new Texture2D(2, 2);
             tex.LoadImage(File.ReadAllBytes(fileurl));
-            Sprite SpriteImage = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImageSprite.sprite = SpriteImage;
+            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
         }
         else
         {
@@ -134,10 +133,8 @@ public class MaxSpreadMgr : MonoBehaviour
         {
             tex = downloadTexture.texture;
 
-            Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            image.sprite = SpriteImg;
-            string mdurl = NetMgr.GetMD5(url) + ".png";
-            SaveTextureToFile(tex, mdurl);
+            image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            SaveTextureToFile(tex, NetMgr.GetMD5(url) + ".png");
         }
         www.Dispose();
     }

@@ -31,8 +31,7 @@ public class MyGifMgr : MonoBehaviour
         if (!(www.isNetworkError || www.isHttpError))
         {
             Texture2D tex = downloadTexture.texture;
-            Sprite SpriteImg = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-            ImgGif.sprite = SpriteImg;
+            ImgGif.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
         }
     }
 }

@@ -50,8 +50,7 @@ public class NetMgr : MonoBehaviour
 
             response = (HttpWebResponse)request.GetResponse();
             streamReceive = response.GetResponseStream();
-            Encoding encoding = Encoding.UTF8;
-            StreamReader streamReader = new StreamReader(streamReceive, encoding);
+            StreamReader streamReader = new StreamReader(streamReceive, Encoding.UTF8);
             string result = streamReader.ReadToEnd();
             streamReceive.Close();
             streamReader.Dispose();
@@ -105,8 +104,7 @@ public class NetMgr : MonoBehaviour
 
             response = (HttpWebResponse)request.GetResponse();
             streamReceive = response.GetResponseStream();
-            Encoding encoding = Encoding.UTF8;
-            StreamReader streamReader = new StreamReader(streamReceive, encoding);
+            StreamReader streamReader = new StreamReader(streamReceive, Encoding.UTF8);
             string result = streamReader.ReadToEnd();
             streamReceive.Close();
             streamReader.Dispose();

@@ -89,8 +89,7 @@ public class UrlEventConter : MonoBehaviour{
                 // enumeration throws.
                 foreach (var k in typeDic) {
                     if (k.Value != null) {
-                        var t = k.Value;
-                        foreach (var d in t) {
+                        foreach (var d in k.Value) {
                             if (d != null) {
                                 d(args);
                             }

@@ -42,8 +42,7 @@ public class UrlNetMgr : MonoBehaviour
             request.Headers.Set("paramaters", "no-cache");
             response = (HttpWebResponse)request.GetResponse();
             streamReceive = response.GetResponseStream();
-            Encoding encoding = Encoding.UTF8;
-            StreamReader streamReader = new StreamReader(streamReceive, encoding);
+            StreamReader streamReader = new StreamReader(streamReceive, Encoding.UTF8);
             string strResult = streamReader.ReadToEnd();
             streamReceive.Close();
             streamReader.Dispose();
