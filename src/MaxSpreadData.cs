@@ -42,12 +42,11 @@ public class MaxSpreadData
                 return;
             }
 
-            string JsonDataName = res;
-            if (JsonDataName != null && JsonDataName != "")
+            if (res != null && res != "")
             {
                 //解析数据
 
-                JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(JsonDataName);
+                JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(res);
 
                 Debug.Log("@???__readJson_" + jsonArray);
                 List<MaxSpread_BasicData> spreadList = new List<MaxSpread_BasicData>();

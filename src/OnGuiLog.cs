@@ -20,7 +20,6 @@ public class OnGuiLog : MonoBehaviour
             a1 = 8000;
             NumberClass number1 = new NumberClass(a1);
             ShowTips1 = number1.ToString() + "(" + a1 + ")";
-            object[] test1 = { number1 };
             NumberClass number2 = new NumberClass(a2);
             ShowTips2 = number2.ToString() + "(" + a2 + ")";
             NumberClass number3 = new NumberClass(1.1f) - new NumberClass(1);

@@ -33,10 +33,9 @@ public class TuiAData : MonoBehaviour
             {
                 return;
             }
-            string data = str;
-            if (data != null && data != "")
+            if (str != null && str != "")
             {
-                JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(data);
+                JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(str);
                 if (obj.GetInt("code") == 0)
                 {
                     JsonObject obj1 = obj.GetJsonObject("data");

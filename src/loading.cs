@@ -222,10 +222,9 @@ public class loading : MonoBehaviour
             System_gameSetting();
             return;
         }
-        string jsonString = res;
-        if (jsonString != null && jsonString != "")
+        if (res != null && res != "")
         {
-            JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonString);
+            JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
             // Only code 0 is treated as success; any other code falls back to System_gameSetting.
             if (objs.GetInt("code") == 0)
             {
@@ -302,12 +301,10 @@ public class loading : MonoBehaviour
         m_jsonObj.Add("os", 0);
         m_jsonObj.Add("channel", "tt");
         m_jsonObj.Add("option", "2");
-        string str = m_jsonObj.ToString();
-        NetMgr.post("gameSetting", str, delegate (string res) {
-            string jsonString = res;
-            if (jsonString != null && jsonString != "")
+        NetMgr.post("gameSetting", m_jsonObj.ToString(), delegate (string res) {
+            if (res != null && res != "")
             {
-                JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonString);
+                JsonObject objs = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
                 if (objs.GetInt("code") == 0)
                 {
                     //下发游戏设定
