@@ -125,7 +125,7 @@ public class AsMgr : MonoBehaviour
         if (BraleTecDataMgr.isLocal)
         {
 
-            UserInfo userinfo_1 = new UserInfo
+            UserInfo userInfo = new UserInfo
             {
                 openid = "local-test-openid",
                 inviteCode = "local-test-invite-code",
@@ -133,7 +133,7 @@ public class AsMgr : MonoBehaviour
                 nickName = "安卓测试机"
             };
 
-            BraleTecUseInfo.saveUserInfo(userinfo_1);
+            BraleTecUseInfo.saveUserInfo(userInfo);
 
             loading._Ins.ShowCommonNews("授权成功");
             loading._Ins.AuthorizationSuccess();
@@ -169,14 +169,14 @@ public class AsMgr : MonoBehaviour
             if (data.ContainsKey("user_info"))
             {
                 JsonObject user_info = data.GetJsonObject("user_info");
-                UserInfo userinfo_1 = new UserInfo();
-                userinfo_1.openid = user_info.GetString("openid");
-                userinfo_1.inviteCode = user_info.GetString("invite_code");
-                userinfo_1.headImgUrl = user_info.GetString("headurl");
-                userinfo_1.nickName = user_info.GetString("nickname");
-                BraleTecUseInfo.saveUserInfo(userinfo_1);
+                UserInfo userInfo = new UserInfo();
+                userInfo.openid = user_info.GetString("openid");
+                userInfo.inviteCode = user_info.GetString("invite_code");
+                userInfo.headImgUrl = user_info.GetString("headurl");
+                userInfo.nickName = user_info.GetString("nickname");
+                BraleTecUseInfo.saveUserInfo(userInfo);
 
-                Debug.Log("##>>>>>>>[LoginCallBack]:  openid= " + userinfo_1.openid + " invite_code= " + userinfo_1.inviteCode + " nickName= " + userinfo_1.nickName + " headurl= " + userinfo_1.headImgUrl);
+                Debug.Log("##>>>>>>>[LoginCallBack]:  openid= " + userInfo.openid + " invite_code= " + userInfo.inviteCode + " nickName= " + userInfo.nickName + " headurl= " + userInfo.headImgUrl);
                 loading._Ins.ShowCommonNews("授权成功");
                 loading._Ins.AuthorizationSuccess();
                 return;

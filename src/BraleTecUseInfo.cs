@@ -72,13 +72,13 @@ public class BraleTecUseInfo : MonoBehaviour
     static UserInfo readData()
     {
         JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
-        UserInfo gameVariableListInfo = new UserInfo();
-        gameVariableListInfo.openid = jsonObject.GetString("openid");
-        gameVariableListInfo.inviteCode = jsonObject.GetString("inviteCode");
-        gameVariableListInfo.headImgUrl = jsonObject.GetString("headImgUrl");
-        gameVariableListInfo.nickName = jsonObject.GetString("nickName");
+        UserInfo userInfo = new UserInfo();
+        userInfo.openid = jsonObject.GetString("openid");
+        userInfo.inviteCode = jsonObject.GetString("inviteCode");
+        userInfo.headImgUrl = jsonObject.GetString("headImgUrl");
+        userInfo.nickName = jsonObject.GetString("nickName");
 
-        return gameVariableListInfo;
+        return userInfo;
     }
 
 

@@ -38,10 +38,10 @@ public class TuiAData : MonoBehaviour
                 JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(str);
                 if (obj.GetInt("code") == 0)
                 {
-                    JsonObject obj1 = obj.GetJsonObject("data");
-                    if(obj1.ContainsKey("imageUrl")) 
+                    JsonObject data = obj.GetJsonObject("data");
+                    if(data.ContainsKey("imageUrl")) 
                     {
-                        imageUrl = obj1.GetString("imageUrl");
+                        imageUrl = data.GetString("imageUrl");
                         // The query string is dropped from the image URL.
                         int endIndex = imageUrl.IndexOf("?");
                         if (endIndex >= 0)
@@ -49,29 +49,29 @@ public class TuiAData : MonoBehaviour
                             imageUrl = imageUrl.Substring(0, endIndex);
                         }
                     }
-                    if (obj1.ContainsKey("activityUrl"))
+                    if (data.ContainsKey("activityUrl"))
                     {
-                        activityUrl = obj1.GetString("activityUrl");
+                        activityUrl = data.GetString("activityUrl");
                     }
-                    if (obj1.ContainsKey("reportExposureUrl"))
+                    if (data.ContainsKey("reportExposureUrl"))
                     {
-                        reportExposureUrl = obj1.GetString("reportExposureUrl");
+                        reportExposureUrl = data.GetString("reportExposureUrl");
                     }
-                    if (obj1.ContainsKey("reportClickUrl"))
+                    if (data.ContainsKey("reportClickUrl"))
                     {
-                        reportClickUrl = obj1.GetString("reportClickUrl");
+                        reportClickUrl = data.GetString("reportClickUrl");
                     }
-                    if (obj1.ContainsKey("extTitle"))
+                    if (data.ContainsKey("extTitle"))
                     {
-                        extTitle = obj1.GetString("extTitle");
+                        extTitle = data.GetString("extTitle");
                     }
-                    if (obj1.ContainsKey("extDesc"))
+                    if (data.ContainsKey("extDesc"))
                     {
-                        extDesc = obj1.GetString("extDesc");
+                        extDesc = data.GetString("extDesc");
                     }
-                    if (obj1.ContainsKey("sckId"))
+                    if (data.ContainsKey("sckId"))
                     {
-                        sckId = obj1.GetLong("sckId");
+                        sckId = data.GetLong("sckId");
                     }
                     // The callback runs at most once per request and is cleared afterwards.
                     if(cb != null)
