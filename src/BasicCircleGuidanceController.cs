@@ -20,7 +20,7 @@ public class BasicCircleGuidanceController : MonoBehaviour {
     private float _currentOffsetY;
     private float _shrinkVelocityX;
     private float _shrinkVelocityY;
-    private Coroutine mShink;
+    private Coroutine mShrink;
     bool isPauseGame = false;//是否暂停游戏
 
     Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)
@@ -67,16 +67,16 @@ public class BasicCircleGuidanceController : MonoBehaviour {
         maskRect.sizeDelta = new Vector2(_targetOffsetX, _targetOffsetY);
 
         // A retarget stops the previous shrink so two coroutines do not fight over the mask size.
-        if (mShink != null)
+        if (mShrink != null)
         {
-            StopCoroutine(mShink);
+            StopCoroutine(mShrink);
         }
         if (isPauseGame)
         {
-            mShink = StartCoroutine(StartShink());
+            mShrink = StartCoroutine(StartShrink());
         }
     }
-    IEnumerator StartShink() {
+    IEnumerator StartShrink() {
         float lengthX = _currentOffsetX - _targetOffsetX;
         float lengthY = _currentOffsetY - _targetOffsetY;
         // Unscaled time keeps this running while timeScale is 0. The loop can stop short of t = 1,

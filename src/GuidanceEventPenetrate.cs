@@ -3,10 +3,10 @@ using UnityEngine.UI;
 
 public class GuidanceEventPenetrate : MonoBehaviour, ICanvasRaycastFilter {
 
-    private RectTransform mTagrget;
+    private RectTransform mTarget;
 
     public void SetTarget(RectTransform target) {
-        mTagrget = target;  
+        mTarget = target;  
     }
 
     /// <summary>
@@ -14,7 +14,7 @@ public class GuidanceEventPenetrate : MonoBehaviour, ICanvasRaycastFilter {
     /// With no target, everything is blocked.
     /// </summary>
     public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) {
-        if (mTagrget == null) { return true; }
-        return !RectTransformUtility.RectangleContainsScreenPoint(mTagrget, sp, eventCamera);
+        if (mTarget == null) { return true; }
+        return !RectTransformUtility.RectangleContainsScreenPoint(mTarget, sp, eventCamera);
     }
 }
