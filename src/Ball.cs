@@ -77,8 +77,8 @@ public class Ball : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Coin zones pay only while game UI is shown; hitting one stops the ball where it is.
-        if (!UIMgr.ins.IsHideAllUI())
+        // Coin zones pay only while no window is shown; hitting one stops the ball where it is.
+        if (!UIMgr.ins.IsAnyUIShown())
         {
             if (collision.gameObject.tag == "RewardScore")
             {

@@ -34,7 +34,7 @@ public abstract class BaseUI : MonoBehaviour
     public void Hide()
     {
         gameObject.SetActive(false);
-        if (UIMgr.ins && !UIMgr.ins.IsHideAllUI())
+        if (UIMgr.ins && !UIMgr.ins.IsAnyUIShown())
             BraleTecDataMgr.isShowUI = false;
         OnHide();
     }

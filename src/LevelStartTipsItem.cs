@@ -13,7 +13,7 @@ public class LevelStartTipsItem : MonoBehaviour
         UIParent.HideAni();
 
         //启动新手屏蔽
-        if (!UIMgr.ins.IsHideAllUI())
+        if (!UIMgr.ins.IsAnyUIShown())
         {
             if (BraleTecBasicData.PlayerGuide == 2)
             {

@@ -80,7 +80,7 @@ public class NewplayerMaskMgr : MonoBehaviour
     {
         b_Mask.gameObject.SetActive(false);
         TipsParent.SetActive(false);
-        if (UIMgr.ins && !UIMgr.ins.IsHideAllUI())
+        if (UIMgr.ins && !UIMgr.ins.IsAnyUIShown())
             BraleTecDataMgr.isShowUI = false;
     }
 }

@@ -228,7 +228,7 @@ public class SynthesisMgr : MonoBehaviour
     /// </summary>
     public void AutoSynthesis()
     {
-        if (UIMgr.ins.IsHideAllUI())
+        if (UIMgr.ins.IsAnyUIShown())
         {
             return;
         }

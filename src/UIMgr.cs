@@ -83,7 +83,7 @@ public class UIMgr : MonoBehaviour
     /// <summary>
     /// True when at least one child window is active; false when all are hidden or there are none.
     /// </summary>
-    public bool IsHideAllUI()
+    public bool IsAnyUIShown()
     {
         bool isShow = false;
         for (int i = 0; i < transform.childCount; i++)

@@ -52,9 +52,9 @@ public class UrlItemMgr : MonoBehaviour
     void Update() {
     }
     void GotoMaxSpread () {
-        // Only opens the MaxSpread UI when its button is active, UI is not hidden and PlayerGuide
+        // Only opens the MaxSpread UI when its button is active, no window is shown and PlayerGuide
         // is above 1.
-        if (BtnMaxSpreadMgr.gameObject.activeSelf && !UIMgr.ins.IsHideAllUI() && BraleTecBasicData.PlayerGuide > 1) {
+        if (BtnMaxSpreadMgr.gameObject.activeSelf && !UIMgr.ins.IsAnyUIShown() && BraleTecBasicData.PlayerGuide > 1) {
             UIMgr.ins.ShowUI(GameUIType.MaxSpread);
         }
     }
