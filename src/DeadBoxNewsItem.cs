@@ -76,17 +76,17 @@ public class DeadBoxNewsItem : MonoBehaviour
         ObjectAni.SetActive(true);
         ObjectAni.transform.localPosition = Vector3.zero;
         ObjectAni.transform.localScale = Vector3.zero;
-        float speed = 0.08f;
+        float duration = 0.08f;
         iTween.ScaleTo(ObjectAni.gameObject, iTween.Hash(
             "scale", Vector3.one * 1.0f,
-            "time", speed,
+            "time", duration,
             "easetype", iTween.EaseType.linear,
             "islocal", true,
             "onComplete", "hideRedBoxNews"
             ));
 
         // Both this Invoke and the onComplete callback start the 0.5 s wait before Destroy.
-        Invoke("hideRedBoxNews", speed);
+        Invoke("hideRedBoxNews", duration);
     }
 
     void hideRedBoxNews()

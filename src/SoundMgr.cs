@@ -129,11 +129,11 @@ public class SoundMgr : MonoBehaviour {
         // in the list.
         if (i >= audioSources.Count)
         {
-			GameObject nt = new GameObject();
-            AudioSource ad = nt.AddComponent<AudioSource>();
-            nt.transform.SetParent(transform);
+			GameObject go = new GameObject();
+            AudioSource source = go.AddComponent<AudioSource>();
+            go.transform.SetParent(transform);
           
-            audioSources.Add(ad);
+            audioSources.Add(source);
             audioSources[i].PlayOneShot(clip);
         }
     }

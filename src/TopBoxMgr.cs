@@ -59,10 +59,10 @@ public class TopBoxMgr : MonoBehaviour
         // starts.
         if (BraleTecBasicData.PlayerGuide == 1)
         {
-            object[] argus = new object[2];
-            argus[0] = 2000;
-            argus[1] = CostType.NewPlayer;
-            UIMgr.ins.ShowUI(GameUIType.GetCost, argus);
+            object[] args = new object[2];
+            args[0] = 2000;
+            args[1] = CostType.NewPlayer;
+            UIMgr.ins.ShowUI(GameUIType.GetCost, args);
         }
 
     }
