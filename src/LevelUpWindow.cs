@@ -22,8 +22,8 @@ public class LevelUpWindow : BaseUI
         lbDividentsNum.text = "428";
         basicIcon.sprite = Resources.Load("Texture/" + iconID, typeof(Sprite)) as Sprite;
         // Ratio of highest to max level; e.g. 12 of 40 gives 30.00% and fill 0.3. Both are ints,
-        // hence the float casts.
-        float num = (float)BraleTecBasicData.HighestLevel / (float)BraleTecBasicData.MaxLevel;
+        // hence the float cast.
+        float num = (float)BraleTecBasicData.HighestLevel / BraleTecBasicData.MaxLevel;
         lbProgressNum.text = "分红猫猫进度：" + (num * 100).ToString("0.00") + "%";
         DividentsProgressbar.fillAmount = num;
     }

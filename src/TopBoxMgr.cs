@@ -32,7 +32,7 @@ public class TopBoxMgr : MonoBehaviour
         Vector3 newPos = transform.GetComponent<RectTransform>().anchoredPosition;
         // Height over width is rounded to two decimals so the exact matches below can hit, e.g.
         // 1920/1080 = 1.777… becomes 1.78. Other ratios below 1.78 keep the prefab's y position.
-        float scale = (float)Screen.height / (float)Screen.width;
+        float scale = (float)Screen.height / Screen.width;
         scale = (float)Math.Round(scale, 2);
         if (scale == 1.60f)
         {
