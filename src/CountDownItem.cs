@@ -48,7 +48,6 @@ public class CountDownItem : MonoBehaviour {
             isShow = false;
         }
 
-		string newText = "倒计时 " + string.Format("{0:00}:{1:00}", minutes, seconds);
-		lbTips.text = newText ?? "";
+		lbTips.text = "倒计时 " + string.Format("{0:00}:{1:00}", minutes, seconds);
 	}
 }

@@ -145,8 +145,7 @@ public class TopBoxMgr : MonoBehaviour
 
         if (BossLevelTips.activeSelf)
         {
-            float showTimeNum = BraleTecLevelData.CountDownTime;
-            LevelBossCountDownTips.ShowTime(showTimeNum);
+            LevelBossCountDownTips.ShowTime(BraleTecLevelData.CountDownTime);
         }
     }
 
