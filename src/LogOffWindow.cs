@@ -21,7 +21,7 @@ public class LogOffWindow : BaseUI
         asyncOperation.allowSceneActivation = false;
         BraleTecUseInfo.ClearUserInfo();
         yield return new WaitForSeconds(0.1f);
-        //清空Playprefaces数据
+        //清空PlayerPrefs数据
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
         // With allowSceneActivation false, progress stops at 0.9 and isDone stays false, so 0.9 is
