@@ -88,19 +88,19 @@ public class Ball : MonoBehaviour
             }
             else if (collision.gameObject.tag == "MiniGold")
             {
-                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddCold(CostType.miniGoldZone);
+                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddGold(CostType.miniGoldZone);
                 collision.GetComponent<RedBox>().ShowEffect();
                 GetComponent<Rigidbody2D>().velocity *= 0;
             }
             else if (collision.gameObject.tag == "MiddleGold")
             {
-                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddCold(CostType.middleGoldZone);
+                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddGold(CostType.middleGoldZone);
                 collision.GetComponent<RedBox>().ShowEffect();
                 GetComponent<Rigidbody2D>().velocity *= 0;
             }
             else if (collision.gameObject.tag == "BigGold")
             {
-                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddCold(CostType.bigGoldZone);
+                BraleTecBasicData.PlayerGold += BraleTecBasicData.GetAddGold(CostType.bigGoldZone);
                 collision.GetComponent<RedBox>().ShowEffect();
                 GetComponent<Rigidbody2D>().velocity *= 0;
             }

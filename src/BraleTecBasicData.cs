@@ -182,7 +182,7 @@ public class BraleTecBasicData : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    public static NumberClass GetAddCold(CostType type)
+    public static NumberClass GetAddGold(CostType type)
     {
         NumberClass addGold = new NumberClass();
         switch (type)

@@ -16,9 +16,9 @@ public class LevelUpWindow : BaseUI
     {
         int iconID = BraleTecBasicData.HighestLevel;
         lbBasicLevel.text = "LV." + BraleTecBasicData.HighestLevel;
-        // Same GetAddCold value the ad reward later passes to RewardBox, so label and payout
+        // Same GetAddGold value the ad reward later passes to RewardBox, so label and payout
         // match.
-        lbbtnHpTips.text = "+" + BraleTecBasicData.GetAddCold(CostType.LevelUp);
+        lbbtnHpTips.text = "+" + BraleTecBasicData.GetAddGold(CostType.LevelUp);
         lbDividentsNum.text = "428";
         basicIcon.sprite = Resources.Load("Texture/" + iconID, typeof(Sprite)) as Sprite;
         // Ratio of highest to max level; e.g. 12 of 40 gives 30.00% and fill 0.3. Both are ints,
@@ -53,7 +53,7 @@ public class LevelUpWindow : BaseUI
         // Reward window opens and this one hides only after the video completes.
         AsMgr.ins.showVideoAd("升级领取体力", () =>
         {
-            UIMgr.ins.ShowUI(GameUIType.RewardBox, BraleTecBasicData.GetAddCold(CostType.LevelUp), CostType.LevelUp);
+            UIMgr.ins.ShowUI(GameUIType.RewardBox, BraleTecBasicData.GetAddGold(CostType.LevelUp), CostType.LevelUp);
             Hide();
         });
     }

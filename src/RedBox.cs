@@ -43,17 +43,17 @@ public class RedBox : MonoBehaviour
         // the effects but shows no text.
         if (gameObject.tag == "MiniGold")
         {
-            string text = "+" + BraleTecBasicData.GetAddCold(CostType.miniGoldZone).ToString();
+            string text = "+" + BraleTecBasicData.GetAddGold(CostType.miniGoldZone).ToString();
             showNews(text);
         }
         else if (gameObject.tag == "MiddleGold")
         {
-            string text = "+" + BraleTecBasicData.GetAddCold(CostType.middleGoldZone).ToString();
+            string text = "+" + BraleTecBasicData.GetAddGold(CostType.middleGoldZone).ToString();
             showNews(text);
         }
         else if (gameObject.tag == "BigGold")
         {
-            string text = "+" + BraleTecBasicData.GetAddCold(CostType.bigGoldZone).ToString();
+            string text = "+" + BraleTecBasicData.GetAddGold(CostType.bigGoldZone).ToString();
             showNews(text);
         }
 

@@ -108,8 +108,8 @@ namespace Tests
             Run("wait 0.3");
             var gold = BraleTecBasicData.PlayerGold;
             Run("hit Zones/MiniGold");
-            Assert.Equal((gold + BraleTecBasicData.GetAddCold(CostType.miniGoldZone)).ToString(), BraleTecBasicData.PlayerGold.ToString());
-            Assert.Equal("+" + BraleTecBasicData.GetAddCold(CostType.miniGoldZone), TextOf("Zones/MiniGold/RedBoxNews/ObjectAni/lbNews"));
+            Assert.Equal((gold + BraleTecBasicData.GetAddGold(CostType.miniGoldZone)).ToString(), BraleTecBasicData.PlayerGold.ToString());
+            Assert.Equal("+" + BraleTecBasicData.GetAddGold(CostType.miniGoldZone), TextOf("Zones/MiniGold/RedBoxNews/ObjectAni/lbNews"));
             gold = BraleTecBasicData.PlayerGold;
             Run("hit Zones/RewardScore");
             Assert.True(BraleTecBasicData.PlayerGold >= gold + new NumberClass(300));
