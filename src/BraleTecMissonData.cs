@@ -57,20 +57,20 @@ public class BraleTecMissonData : MonoBehaviour
     static void initData()
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
-        List<MissonData> invtestList = new List<MissonData>();
+        List<MissonData> tableList = new List<MissonData>();
         foreach (JsonObject item in (JsonArray)array)
         {
             JsonObject jsonObject = item as JsonObject;
             MissonData missonData = new MissonData();
             // The id is the row's position in the table, so reordering the table changes every
             // task's id.
-            missonData.id = invtestList.Count;
+            missonData.id = tableList.Count;
             missonData.name = jsonObject.GetString("Name");
             missonData.num = jsonObject.GetInt("Num");
             missonData.maxTime = jsonObject.GetInt("time");
-            invtestList.Add(missonData);
+            tableList.Add(missonData);
         }
-        MissonList = invtestList;
+        MissonList = tableList;
     }
 
     /// <summary>
@@ -81,19 +81,19 @@ public class BraleTecMissonData : MonoBehaviour
         // If the stored string is not a JSON object, this deserialize throws and no saved progress
         // is applied.
         JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
-        List<MissonData> invtestList = new List<MissonData>();
+        List<MissonData> savedList = new List<MissonData>();
         if (jsonObject.ContainsKey("MissonList"))
         {
             foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("MissonList"))
             {
-                JsonObject jsonObject1 = item as JsonObject;
+                JsonObject itemJson = item as JsonObject;
                 MissonData missonData = new MissonData();
-                missonData.id = jsonObject1.GetInt("id");
-                missonData.name = jsonObject1.GetString("name");
-                missonData.nowTime = jsonObject1.GetInt("nowTime");
-                missonData.pass = jsonObject1.GetInt("pass");
+                missonData.id = itemJson.GetInt("id");
+                missonData.name = itemJson.GetString("name");
+                missonData.nowTime = itemJson.GetInt("nowTime");
+                missonData.pass = itemJson.GetInt("pass");
 
-                invtestList.Add(missonData);
+                savedList.Add(missonData);
             }
         }
             
@@ -103,7 +103,7 @@ public class BraleTecMissonData : MonoBehaviour
         foreach (MissonData item in MissonList)
         {
             // If two saved entries share a name, Find returns the first one.
-            MissonData findData = invtestList.Find((MissonData missonData) =>
+            MissonData findData = savedList.Find((MissonData missonData) =>
             {
                 return missonData.name == item.name;
             });
@@ -128,19 +128,19 @@ public class BraleTecMissonData : MonoBehaviour
         //存储任务数据值
         foreach (MissonData missonData in MissonList)
         {
-            JsonObject jsonObject1 = new JsonObject();
-            jsonObject1.Add("id", missonData.id);
-            jsonObject1.Add("name", missonData.name);
-            jsonObject1.Add("nowTime", missonData.nowTime);
-            jsonObject1.Add("pass", missonData.pass);
+            JsonObject itemJson = new JsonObject();
+            itemJson.Add("id", missonData.id);
+            itemJson.Add("name", missonData.name);
+            itemJson.Add("nowTime", missonData.nowTime);
+            itemJson.Add("pass", missonData.pass);
 
-            jsonArray.Add(jsonObject1);
+            jsonArray.Add(itemJson);
         }
         jsonObject.Add("MissonList", jsonArray);
 
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
 

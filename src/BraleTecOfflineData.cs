@@ -82,9 +82,9 @@ public class BraleTecOfflineData : MonoBehaviour
         jsonObject.Add("GameOverTime", myData.GameOverTime);
         jsonObject.Add("waitHongbaoTime", waitHongbaoTime);
         
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
     //是否显示离线outdoor挂机奖励UI

@@ -4,7 +4,7 @@ using SimpleJson;
 using System;
 
 /// <summary>
-/// Daily sign-in state. siginDay is the 1-based day number and is matched against the table ids,
+/// Daily sign-in state. signinDay is the 1-based day number and is matched against the table ids,
 /// and signinPass is 1 once today's sign-in is done.
 /// </summary>
 public class BraleTecSigninData : MonoBehaviour
@@ -24,7 +24,7 @@ public class BraleTecSigninData : MonoBehaviour
     /// </summary>
     static string localData_Url = "Json/signin";
 
-    static int siginDay = 1;
+    static int signinDay = 1;
     static int signinPass = 0;
 
     /// <summary>
@@ -42,7 +42,7 @@ public class BraleTecSigninData : MonoBehaviour
         else
         {
             // No save (a new player, or after log-off): the first day, not signed yet.
-            siginDay = 1;
+            signinDay = 1;
             signinPass = 0;
         }
     }
@@ -56,7 +56,7 @@ public class BraleTecSigninData : MonoBehaviour
         // stays on the same reward.
         if (signinPass != 0)
         {
-            siginDay++;
+            signinDay++;
         }
         signinPass = 0;
         writeData();
@@ -68,7 +68,7 @@ public class BraleTecSigninData : MonoBehaviour
     static void initData()
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
-        List<SigninData> invtestList = new List<SigninData>();
+        List<SigninData> tableList = new List<SigninData>();
         foreach (JsonObject item in (JsonArray)array)
         {
             JsonObject jsonObject = item as JsonObject;
@@ -76,9 +76,9 @@ public class BraleTecSigninData : MonoBehaviour
             signinData.id = jsonObject.GetInt("id");
             signinData.name = jsonObject.GetString("name");
             signinData.rewardNum = jsonObject.GetInt("num");
-            invtestList.Add(signinData);
+            tableList.Add(signinData);
         }
-        SigninList = invtestList;
+        SigninList = tableList;
     }
 
     /// <summary>
@@ -87,25 +87,25 @@ public class BraleTecSigninData : MonoBehaviour
     static void readData()
     {
         JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
-        List<SigninData> invtestList = new List<SigninData>();
+        List<SigninData> savedList = new List<SigninData>();
         if (jsonObject.ContainsKey("SigninList"))
         {
             foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("SigninList"))
             {
-                JsonObject jsonObject1 = item as JsonObject;
+                JsonObject itemJson = item as JsonObject;
                 SigninData signinData = new SigninData();
-                signinData.id = jsonObject1.GetInt("id");
-                signinData.name = jsonObject1.GetString("name");
-                signinData.rewardNum = jsonObject1.GetInt("rewardNum");
-                signinData.pass = jsonObject1.GetInt("pass");
+                signinData.id = itemJson.GetInt("id");
+                signinData.name = itemJson.GetString("name");
+                signinData.rewardNum = itemJson.GetInt("rewardNum");
+                signinData.pass = itemJson.GetInt("pass");
 
-                invtestList.Add(signinData);
+                savedList.Add(signinData);
             }
         }
 
         if (jsonObject.ContainsKey("siginDay"))
         {
-            siginDay = jsonObject.GetInt("siginDay");
+            signinDay = jsonObject.GetInt("siginDay");
         }
         if (jsonObject.ContainsKey("signinPass"))
         {
@@ -117,7 +117,7 @@ public class BraleTecSigninData : MonoBehaviour
         // current table.
         foreach (SigninData item in SigninList)
         {
-            SigninData findData = invtestList.Find((SigninData signinData) =>
+            SigninData findData = savedList.Find((SigninData signinData) =>
             {
                 return signinData.name == item.name;
             });
@@ -138,25 +138,25 @@ public class BraleTecSigninData : MonoBehaviour
         JsonObject jsonObject = new JsonObject();
         JsonArray jsonArray = new JsonArray();
         //存储签到次数
-        jsonObject.Add("siginDay", siginDay);
+        jsonObject.Add("siginDay", signinDay);
         jsonObject.Add("signinPass", signinPass);
 
         //存储签到数据值
         foreach (SigninData Data in SigninList)
         {
-            JsonObject jsonObject1 = new JsonObject();
-            jsonObject1.Add("id", Data.id);
-            jsonObject1.Add("name", Data.name);
-            jsonObject1.Add("rewardNum", Data.rewardNum);
-            jsonObject1.Add("pass", Data.pass);
+            JsonObject itemJson = new JsonObject();
+            itemJson.Add("id", Data.id);
+            itemJson.Add("name", Data.name);
+            itemJson.Add("rewardNum", Data.rewardNum);
+            itemJson.Add("pass", Data.pass);
 
-            jsonArray.Add(jsonObject1);
+            jsonArray.Add(itemJson);
         }
         jsonObject.Add("SigninList", jsonArray);
 
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
 
@@ -189,9 +189,9 @@ public class BraleTecSigninData : MonoBehaviour
     public static int GetSigninType()
     {
         int num = 0;
-        // Once siginDay goes past the number of entries, every reward has been claimed. This
+        // Once signinDay goes past the number of entries, every reward has been claimed. This
         // assumes the ids run from 1 to Count.
-        if (siginDay > SigninList.Count)//2:全部完成签到
+        if (signinDay > SigninList.Count)//2:全部完成签到
         {
             num = 2;
         }
@@ -215,7 +215,7 @@ public class BraleTecSigninData : MonoBehaviour
     /// </summary>
     public static int SigninToday
     {
-        get { return siginDay; }
+        get { return signinDay; }
     }
     /// <summary>
     /// 获取今日签到奖励
@@ -225,10 +225,10 @@ public class BraleTecSigninData : MonoBehaviour
         get 
         {
             int reward = 0;
-            // Returns 0 when no table entry has an id equal to siginDay.
+            // Returns 0 when no table entry has an id equal to signinDay.
             for (int i = 0; i < SigninList.Count; i++)
             {
-                if (SigninList[i].id == siginDay)
+                if (SigninList[i].id == signinDay)
                 {
                     reward = SigninList[i].rewardNum;
                     break;
@@ -247,13 +247,13 @@ public class BraleTecSigninData : MonoBehaviour
     {
         for (int i = 0; i < SigninList.Count; i++)
         {
-            if (SigninList[i].id == siginDay)
+            if (SigninList[i].id == signinDay)
             {
                 SigninList[i].pass = 1;
                 break;
             }
         }
-        // signinPass is set even when no entry matched siginDay.
+        // signinPass is set even when no entry matched signinDay.
         signinPass = 1;
         writeData();
     }

@@ -88,17 +88,17 @@ public class BraleTecTurnTableData : MonoBehaviour
     static void initData()
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
-        List<turnTableData> turnData = new List<turnTableData>();
+        List<turnTableData> tableList = new List<turnTableData>();
         foreach (JsonObject item in (JsonArray)array)
         {
             JsonObject jsonObject = item as JsonObject;
-            turnTableData turnData1 = new turnTableData();
-            turnData1.name = jsonObject.GetString("Name");
-            turnData1.num = jsonObject.GetInt("Num");
-            turnData1.weight = jsonObject.GetInt("Weight");
-            turnData.Add(turnData1);
+            turnTableData turnData = new turnTableData();
+            turnData.name = jsonObject.GetString("Name");
+            turnData.num = jsonObject.GetInt("Num");
+            turnData.weight = jsonObject.GetInt("Weight");
+            tableList.Add(turnData);
         }
-        turnTableList = turnData;
+        turnTableList = tableList;
     }
 
     /// <summary>
@@ -130,9 +130,9 @@ public class BraleTecTurnTableData : MonoBehaviour
         jsonObject.Add("turnTable_Coin", turnTable_Coin);
         jsonObject.Add("turnTable_FreeCoin", turnTable_FreeCoin);
 
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
 

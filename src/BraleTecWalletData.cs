@@ -36,22 +36,22 @@ public class braleTecWalletData : MonoBehaviour
     {
         JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(PlayerPrefs.GetString(dataUrl_WDL));
 
-        List<walletData> walletData = new List<walletData>();
+        List<walletData> walletList = new List<walletData>();
 
         foreach (JsonObject item in (JsonArray)jsonArray)
         {
             JsonObject jsonObject = item as JsonObject;
 
-            walletData walletData1 = new walletData();
-            walletData1.id = jsonObject.GetInt("id");
-            walletData1.cashNum = jsonObject.GetFloat("cashNum");
-            walletData1.type = jsonObject.GetString("type");
-            walletData1.DataTime = jsonObject.GetString("DataTime");
+            walletData itemData = new walletData();
+            itemData.id = jsonObject.GetInt("id");
+            itemData.cashNum = jsonObject.GetFloat("cashNum");
+            itemData.type = jsonObject.GetString("type");
+            itemData.DataTime = jsonObject.GetString("DataTime");
 
-            walletData.Add(walletData1);
+            walletList.Add(itemData);
         }
 
-        return walletData;
+        return walletList;
     }
 
 
@@ -71,9 +71,9 @@ public class braleTecWalletData : MonoBehaviour
             jsonArray.Add(jsonObject);
         }
 
-        string jsonName = jsonArray.ToString();
+        string json = jsonArray.ToString();
 
-        PlayerPrefs.SetString(dataUrl_WDL, jsonName);
+        PlayerPrefs.SetString(dataUrl_WDL, json);
         PlayerPrefs.Save();
     }
 
@@ -83,19 +83,19 @@ public class braleTecWalletData : MonoBehaviour
     /// <param name="cashNum"></param>
     public static void addWalletData(string name, float cashNum)
     {
-        walletData walletDataClass1 = new walletData();
+        walletData itemData = new walletData();
         // The id is the record count before the insert, so the ids go up with age while the list
         // order goes down. For example, with three records the new one gets id 3 and is placed at
         // index 0.
-        walletDataClass1.id = myWalletData.Count;
-        walletDataClass1.cashNum = cashNum;
-        walletDataClass1.type = name;
+        itemData.id = myWalletData.Count;
+        itemData.cashNum = cashNum;
+        itemData.type = name;
 
         // The timestamp is written in the current culture's format and is stored only as display
         // text.
-        walletDataClass1.DataTime = System.DateTime.Now.ToLocalTime().ToString();
+        itemData.DataTime = System.DateTime.Now.ToLocalTime().ToString();
 
-        myWalletData.Insert(0, walletDataClass1);
+        myWalletData.Insert(0, itemData);
 
         writeWalletData();
     }

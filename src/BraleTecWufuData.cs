@@ -91,33 +91,33 @@ public class BraleTecWufuData : MonoBehaviour
     {
         JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
 
-        Dictionary<string, int> wufu_FragmentDic1 = new Dictionary<string, int>();
+        Dictionary<string, int> fragmentDic = new Dictionary<string, int>();
 
         if (jsonObject.ContainsKey("wufu_FragmentDic"))
         {
             foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("wufu_FragmentDic"))
             {
-                JsonObject jsonObject1 = item as JsonObject;
-                string wufuKey = jsonObject1.GetString("Key");
-                int wufuNum = jsonObject1.GetInt("Value");
+                JsonObject itemJson = item as JsonObject;
+                string wufuKey = itemJson.GetString("Key");
+                int wufuNum = itemJson.GetInt("Value");
                 // A key that appears twice in the save makes Add throw, and the rest of the load
                 // stops.
-                wufu_FragmentDic1.Add(wufuKey, wufuNum);
+                fragmentDic.Add(wufuKey, wufuNum);
             }
             // The fragments are only replaced when the key is present, so an older save without it
             // keeps the in-memory values.
-            wufu_FragmentDic = wufu_FragmentDic1;
+            wufu_FragmentDic = fragmentDic;
         }
         if (jsonObject.ContainsKey("finishList"))
         {
-            List<string> wufuString = new List<string>();
+            List<string> finishList = new List<string>();
             foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("finishList"))
             {
-                JsonObject jsonObject1 = item as JsonObject;
-                string wufuKey = jsonObject1.GetString("Key");
-                wufuString.Add(wufuKey);
+                JsonObject itemJson = item as JsonObject;
+                string wufuKey = itemJson.GetString("Key");
+                finishList.Add(wufuKey);
             }
-            finishWufu = wufuString;
+            finishWufu = finishList;
         }
         //wufu物品计数
         if (jsonObject.ContainsKey("RewardID"))
@@ -146,19 +146,19 @@ public class BraleTecWufuData : MonoBehaviour
         JsonArray fragmentListJson = new JsonArray();
         foreach (KeyValuePair<string, int> kvp in wufu_FragmentDic)
         {
-            JsonObject BXJson = new JsonObject();
-            BXJson.Add("Key", kvp.Key);
-            BXJson.Add("Value", kvp.Value);
-            fragmentListJson.Add(BXJson);
+            JsonObject fragmentJson = new JsonObject();
+            fragmentJson.Add("Key", kvp.Key);
+            fragmentJson.Add("Value", kvp.Value);
+            fragmentListJson.Add(fragmentJson);
         }
         jsonObject.Add("wufu_FragmentDic", fragmentListJson);
 
         JsonArray finishListJson = new JsonArray();
-        foreach (string wufuis in finishWufu)
+        foreach (string finishKey in finishWufu)
         {
-            JsonObject wufuisJson = new JsonObject();
-            wufuisJson.Add("Key", wufuis);
-            finishListJson.Add(wufuisJson);
+            JsonObject finishJson = new JsonObject();
+            finishJson.Add("Key", finishKey);
+            finishListJson.Add(finishJson);
         }
 
 
@@ -167,9 +167,9 @@ public class BraleTecWufuData : MonoBehaviour
         jsonObject.Add("ShowWufuNum", ShowWufuNum);
         jsonObject.Add("wufuCash", wufuCash);
 
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
 

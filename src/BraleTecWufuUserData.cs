@@ -35,15 +35,15 @@ public class BraleTecWufuUserData : MonoBehaviour
                 if (jsonObject.GetInt("code") == 0)
                 {
                     wufuUserList.Clear();
-                    JsonObject jsonObject1 = jsonObject.GetJsonObject("data");
-                    if (jsonObject1.ContainsKey("blessing_list"))
+                    JsonObject dataJson = jsonObject.GetJsonObject("data");
+                    if (dataJson.ContainsKey("blessing_list"))
                     {
-                        foreach (JsonObject item in (JsonArray)jsonObject1.GetJsonArray("blessing_list"))
+                        foreach (JsonObject item in (JsonArray)dataJson.GetJsonArray("blessing_list"))
                         {
-                            JsonObject jsonObject11 = item as JsonObject;
+                            JsonObject userJson = item as JsonObject;
                             wufuUser wufuUserData = new wufuUser();
-                            wufuUserData.Url = jsonObject11.GetString("headurl");
-                            wufuUserData.name = jsonObject11.GetString("nickname");
+                            wufuUserData.Url = userJson.GetString("headurl");
+                            wufuUserData.name = userJson.GetString("nickname");
                             // Each amount is 10 plus one random pick from CashLists, so it is one
                             // of 10.5, 11, 12, 15 or 20.
                             wufuUserData.num = 10f + CashLists[UnityEngine.Random.Range(0, CashLists.Length)];
@@ -95,17 +95,17 @@ public class BraleTecWufuUserData : MonoBehaviour
         JsonArray wufuUserJson = new JsonArray();
         for (int i = 0; i < wufuUserList.Count; i++)
         {
-            JsonObject wufuUserClass = new JsonObject();
-            wufuUserClass.Add("Url", wufuUserList[i].Url);
-            wufuUserClass.Add("name", wufuUserList[i].name);
-            wufuUserClass.Add("num", wufuUserList[i].num);
-            wufuUserJson.Add(wufuUserClass);
+            JsonObject userJson = new JsonObject();
+            userJson.Add("Url", wufuUserList[i].Url);
+            userJson.Add("name", wufuUserList[i].name);
+            userJson.Add("num", wufuUserList[i].num);
+            wufuUserJson.Add(userJson);
         }
         jsonObject.Add("wufuUserList", wufuUserJson);
 
-        string gameVariableListInfo = jsonObject.ToString();
+        string json = jsonObject.ToString();
 
-        PlayerPrefs.SetString(dataUrl, gameVariableListInfo);
+        PlayerPrefs.SetString(dataUrl, json);
         PlayerPrefs.Save();
     }
 
@@ -118,17 +118,17 @@ public class BraleTecWufuUserData : MonoBehaviour
         if (jsonObject.ContainsKey("wufuUserList"))
         {
             JsonArray wufuUserJson = jsonObject.GetJsonArray("wufuUserList");
-            List<wufuUser> wufuUserData = new List<wufuUser>();
+            List<wufuUser> userList = new List<wufuUser>();
             foreach (JsonObject item in (JsonArray)wufuUserJson)
             {
-                JsonObject jsonObject1 = item as JsonObject;
-                wufuUser wufuUserClass = new wufuUser();
-                wufuUserClass.Url = jsonObject1.GetString("Url");
-                wufuUserClass.name = jsonObject1.GetString("name");
-                wufuUserClass.num = jsonObject1.GetFloat("num");
-                wufuUserData.Add(wufuUserClass);
+                JsonObject userJson = item as JsonObject;
+                wufuUser wufuUserData = new wufuUser();
+                wufuUserData.Url = userJson.GetString("Url");
+                wufuUserData.name = userJson.GetString("name");
+                wufuUserData.num = userJson.GetFloat("num");
+                userList.Add(wufuUserData);
             }
-            wufuUserList = wufuUserData;
+            wufuUserList = userList;
         }
 
     }

@@ -83,7 +83,7 @@ public class BraleTecGetCostData : MonoBehaviour
     //合成成功,调用视频
 
     static int minHeChengNumToVideo = 15; //合成成功,调用视频[随机次数区间]
-    static int maxHeChengNumoVideo = 21; //合成成功,调用视频[随机次数区间]
+    static int maxHeChengNumToVideo = 21; //合成成功,调用视频[随机次数区间]
     /// <summary>
     /// Uses the same -99 "not chosen yet" rule as heChengNum.
     /// </summary>
@@ -113,7 +113,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static void SetMaxHeChengtoVideo()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("new_fullscreen_times");
-        BraleTecGetCostData.heChengNumToVideo = num != -1 ? num : UnityEngine.Random.Range(BraleTecGetCostData.minHeChengNumToVideo, BraleTecGetCostData.maxHeChengNumoVideo);
+        BraleTecGetCostData.heChengNumToVideo = num != -1 ? num : UnityEngine.Random.Range(BraleTecGetCostData.minHeChengNumToVideo, BraleTecGetCostData.maxHeChengNumToVideo);
         BraleTecGetCostData.writeData();
     }
 
