@@ -255,8 +255,7 @@ public class BraleTecBasicData : MonoBehaviour
             
             foreach (JsonObject data in obj.GetJsonArray("SynthesisBoxData"))
             {
-                var cerID = (data as JsonObject).GetInt("num");
-                synthesisBoxData.Add(cerID);
+                synthesisBoxData.Add(data.GetInt("num"));
             }
         }
         item.SynthesisBoxData = synthesisBoxData;

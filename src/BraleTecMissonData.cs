@@ -58,9 +58,8 @@ public class BraleTecMissonData : MonoBehaviour
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
         List<MissonData> tableList = new List<MissonData>();
-        foreach (JsonObject item in (JsonArray)array)
+        foreach (JsonObject jsonObject in array)
         {
-            JsonObject jsonObject = item as JsonObject;
             MissonData missonData = new MissonData();
             // The id is the row's position in the table, so reordering the table changes every
             // task's id.
@@ -84,9 +83,8 @@ public class BraleTecMissonData : MonoBehaviour
         List<MissonData> savedList = new List<MissonData>();
         if (jsonObject.ContainsKey("MissonList"))
         {
-            foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("MissonList"))
+            foreach (JsonObject itemJson in jsonObject.GetJsonArray("MissonList"))
             {
-                JsonObject itemJson = item as JsonObject;
                 MissonData missonData = new MissonData();
                 missonData.id = itemJson.GetInt("id");
                 missonData.name = itemJson.GetString("name");

@@ -69,9 +69,8 @@ public class BraleTecSigninData : MonoBehaviour
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
         List<SigninData> tableList = new List<SigninData>();
-        foreach (JsonObject item in (JsonArray)array)
+        foreach (JsonObject jsonObject in array)
         {
-            JsonObject jsonObject = item as JsonObject;
             SigninData signinData = new SigninData();
             signinData.id = jsonObject.GetInt("id");
             signinData.name = jsonObject.GetString("name");
@@ -90,9 +89,8 @@ public class BraleTecSigninData : MonoBehaviour
         List<SigninData> savedList = new List<SigninData>();
         if (jsonObject.ContainsKey("SigninList"))
         {
-            foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("SigninList"))
+            foreach (JsonObject itemJson in jsonObject.GetJsonArray("SigninList"))
             {
-                JsonObject itemJson = item as JsonObject;
                 SigninData signinData = new SigninData();
                 signinData.id = itemJson.GetInt("id");
                 signinData.name = itemJson.GetString("name");

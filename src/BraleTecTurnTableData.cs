@@ -89,9 +89,8 @@ public class BraleTecTurnTableData : MonoBehaviour
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
         List<turnTableData> tableList = new List<turnTableData>();
-        foreach (JsonObject item in (JsonArray)array)
+        foreach (JsonObject jsonObject in array)
         {
-            JsonObject jsonObject = item as JsonObject;
             turnTableData turnData = new turnTableData();
             turnData.name = jsonObject.GetString("Name");
             turnData.num = jsonObject.GetInt("Num");

@@ -38,10 +38,8 @@ public class braleTecWalletData : MonoBehaviour
 
         List<walletData> walletList = new List<walletData>();
 
-        foreach (JsonObject item in (JsonArray)jsonArray)
+        foreach (JsonObject jsonObject in jsonArray)
         {
-            JsonObject jsonObject = item as JsonObject;
-
             walletData itemData = new walletData();
             itemData.id = jsonObject.GetInt("id");
             itemData.cashNum = jsonObject.GetFloat("cashNum");

@@ -95,9 +95,8 @@ public class BraleTecWufuData : MonoBehaviour
 
         if (jsonObject.ContainsKey("wufu_FragmentDic"))
         {
-            foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("wufu_FragmentDic"))
+            foreach (JsonObject itemJson in jsonObject.GetJsonArray("wufu_FragmentDic"))
             {
-                JsonObject itemJson = item as JsonObject;
                 string wufuKey = itemJson.GetString("Key");
                 int wufuNum = itemJson.GetInt("Value");
                 // A key that appears twice in the save makes Add throw, and the rest of the load
@@ -111,9 +110,8 @@ public class BraleTecWufuData : MonoBehaviour
         if (jsonObject.ContainsKey("finishList"))
         {
             List<string> finishList = new List<string>();
-            foreach (JsonObject item in (JsonArray)jsonObject.GetJsonArray("finishList"))
+            foreach (JsonObject itemJson in jsonObject.GetJsonArray("finishList"))
             {
-                JsonObject itemJson = item as JsonObject;
                 string wufuKey = itemJson.GetString("Key");
                 finishList.Add(wufuKey);
             }
@@ -180,10 +178,8 @@ public class BraleTecWufuData : MonoBehaviour
     static void initData()
     {
         JsonArray array = JsonMgr.DataManagerDeserializeArray(localData_Url);
-        foreach (JsonObject item in (JsonArray)array)
+        foreach (JsonObject jsonObject in array)
         {
-            JsonObject jsonObject = item as JsonObject;
-
             string wufuKeyName = jsonObject.GetString("Key");
 
             // wufuList keeps the table order, duplicates included, for the scripted draws.

@@ -28,19 +28,17 @@ public class BraleTecWufuUserData : MonoBehaviour
         jsonVar.Add("os", 0);
         NetMgr.post("redData", jsonVar.ToString(), (string res) =>
         {
-            var data = res;
-            if (data != null && data != "")
+            if (res != null && res != "")
             {
-                JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(data);
+                JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
                 if (jsonObject.GetInt("code") == 0)
                 {
                     wufuUserList.Clear();
                     JsonObject dataJson = jsonObject.GetJsonObject("data");
                     if (dataJson.ContainsKey("blessing_list"))
                     {
-                        foreach (JsonObject item in (JsonArray)dataJson.GetJsonArray("blessing_list"))
+                        foreach (JsonObject userJson in dataJson.GetJsonArray("blessing_list"))
                         {
-                            JsonObject userJson = item as JsonObject;
                             wufuUser wufuUserData = new wufuUser();
                             wufuUserData.Url = userJson.GetString("headurl");
                             wufuUserData.name = userJson.GetString("nickname");
@@ -119,9 +117,8 @@ public class BraleTecWufuUserData : MonoBehaviour
         {
             JsonArray wufuUserJson = jsonObject.GetJsonArray("wufuUserList");
             List<wufuUser> userList = new List<wufuUser>();
-            foreach (JsonObject item in (JsonArray)wufuUserJson)
+            foreach (JsonObject userJson in wufuUserJson)
             {
-                JsonObject userJson = item as JsonObject;
                 wufuUser wufuUserData = new wufuUser();
                 wufuUserData.Url = userJson.GetString("Url");
                 wufuUserData.name = userJson.GetString("name");
