@@ -73,9 +73,9 @@ public class BraleTecCashDictiorData : MonoBehaviour {
                 }
                 else
                 {
-                    List<VideoCashOutData> nDic = new List<VideoCashOutData>();
-                    nDic.Add(cashData);
-                    PlayerData.Add(cashData.money, nDic);
+                    List<VideoCashOutData> tierList = new List<VideoCashOutData>();
+                    tierList.Add(cashData);
+                    PlayerData.Add(cashData.money, tierList);
                 }
                 if (!cashDictiorKey.Contains(cashData.money))
                 {
@@ -137,9 +137,9 @@ public class BraleTecCashDictiorData : MonoBehaviour {
             }
             else
             {
-                List<VideoCashOutData> nDic = new List<VideoCashOutData>();
-                nDic.Add(cashData);
-                PlayerData.Add(cashData.money, nDic);
+                List<VideoCashOutData> tierList = new List<VideoCashOutData>();
+                tierList.Add(cashData);
+                PlayerData.Add(cashData.money, tierList);
             }
             if (!cashDictiorKey.Contains(cashData.money))
             {
@@ -162,10 +162,10 @@ public class BraleTecCashDictiorData : MonoBehaviour {
         {
             if (CashDictior.ContainsKey(data.money))
             {
-                List<VideoCashOutData> tmpString = CashDictior[data.money];
+                List<VideoCashOutData> tierList = CashDictior[data.money];
                 // Server tasks are matched on goods_id within the same money tier; pass is kept as
                 // it is, so finished tasks stay finished.
-                VideoCashOutData tmpData = tmpString.Find((VideoCashOutData dicValueData) => { return dicValueData.goods_id == data.goods_id; });
+                VideoCashOutData tmpData = tierList.Find((VideoCashOutData dicValueData) => { return dicValueData.goods_id == data.goods_id; });
                 if (tmpData != null)
                 {
                     tmpData.index = data.index;
@@ -175,15 +175,15 @@ public class BraleTecCashDictiorData : MonoBehaviour {
                 }
                 else
                 {
-                    tmpString.Add(data);
+                    tierList.Add(data);
                 }
-                tmpString.Sort((VideoCashOutData x, VideoCashOutData y) => { return x.index.CompareTo(y.index); });
+                tierList.Sort((VideoCashOutData x, VideoCashOutData y) => { return x.index.CompareTo(y.index); });
             }
             else
             {
-                List<VideoCashOutData> nString = new List<VideoCashOutData>();
-                nString.Add(data);
-                CashDictior.Add(data.money, nString);
+                List<VideoCashOutData> tierList = new List<VideoCashOutData>();
+                tierList.Add(data);
+                CashDictior.Add(data.money, tierList);
             }
             if (!cashDictiorKey.Contains(data.money))
             {
