@@ -56,7 +56,7 @@ public class BraleTecCashDictiorData : MonoBehaviour {
         }
         if (obj.ContainsKey("cashDictor"))
         {
-            foreach (object data in obj.GetJsonArray(("cashDictor")))
+            foreach (object data in obj.GetJsonArray("cashDictor"))
             {
                 var Json = data as JsonObject;
                 var cashData = new VideoCashOutData();
@@ -213,8 +213,7 @@ public class BraleTecCashDictiorData : MonoBehaviour {
         if (id <= CashDictior.Count)
         {
             int nowKey = cashDictiorKey[nowKeyId];
-            List<VideoCashOutData> nowData = new List<VideoCashOutData>();
-            nowData = CashDictior[nowKey];
+            List<VideoCashOutData> nowData = CashDictior[nowKey];
             for (int i = 0; i < nowData.Count; i++)
             {
                 if (nowData[i].pass == 0)
@@ -259,8 +258,7 @@ public class BraleTecCashDictiorData : MonoBehaviour {
         if (nowKeyId < CashDictior.Count)
         {
             int nowKey = cashDictiorKey[nowKeyId];
-            List<VideoCashOutData> nowData = new List<VideoCashOutData>();
-            nowData = CashDictior[nowKey];
+            List<VideoCashOutData> nowData = CashDictior[nowKey];
             int nowLevelNum = 0;
             for (int i = 0; i < nowData.Count; i++)
             {
