@@ -102,7 +102,7 @@ public class braleTecWalletData : MonoBehaviour
     /// 提现列表数据
     /// </summary>
     /// <returns></returns>
-    public static List<walletData> myWalleData()
+    public static List<walletData> myWalletList()
     {
         return myWalletData;
     }

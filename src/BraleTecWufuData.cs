@@ -242,7 +242,7 @@ public class BraleTecWufuData : MonoBehaviour
     /// 生成已完成手数据
     /// </summary>
     /// <param name="Key"></param>
-    public static void AdAllWufu(string Key)
+    public static void AddAllWufu(string Key)
     {
         // A card only counts as finished once it has at least MaxFragmentNum fragments, which is
         // 10. Adding a key that is already finished is ignored.

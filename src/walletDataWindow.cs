@@ -12,7 +12,7 @@ public class walletDataWindow : BaseUI
     public void UpdateData()
     {
         int childCount = Contect.childCount;
-        List<walletData> data= braleTecWalletData.myWalleData();
+        List<walletData> data= braleTecWalletData.myWalletList();
         int num = data.Count;
         for (int i = 0; i < num; i++)
         {

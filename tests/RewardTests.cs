@@ -71,7 +71,7 @@ namespace Tests
             int score = BraleTecBasicData.NowScore;
             Run("tap CanvasBottomBox.OpenIllustratedWindow", "tap SigninWindow.btnSignin", "tap GetCostWindow.ShowCost", "wait 0.2");
             Assert.Equal(score + 500, BraleTecBasicData.NowScore);
-            var row = braleTecWalletData.myWalleData()[0];
+            var row = braleTecWalletData.myWalletList()[0];
             Assert.Equal(("每日签到", 500f), (row.type, row.cashNum));
             Assert.False(Find("CanvasBottomBox/RedPoint_Sign").activeSelf);
             Run("tap CanvasBottomBox.OpenIllustratedWindow", "tap SigninWindow.btnSignin");
@@ -101,7 +101,7 @@ namespace Tests
             Assert.True(Find("CanvasBottomBox/RedPoint_Misson").activeSelf);
             Run("tap UIMgr/missonWindow/Contect/missonItem#3:missonItem.PassMisson", "tap GetCostWindow.ShowCost", "wait 0.2");
             Assert.Equal(1, list.First(m => m.name == "领红包").pass);
-            Assert.Equal(("任务", 600f), (braleTecWalletData.myWalleData()[0].type, braleTecWalletData.myWalleData()[0].cashNum));
+            Assert.Equal(("任务", 600f), (braleTecWalletData.myWalletList()[0].type, braleTecWalletData.myWalletList()[0].cashNum));
             Assert.False(Find("CanvasBottomBox/RedPoint_Misson").activeSelf);
         }
 
