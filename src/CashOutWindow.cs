@@ -78,18 +78,18 @@ public class CashOutWindow : BaseUI
     }
 
     /// <summary>
-    /// After a withdrawal, turns on the first tier whose local data still has an id above 0, runs
-    /// its change handler, and turns the others off.
+    /// After a withdrawal, turns on the first tier whose local data still has withdrawals left
+    /// (above 0), runs its change handler, and turns the others off.
     /// </summary>
     private void switchButton()
     {
-        bool isAllToggle = false;
+        bool hasSelected = false;
         for (int i = 0; i < this.cashOutButtons.Count; i++)
         {
-            object[] ob = this.cashOutButtons[i].UpdateLocalData();
-            if (!isAllToggle && int.Parse(ob[0].ToString()) > 0)
+            object[] levelInfo = this.cashOutButtons[i].UpdateLocalData();
+            if (!hasSelected && int.Parse(levelInfo[0].ToString()) > 0)
             {
-                isAllToggle = true;
+                hasSelected = true;
                 cashOutButtons[i].IsOn = true;
                 this.cashOutButtons[i].OnChangeValue();
             }
@@ -101,9 +101,9 @@ public class CashOutWindow : BaseUI
     }
     public void CashOutToPost()
     {
-        AsMgr.ins.uploadCash(cashMoney, goodsid, CashOutSucces, CashOutFail);
+        AsMgr.ins.uploadCash(cashMoney, goodsid, CashOutSuccess, CashOutFail);
     }
-    private void CashOutSucces()
+    private void CashOutSuccess()
     {
         BraleTecCashDictiorData.SuccessTixian(cashMoney, goodsid, true);
         // The score is taken as cashMoney times 100.
@@ -169,24 +169,24 @@ public class CashOutWindow : BaseUI
         }
     }
     /// <summary>
-    /// Selects the first tier whose id is above 0. If no tier qualifies, none is selected and the
-    /// amounts stay as they were.
+    /// Selects the first tier with withdrawals left (above 0). If no tier qualifies, none is
+    /// selected and the amounts stay as they were.
     /// </summary>
     protected override void OnInit()
     {
 
-        bool isAllToggle = false;
-        object[] obj = null;
+        bool hasSelected = false;
+        object[] selectedInfo = null;
         for (int i = 0; i < this.cashOutButtons.Count; i++)
         {
             (cashOutButtons[i].GetComponent<WalletWindow_VideoCashOutButton>()).Init(i, btnSwitchData);
-            object[] ob = this.cashOutButtons[i].UpdateLocalData();
-            int id = int.Parse(ob[0].ToString());
-            if (!isAllToggle && id > 0)
+            object[] levelInfo = this.cashOutButtons[i].UpdateLocalData();
+            int timesLeft = int.Parse(levelInfo[0].ToString());
+            if (!hasSelected && timesLeft > 0)
             {
-                isAllToggle = true;
+                hasSelected = true;
                 cashOutButtons[i].IsOn = true;
-                obj = ob;
+                selectedInfo = levelInfo;
             }
             else
             {
@@ -195,14 +195,14 @@ public class CashOutWindow : BaseUI
         }
 
 
-        if (obj != null)
+        if (selectedInfo != null)
         {
             VideoCashOutData args = new VideoCashOutData();
 
-            // Local data is ordered as id, goods id, money, video.
-            args.goods_id = int.Parse(obj[1].ToString());
-            args.money = int.Parse(obj[2].ToString());
-            args.video = int.Parse(obj[3].ToString());
+            // Local data is ordered as withdrawals left, goods id, money, video.
+            args.goods_id = int.Parse(selectedInfo[1].ToString());
+            args.money = int.Parse(selectedInfo[2].ToString());
+            args.video = int.Parse(selectedInfo[3].ToString());
 
             this.cashMoney = args.money;
             this.goodsid = args.goods_id;

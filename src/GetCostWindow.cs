@@ -40,7 +40,7 @@ public class GetCostWindow : BaseUI
     /// <summary>
     /// Board item id for the qiPang reward, removed from the board once the claim is started.
     /// </summary>
-    private int SyntherisBoxID;
+    private int SynthesisBoxID;
 
     /// <summary>
     /// Resets openBG to y=260 then slides it to y=310 after 0.5s over 0.2s, so the slide restarts
@@ -71,7 +71,7 @@ public class GetCostWindow : BaseUI
         btnClose.SetActive(false);
         btnClose1.SetActive(false);
         if (rewardType == CostType.qiPang)
-            SyntherisBoxID = int.Parse(param[2].ToString());
+            SynthesisBoxID = int.Parse(param[2].ToString());
         else if (rewardType == CostType.misson)
             missonName = param[2].ToString();
         ShowTopBox2();
@@ -221,7 +221,7 @@ public class GetCostWindow : BaseUI
                     }
                     // Runs regardless of the ad outcome, so the board item is gone even when the
                     // video is not completed.
-                    SynthesisMgr.ins.DelItem(SyntherisBoxID);
+                    SynthesisMgr.ins.DelItem(SynthesisBoxID);
                     break;
                 case CostType.misson:
                     AsMgr.ins.showVideoAd("任务奖励", () =>
@@ -388,7 +388,7 @@ public class GetCostWindow : BaseUI
                                 GetRewardBox();
                             });
                             // Deleted as soon as the ad is requested, whatever its result.
-                            SynthesisMgr.ins.DelItem(SyntherisBoxID);
+                            SynthesisMgr.ins.DelItem(SynthesisBoxID);
                         }
                         else
                         {

@@ -30,12 +30,12 @@ public class RedBoxNews : MonoBehaviour {
         pos.y-=UnityEngine.Random.Range(10f, 50f);
         ObjectAni.transform.localPosition = pos;
 
-        Vector3 pos1 = ObjectAni.transform.localPosition;
-        pos1.y+=65;
-        float speed = 0.08f;
+        Vector3 endPos = ObjectAni.transform.localPosition;
+        endPos.y+=65;
+        float moveTime = 0.08f;
         iTween.MoveTo (ObjectAni.gameObject, iTween.Hash (
-            "position", pos1,
-            "time", speed,
+            "position", endPos,
+            "time", moveTime,
             "easetype", iTween.EaseType.linear,
             "islocal", true,
             "onComplete", "hideRedBoxNews"
@@ -43,7 +43,7 @@ public class RedBoxNews : MonoBehaviour {
 
         iTween.ScaleTo (ObjectAni.gameObject, iTween.Hash (
             "scale", Vector3.one * 1.2f,
-            "time", speed,
+            "time", moveTime,
             "easetype", iTween.EaseType.linear,
             "islocal", true,
             "onComplete", "hideRedBoxNews"
@@ -52,7 +52,7 @@ public class RedBoxNews : MonoBehaviour {
 
         // Starts the destroy even if no onComplete fires. Each call waits 0.2 s and then destroys
         // the object.
-        Invoke("hideRedBoxNews", speed);
+        Invoke("hideRedBoxNews", moveTime);
     }
 
     void hideRedBoxNews()

@@ -19,28 +19,28 @@ public class RedPackeffItem : MonoBehaviour {
     public void Mover(Vector3 spos, Vector3 epos)
     {    
         transform.position = spos;
-        List<Vector3> beizerList = new List<Vector3> ();
+        List<Vector3> bezierList = new List<Vector3> ();
 
-        beizerList.Add (spos);
+        bezierList.Add (spos);
         // The control point is the midpoint, moved randomly within ±3 on x and down by 3, with z
         // forced to 0.
         Vector3 midPos = new Vector3((spos.x+epos.x)/2, (spos.y+epos.y)/2, 0);
 		float randX = 3;
 		midPos += new Vector3(UnityEngine.Random.Range(-randX,randX), -randX, 0);
-        beizerList.Add (midPos);
-        beizerList.Add (epos);
+        bezierList.Add (midPos);
+        bezierList.Add (epos);
 
-        List<Vector3> patnList = BezierPath.CreateBezierPoints(beizerList, 60);
-        float speed = 0.8f;
+        List<Vector3> pathList = BezierPath.CreateBezierPoints(bezierList, 60);
+        float moveTime = 0.8f;
 
         iTween.MoveTo(this.gameObject, iTween.Hash(
-            "path", patnList.ToArray(),
-            "time", speed,
+            "path", pathList.ToArray(),
+            "time", moveTime,
             "easetype", iTween.EaseType.linear
             ));
 
         // The extra 0.05 s lets the move finish before the object is destroyed.
-        Invoke("DestroyMySelf", speed+0.05f);
+        Invoke("DestroyMySelf", moveTime+0.05f);
     }
 
     void DestroyMySelf()

@@ -70,13 +70,13 @@ public class WufuTixianWindow : BaseUI
 
 		// Existing children of Contect are reused for the first rows, and the prefab is
 		// instantiated for the rest. Children beyond the data count are left as they are.
-		int OldLen = Contect.childCount;
+		int childCount = Contect.childCount;
 		List<wufuUser> data = BraleTecWufuUserData.wufuUserList;
 
-		int Ylength = data.Count;
-		for (int i = 0; i < Ylength; i++)
+		int num = data.Count;
+		for (int i = 0; i < num; i++)
 		{
-			if (i < OldLen)
+			if (i < childCount)
 			{
 				Contect.GetChild(i).GetComponent<WufuUserItme>().Init(data[i].Url, data[i].name, data[i].num + "元");
 				Contect.GetChild(i).gameObject.SetActive(true);
