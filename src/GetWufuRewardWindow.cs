@@ -105,7 +105,7 @@ public class GetWufuRewardWindow : BaseUI
 		// Keeps GetAni pinned at its start pose on every step of the fill tween.
 		GetAni.transform.localScale = Vector3.one * 1.5f;
 		GetAni.transform.localPosition = new Vector3(0f, 350, 0f);
-		Imgbar.fillAmount = (float)fillAmount;
+		Imgbar.fillAmount = fillAmount;
 		lbBarNum.text = Mathf.FloorToInt(fillAmount * BraleTecWufuData.MaxFragmentNum) + "/" + BraleTecWufuData.MaxFragmentNum;
 
 	}
@@ -116,7 +116,7 @@ public class GetWufuRewardWindow : BaseUI
 		GetAni.transform.Find("Line").gameObject.SetActive(false);
 		// Needs an active object named BtnWufu. GameObject.Find returns null otherwise, and
 		// reading its transform then throws.
-		Vector3 TargetPos = GameObject.Find("BtnWufu").transform.position; ;
+		Vector3 TargetPos = GameObject.Find("BtnWufu").transform.position;
 		float timemove = 0.5f;
 		iTween.ScaleTo(GetAni, iTween.Hash("scale", Vector3.one * 0.3f, "time", timemove, "easetype", iTween.EaseType.easeOutQuart));
 		iTween.MoveTo(GetAni, iTween.Hash("position", TargetPos, "time", timemove, "easetype", iTween.EaseType.easeOutQuart));

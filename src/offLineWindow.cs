@@ -30,7 +30,7 @@ public class offLineWindow : BaseUI
     public void GetDouble()
     {
         AsMgr.ins.statisticalYMEvents("lixian_video_click", "1");
-        if ((bool)AsMgr.ins)
+        if (AsMgr.ins)
         {
             // Showing the reward, tracking and Hide all run only inside the completion callback
             // passed here.

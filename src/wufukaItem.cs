@@ -49,7 +49,7 @@ public class wufukaItem : MonoBehaviour
 				{
 					Progress.SetActive(true);
 					btnGet.SetActive(false);
-					float bar = (float)curbar / 5f;
+					float bar = curbar / 5f;
 					lbBarNum.text = curbar + "/" + 5;
 					Imgbar.fillAmount = bar;
 
@@ -67,7 +67,7 @@ public class wufukaItem : MonoBehaviour
 				{
 					Progress.SetActive(true);
 					btnGet.SetActive(false);
-					float bar = (float)BraleTecWufuData.GetWufuNowNum(ItemName) * 1f / BraleTecWufuData.MaxFragmentNum;
+					float bar = BraleTecWufuData.GetWufuNowNum(ItemName) * 1f / BraleTecWufuData.MaxFragmentNum;
 					lbBarNum.text = BraleTecWufuData.GetWufuNowNum(ItemName) + "/" + BraleTecWufuData.MaxFragmentNum;
 					Imgbar.fillAmount = bar;
 				}
