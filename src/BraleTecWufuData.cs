@@ -286,20 +286,20 @@ public class BraleTecWufuData : MonoBehaviour
     /// 抽奖随机奖励
     /// </summary>
     /// <returns></returns>
-    public static string GetRewardNum()
+    public static string GetRewardKey()
     {
-        string Num = "";
+        string rewardKey = "";
         if (RewardID < wufuList.Count)
         {
-            Num = wufuList[RewardID];
+            rewardKey = wufuList[RewardID];
         }
         else
         {
             // basicWufuList.Count being zero would make Random.Range return 0, and the index then
             // throws.
-            Num = basicWufuList[Random.Range(0, basicWufuList.Count)];
+            rewardKey = basicWufuList[Random.Range(0, basicWufuList.Count)];
         }
-        return Num;
+        return rewardKey;
     }
     /// <summary>
     /// 判定手是否满

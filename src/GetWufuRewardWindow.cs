@@ -34,7 +34,7 @@ public class GetWufuRewardWindow : BaseUI
 		int ItemId = int.Parse(param[0].ToString());
 		SynthesisMgr.ins.DelItem(ItemId);
 
-		string item = BraleTecWufuData.GetRewardNum();
+		string item = BraleTecWufuData.GetRewardKey();
 		switch (item)
 		{
 			case "爱国":
