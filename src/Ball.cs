@@ -72,7 +72,7 @@ public class Ball : MonoBehaviour
         oldVelocity = GetComponent<Rigidbody2D>().velocity;
         // Turns the ball to face its velocity one frame later, once physics has applied the launch
         // speed.
-        Invoke("SwithAngle", Time.deltaTime);
+        Invoke("SwitchAngle", Time.deltaTime);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -161,7 +161,7 @@ public class Ball : MonoBehaviour
                 RecoveryBall();
             }
             //转向
-            SwithAngle();
+            SwitchAngle();
             Vector3 newVelocity = GetComponent<Rigidbody2D>().velocity;
             // If the new velocity is the exact reverse of the old one, the ball would bounce back
             // and forth on one line forever. The random nudge moves x and y in opposite directions
@@ -188,7 +188,7 @@ public class Ball : MonoBehaviour
     }
 
     //碰撞后转换
-    void SwithAngle()
+    void SwitchAngle()
     {
         Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
         //归一化
