@@ -45,7 +45,7 @@ public class BraleTecBasicData : MonoBehaviour
     public static float CorrectionValue = 1;
 
 
-    public static int MaxEneny = 9;
+    public static int MaxEnemy = 9;
 
     public static int MaxQiPanCashBox = 5;
 

@@ -16,12 +16,12 @@ public class BraleTecDataMgr : MonoBehaviour
     /// <param name="setting_Time"></param>
     public static void WriteSetData(string setting_Time)
     {
-        if (!PlayerPrefs.HasKey(BaiscSetting_dataUrl))
+        if (!PlayerPrefs.HasKey(BasicSetting_dataUrl))
         {
             JsonObject obj = new JsonObject();
             obj.Add("setting_Time", setting_Time);
             string data = obj.ToString();
-            PlayerPrefs.SetString(BaiscSetting_dataUrl, data);
+            PlayerPrefs.SetString(BasicSetting_dataUrl, data);
         }
     }
 
@@ -29,23 +29,23 @@ public class BraleTecDataMgr : MonoBehaviour
     {
         string data;
         // A first run only stores the setting time and reports that no update is needed.
-        if (!PlayerPrefs.HasKey(BaiscSetting_dataUrl))
+        if (!PlayerPrefs.HasKey(BasicSetting_dataUrl))
         {
             JsonObject obj = new JsonObject();
             obj.Add("setting_Time", setting_Time);
             data = obj.ToString();
-            PlayerPrefs.SetString(BaiscSetting_dataUrl, data);
+            PlayerPrefs.SetString(BasicSetting_dataUrl, data);
             return false;
         }
         else
         {
-            JsonObject Json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(BaiscSetting_dataUrl));
+            JsonObject Json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(BasicSetting_dataUrl));
             if (Json.ContainsKey("setting_Time"))
             {
                 string value = Json.GetString("setting_Time");
                 if (value == null)
                 {
-                    PlayerPrefs.DeleteKey(BaiscSetting_dataUrl);
+                    PlayerPrefs.DeleteKey(BasicSetting_dataUrl);
                     WriteSetData(setting_Time);
                     return true;
                 }
@@ -54,7 +54,7 @@ public class BraleTecDataMgr : MonoBehaviour
                     JsonObject obj = new JsonObject();
                     obj.Add("setting_Time", setting_Time);
                     data = obj.ToString();
-                    PlayerPrefs.SetString(BaiscSetting_dataUrl, data);
+                    PlayerPrefs.SetString(BasicSetting_dataUrl, data);
                     DataUpdate();
                     return true;
                 }
@@ -67,7 +67,7 @@ public class BraleTecDataMgr : MonoBehaviour
     public static bool isLocal = false;//是否是本地调试
     public static bool isJumpAD = false; //是否跳过广告
     public static int newPlayerGuide = 0; //是否是新手引导
-    public static string BaiscSetting_dataUrl = "braleTec_QMPPL_BaiscSettingData"; //基本设置数据
+    public static string BasicSetting_dataUrl = "braleTec_QMPPL_BaiscSettingData"; //基本设置数据
 
 
     public static void loading_UserData()

@@ -122,9 +122,9 @@ public class GetWufuRewardWindow : BaseUI
 		iTween.MoveTo(GetAni, iTween.Hash("position", TargetPos, "time", timemove, "easetype", iTween.EaseType.easeOutQuart));
 		// Uses the same time as the scale and move tweens, so the window closes as GetAni reaches
 		// the button.
-		Invoke("AnienD", timemove);
+		Invoke("AniEnd", timemove);
 	}
-	private void AnienD()
+	private void AniEnd()
 	{
 
 		GameEventConter.Instance.ExecuteEvent(GMEventType.ShowJiWufu);

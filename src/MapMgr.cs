@@ -395,7 +395,7 @@ public class MapMgr : MonoBehaviour {
         FindBoxTime++;
         if(FindBoxTime > mapBoxSize * 2)
         {
-            Debug.LogError("@当前存在宝石" + EnemyNum + "/" + BraleTecBasicData.MaxEneny);
+            Debug.LogError("@当前存在宝石" + EnemyNum + "/" + BraleTecBasicData.MaxEnemy);
             return;
         }
         // The random pick is drawn only from the empty front part of MapBoxIDs.
@@ -424,7 +424,7 @@ public class MapMgr : MonoBehaviour {
         FindBoxTime++;
         if (FindBoxTime > mapBoxSize * 2)
         {
-            Debug.LogError("@当前存在宝石" + EnemyNum + "/" + BraleTecBasicData.MaxEneny);
+            Debug.LogError("@当前存在宝石" + EnemyNum + "/" + BraleTecBasicData.MaxEnemy);
             return;
         }
         int AimMapBoxIDs_indexOfMapBoxIDs = Random.Range(0, boxCount);
