@@ -686,13 +686,10 @@ public class AsMgr : MonoBehaviour
     {
         // Downloads are cached under the MD5 of the URL, so one URL always maps to one file name.
         string md5url = NetMgr.GetMD5(url);
-        string fileurl = Application.persistentDataPath + "/DownloadPng/" + md5url + ".png";
+        string fileurl = NetMgr.DownloadPngPath + md5url + ".png";
         if (File.Exists(fileurl))
         {
-            // A file saved at run time is not among the packed Resources, so it is read from disk.
-            Texture2D tex = new Texture2D(2, 2);
-            tex.LoadImage(File.ReadAllBytes(fileurl));
-            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            ImageSprite.sprite = NetMgr.LoadCachedSprite(fileurl);
 
         }
         else
@@ -728,7 +725,7 @@ public class AsMgr : MonoBehaviour
     private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] content = texture.EncodeToPNG();
-        string path = Application.persistentDataPath + "/DownloadPng/";
+        string path = NetMgr.DownloadPngPath;
         if (!Directory.Exists(path))
         {
             Directory.CreateDirectory(path);          //不存在文件夹则创建

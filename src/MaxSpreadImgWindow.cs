@@ -54,13 +54,10 @@ public class MaxSpreadImgWindow : BaseUI
         }
         // Cache files are named by the MD5 of the URL, so one URL always maps to one file.
         string md5url = NetMgr.GetMD5(url);
-        string fileurl = Application.persistentDataPath + "/DownloadPng/" + md5url + ".png";
+        string fileurl = NetMgr.DownloadPngPath + md5url + ".png";
         if (File.Exists(fileurl))
         {
-            // A file saved at run time is not among the packed Resources, so it is read from disk.
-            Texture2D tex = new Texture2D(2, 2);
-            tex.LoadImage(File.ReadAllBytes(fileurl));
-            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            ImageSprite.sprite = NetMgr.LoadCachedSprite(fileurl);
             ShowImgCb();
         }
         else
@@ -91,7 +88,7 @@ public class MaxSpreadImgWindow : BaseUI
     private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
-        string dir = Application.persistentDataPath + "/DownloadPng/";
+        string dir = NetMgr.DownloadPngPath;
         if (!Directory.Exists(dir))
         {
             Directory.CreateDirectory(dir);

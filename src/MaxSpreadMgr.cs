@@ -107,14 +107,11 @@ public class MaxSpreadMgr : MonoBehaviour
             return;
         }
         string md5url = NetMgr.GetMD5(url);
-        string fileurl = Application.persistentDataPath + "/DownloadPng/" + md5url + ".png";
+        string fileurl = NetMgr.DownloadPngPath + md5url + ".png";
         Debug.Log("@@@____" + ImageSprite + "url:" + url);
         if (File.Exists(fileurl))
         {
-            // A file saved at run time is not among the packed Resources, so it is read from disk.
-            Texture2D tex = new Texture2D(2, 2);
-            tex.LoadImage(File.ReadAllBytes(fileurl));
-            ImageSprite.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            ImageSprite.sprite = NetMgr.LoadCachedSprite(fileurl);
         }
         else
         {
@@ -141,7 +138,7 @@ public class MaxSpreadMgr : MonoBehaviour
     private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
-        string dir = Application.persistentDataPath + "/DownloadPng/";
+        string dir = NetMgr.DownloadPngPath;
         if (!Directory.Exists(dir))
         {
             Directory.CreateDirectory(dir);

@@ -152,6 +152,26 @@ public class NetMgr : MonoBehaviour
     }
 
     /// <summary>
+    /// The app's writable data folder where downloaded pictures are cached, each under the MD5 of
+    /// its URL.
+    /// </summary>
+    public static string DownloadPngPath
+    {
+        get { return Application.persistentDataPath + "/DownloadPng/"; }
+    }
+
+    /// <summary>
+    /// Reads a cached picture into a sprite. A file saved at run time is not among the packed
+    /// Resources, so it is read from disk.
+    /// </summary>
+    public static Sprite LoadCachedSprite(string fileurl)
+    {
+        Texture2D tex = new Texture2D(2, 2);
+        tex.LoadImage(File.ReadAllBytes(fileurl));
+        return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+    }
+
+    /// <summary>
     /// Sends platform, user and highest level to the game server; the answer is ignored, and a
     /// failure is dropped since no cbFail is given.
     /// </summary>
